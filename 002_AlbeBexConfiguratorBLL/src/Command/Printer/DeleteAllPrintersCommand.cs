@@ -1,0 +1,78 @@
+using System;
+using System.Linq;
+using System.Threading;
+using AlbeBex.Configurator.BLL.Command.DefaultMetadata;
+using AlbeBex.Configurator.DAL.Access.RepositorysDS;
+using AlbeBex.Configurator.DAL.EntityInterfaces;
+using AlbeBex.Configurator.DAL.RepositoryInterfaces;
+using Microsoft.Practices.EnterpriseLibrary.Logging;
+
+namespace AlbeBex.Configurator.BLL.Command.Printer
+{
+    public class DeleteAllPrintersCommand : IBackgroundCommand
+    {
+        #region IBackgroundCommand Members
+
+        public void ExecuteAsync()
+        {
+            // Runs on a pool thread; Completed is raised on that thread, so UI handlers must
+            // marshal back.
+            ThreadPool.QueueUserWorkItem(x => Execute());
+        }
+
+        public void Execute()
+        {
+            try
+            {
+                Logger.Write("Executing DeleteAllPrintersCommand...");
+                Rules = new DefaultMetadataRepositoryDS(null);
+                Printers = new AvailablePrintersRepositoryDS(null);
+                // Default rules go first, before the printers they refer to.
+                var deleteRules = new DeleteAllDefaultMetaDateCommand(Rules);
+                deleteRules.Execute();
+                // Relies on each DeletePrinterCommand removing the first printer; if it does not,
+                // this loops forever.
+                while (Printers.Any())
+                {
+                    IAvailablePrinter org = Printers.First();
+                    Logger.Write(string.Format("Deleting Printer '{0}'", org.PrinterName));
+                    var printerCommand = new DeletePrinterCommand("", "", "", org, Printers, Rules);
+                    printerCommand.Execute(string.Empty, string.Empty);
+                }
+            }
+            catch (Exception e)
+            {
+                Logger.Write("Caught exception in DeleteAllPrintersCommand...");
+                Logger.Write(e);
+                // Rethrown on a pool thread from ExecuteAsync, this ends the process; Completed
+                // still fires first from finally.
+                throw;
+            }
+            finally
+            {
+                if (Completed != null)
+                {
+                    lock (lockBase)
+                    {
+                        Completed(this, new EventArgs());
+                    }
+                }
+            }
+        }
+
+        public IAvailablePrinterRepository Printers { get; set; }
+
+
+        public IDefaultMetadatumRepository Rules { get; set; }
+
+        #endregion
+
+        #region Fields
+
+        private readonly object lockBase = new object();
+
+        #endregion
+
+        public event EventHandler Completed;
+    }
+}

@@ -1,0 +1,35 @@
+using AlbeBex.EngineProcessor.Code.CoreProcessing;
+using Zeta.EnterpriseLibrary.Tools;
+namespace AlbeBex.EngineProcessor.Code.Helper
+{
+    public static class ImpersonateHelper
+    {
+        /// <summary>
+        /// Returns whether impersonation was started, so the caller knows whether it has to undo it
+        /// on the given Impersonator.
+        /// </summary>
+        public static bool CheckDoImpersonate(Impersonator imp, ProcessorSettings settings, string userName)
+        {
+            var doUse = settings.ImpersonationUse;
+
+            if (doUse)
+            {
+                var userNamex = settings.ImpersonationUserName;
+                var passwordx = settings.ImpersonationPassword;
+                var domainx = settings.ImpersonationDomain;
+
+                // Only the user name and domain are logged; the password goes only to Impersonate.
+                LogManager.Logger.Log(string.Format("Impersonation requested. Impersonating with user name '{0}', domain name '{1}'.",
+                    userNamex, domainx), userName, LoggingType.Normal);
+
+                imp.Impersonate(userNamex, domainx, passwordx);
+            }
+            else
+            {
+                LogManager.Logger.Log("No impersonation requested.", userName, LoggingType.Normal);
+            }
+
+            return doUse;
+        }
+    }
+}

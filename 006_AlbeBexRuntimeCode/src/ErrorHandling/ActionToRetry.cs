@@ -1,0 +1,4 @@
+namespace AlbeBex.Runtime.Code.ErrorHandling
+{
+    public delegate object ActionToRetry(object userState);
+}
