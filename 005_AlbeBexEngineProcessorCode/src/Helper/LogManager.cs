@@ -181,7 +181,7 @@ namespace AlbeBex.EngineProcessor.Code.Helper
 						}
 						return null;
 					},
-						retryValueOnTimeout: true
+						putToQueue: true
 					);
 				}
 
@@ -283,8 +283,8 @@ namespace AlbeBex.EngineProcessor.Code.Helper
 		{
 			try
 			{
-				string senderEMailAddress = _settings.SenderEMailAddress;
-				string administratorEMailAddress = _settings.AdministratorEMailAddress;
+				string senderEMailAddress = _settings.SenderEMailAddress.Address;
+				string administratorEMailAddress = _settings.AdministratorEMailAddress.Address;
 
 				return true;
 			}
