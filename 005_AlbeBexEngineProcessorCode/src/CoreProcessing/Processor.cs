@@ -425,6 +425,9 @@ namespace AlbeBex.EngineProcessor.Code.CoreProcessing
 
 
                     SafeFileOperations.SafeMoveFile(tokenBag.PdfFileOutputPath.FullName, generatedPdfFileInfoFinal.FullName);
+                    // The XML file written beside the PDF goes along with it.
+                    if (File.Exists(tokenBag.PdfFileOutputPath.FullName.Replace(".pdf", ".xml")))
+                        SafeFileOperations.SafeMoveFile(tokenBag.PdfFileOutputPath.FullName.Replace(".pdf", ".xml"), generatedPdfFileInfoFinal.FullName.Replace(".pdf", ".xml"));
 
 
                     LogManager.Logger.Log($"Could not find (valid) routing for user '{_userName}'.", _userName, LoggingType.Error);

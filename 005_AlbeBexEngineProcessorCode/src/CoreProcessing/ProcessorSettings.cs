@@ -89,13 +89,11 @@ namespace AlbeBex.EngineProcessor.Code.CoreProcessing
 		}
 
 		/// <summary>
-		/// The isLoggingToEMailEnabled app setting is forced to "false" while these settings are
-		/// read. Its earlier value is put back afterwards.
+		/// Sets the SMTP credentials and SSL from the settings. (The app settings are read-only at
+		/// run time, so the e-mail log is not switched off meanwhile: reading a setting logs no mail.)
 		/// </summary>
 		private void SetMailCredentialsTo(ref SmtpClient client)
 		{
-			string isLoggingToEMailEnabledAppSetting = ConfigurationManager.AppSettings["isLoggingToEMailEnabled"];
-			ConfigurationManager.AppSettings["isLoggingToEMailEnabled"] = "false";
 
 			// Credentials are set only when a user name is configured. Otherwise the client keeps
 			// its own default.
@@ -110,7 +108,6 @@ namespace AlbeBex.EngineProcessor.Code.CoreProcessing
 				client.EnableSsl = SmtpEnableSSL;
 			}
 			
-			ConfigurationManager.AppSettings["isLoggingToEMailEnabled"] = isLoggingToEMailEnabledAppSetting;
 		}
 
 		[AutoCallAttribute()]
