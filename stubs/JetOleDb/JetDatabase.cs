@@ -28,7 +28,20 @@ namespace JetOleDb
         {
             var builder = new DbConnectionStringBuilder { ConnectionString = jetConnectionString };
             object value;
-            return builder.TryGetValue("Data Source", out value) ? Convert.ToString(value) : null;
+            return builder.TryGetValue("Data Source", out value) ? ExpandDataDirectory(Convert.ToString(value)) : null;
+        }
+
+        /// <summary>
+        /// A leading "|DataDirectory|" stands for the folder the AppDomain's "DataDirectory" names,
+        /// or its base directory when none is set, as in ADO.NET connection strings.
+        /// </summary>
+        static string ExpandDataDirectory(string path)
+        {
+            const string macro = "|DataDirectory|";
+            if (!path.StartsWith(macro, StringComparison.OrdinalIgnoreCase))
+                return path;
+            var folder = AppDomain.CurrentDomain.GetData("DataDirectory") as string;
+            return System.IO.Path.Combine(string.IsNullOrEmpty(folder) ? AppDomain.CurrentDomain.BaseDirectory : folder, path.Substring(macro.Length).TrimStart('\\', '/'));
         }
 
         /// <summary>True when the database holds the table; brackets around the name are allowed.</summary>

@@ -21,7 +21,7 @@ CREATE TABLE [DefaultMetaData] (ID INTEGER PRIMARY KEY AUTOINCREMENT, Active bit
     RoutingUserID int, SearchExpression varchar(255) COLLATE NOCASE, Command varchar(255) COLLATE NOCASE,
     MetaValue varchar(255) COLLATE NOCASE, [Description] TEXT(255) COLLATE NOCASE);
 
-CREATE TABLE [EventTypes] (ID int, TypeText varchar(50) COLLATE NOCASE, Primary Key(ID));
+CREATE TABLE [Event_Types] (ID int, TypeText varchar(50) COLLATE NOCASE, Primary Key(ID));
 
 CREATE TABLE [Events] (ID INTEGER PRIMARY KEY AUTOINCREMENT, [DateTime] datetime, UserID varchar(50) COLLATE NOCASE,
     EventText TEXT COLLATE NOCASE, [Type] int, ProcessID varchar(255) COLLATE NOCASE, [Source] TEXT(250) COLLATE NOCASE,
@@ -44,11 +44,11 @@ INSERT INTO [DefaultDeliveryType] ([Type]) VALUES ('email');
 INSERT INTO [DefaultDeliveryType] ([Type]) VALUES ('folder');
 INSERT INTO [DefaultDeliveryType] ([Type]) VALUES ('both');
 
-INSERT INTO [EventTypes] (ID, TypeText) VALUES (0, 'Unknown');
-INSERT INTO [EventTypes] (ID, TypeText) VALUES (1, 'Normal');
-INSERT INTO [EventTypes] (ID, TypeText) VALUES (2, 'Information');
-INSERT INTO [EventTypes] (ID, TypeText) VALUES (3, 'Error');
-INSERT INTO [EventTypes] (ID, TypeText) VALUES (4, 'Notification');
+INSERT INTO [Event_Types] (ID, TypeText) VALUES (0, 'Unknown');
+INSERT INTO [Event_Types] (ID, TypeText) VALUES (1, 'Normal');
+INSERT INTO [Event_Types] (ID, TypeText) VALUES (2, 'Information');
+INSERT INTO [Event_Types] (ID, TypeText) VALUES (3, 'Error');
+INSERT INTO [Event_Types] (ID, TypeText) VALUES (4, 'Notification');
 
 INSERT INTO [Settings] (ID, Description, SettingsValue, Comments, Type) VALUES (4, 'SmtpServerName', 'EnterYourEMailServerHere', 'Use following SMTP server. Name or IP of server.', 'E-mail settings');
 INSERT INTO [Settings] (ID, Description, SettingsValue, Comments, Type) VALUES (5, 'AdministratorEMailAddress', 'your@admin-email-address-here.com', 'E-mail address of the administrator to send notifications to.', 'E-mail settings');

@@ -1,0 +1,239 @@
+using System;
+using System.IO;
+using System.Linq;
+using AlbeBex.Configurator.DAL.Access.Database;
+using AlbeBex.Configurator.DAL.Access.RepositorysDS;
+using AlbeBex.Configurator.DAL.Aggregator;
+using AlbeBex.Configurator.DAL.EntityInterfaces;
+using AlbeBex.Configurator.DAL.RepositoryInterfaces;
+using JetOleDb;
+using Microsoft.Practices.EnterpriseLibrary.Validation;
+using Xunit;
+
+namespace AlbeBex.Tests.Database
+{
+    /// <summary>
+    /// The Configurator's repositories on a copy of the shipped albebex.mdb: the test
+    /// configuration's connection string names |DataDirectory|\albebex.mdb, and DataDirectory is
+    /// set to a folder of the test's own.
+    /// </summary>
+    public sealed class DatabaseTests : IDisposable
+    {
+        private readonly TempFolder folder = new TempFolder();
+
+        public DatabaseTests()
+        {
+            File.Copy(Path.Combine(Path.GetDirectoryName(typeof(DatabaseTests).Assembly.Location), "albebex.mdb"), folder.File("albebex.mdb"));
+            AppDomain.CurrentDomain.SetData("DataDirectory", folder.Path);
+        }
+
+        public void Dispose()
+        {
+            AppDomain.CurrentDomain.SetData("DataDirectory", null);
+            folder.Dispose();
+        }
+
+        /// <summary>Counts the repositories registered and the change notices they sent.</summary>
+        private sealed class CountingAggregator : IRepositoryChangedAggregator
+        {
+            public int Registered, Changes;
+            public void StartListening(IListenToRepositoryChanges listener) { }
+            public void StopListening(IListenToRepositoryChanges listener) { }
+            public void RegisterMyEvents(IRepository repository) { Registered++; repository.CollectionChanged += (s, e) => Changes++; }
+            public void UnregisterMyEvents(IRepository repository) { }
+        }
+
+        private static T create<T>(IRepositoryChangedAggregator aggregator = null)
+        {
+            return RepositoryDSFactory.CreateRepository<T>(aggregator);
+        }
+
+        private static object scalar(string sql)
+        {
+            using (var connection = JetDatabase.CreateConnection(DatabaseHelper.GetConnectionString()))
+            using (var command = connection.CreateCommand())
+            {
+                connection.Open();
+                command.CommandText = sql;
+                return command.ExecuteScalar();
+            }
+        }
+
+        [Fact]
+        public void UserAndPrinterAreCreatedSavedAndReloaded()
+        {
+            Assert.Equal(folder.File("albebex.mdb"), DatabaseHelper.GetDatabaseFilename());
+
+            var aggregator = new CountingAggregator();
+            var users = create<IUserRepository>(aggregator);
+            var user = users.CreateNew();
+            user.UserID = "jdoe";
+            user.EMail = "jdoe@example.com";
+            user.First_Name = "John";
+            user.Surname = "Doe";
+            user.Folder = "jdoe";
+            user.Active = true;
+            user.DefaultDeliveryType = create<IDefaultDeliveryTypeRepository>().GetByID(2);
+            users.SubmitChanges();
+            Assert.True(user.ID > 0);
+            Assert.Equal(1, aggregator.Registered);
+            Assert.Equal(1, aggregator.Changes);
+
+            var reloaded = create<IUserRepository>().GetByID(user.ID);
+            Assert.Equal(new[] { "jdoe", "jdoe@example.com", "John", "Doe", "jdoe" },
+                new[] { reloaded.UserID, reloaded.EMail, reloaded.First_Name, reloaded.Surname, reloaded.Folder });
+            Assert.True(reloaded.Active);
+            Assert.Equal(2, reloaded.DefaultDeliveryTypeID);
+            Assert.Equal("folder", reloaded.DefaultDeliveryType.Type);
+            // The engine finds active users by Jet's True (-1).
+            Assert.Equal(1L, scalar("SELECT COUNT(*) FROM [USERS] WHERE USERID = 'JDOE' AND ACTIVE = -1"));
+
+            var printers = create<IAvailablePrinterRepository>();
+            var printer = printers.CreateNew();
+            printer.PrinterName = "albebex Mail";
+            printer.Comment = "to the sender";
+            printers.SubmitChanges();
+            var rules = create<IDefaultMetadatumRepository>();
+            var rule = rules.CreateNew();
+            rule.Command = "BCTO";
+            rule.MetaValue = "office@example.com";
+            rule.AvailablePrinter = printer;
+            rule.User = reloaded;
+            rules.SubmitChanges();
+
+            var reloadedPrinter = create<IAvailablePrinterRepository>().Single(p => p.ID == printer.ID);
+            Assert.Equal("albebex Mail", reloadedPrinter.PrinterName);
+            Assert.Equal("to the sender", reloadedPrinter.Comment);
+            var reloadedRules = create<IDefaultMetadatumRepository>();
+            Assert.Equal(1, reloadedRules.GetCountByAvailablePrinterId(printer.ID));
+            Assert.Equal("jdoe", reloadedRules.Single().User.UserID);
+            Assert.Equal("albebex Mail", reloadedRules.Single().AvailablePrinter.PrinterName);
+            reloadedRules.Delete(reloadedRules.Single());
+            Assert.Equal(0, reloadedRules.GetCountByAvailablePrinterId(printer.ID));
+        }
+
+        [Fact]
+        public void DeletedUserLeavesTheDatabase()
+        {
+            var users = create<IUserRepository>();
+            foreach (var name in new[] { "keep", "drop" })
+                users.CreateNew().UserID = name;
+            users.SubmitChanges();
+
+            // As ViewModel.Delete does it.
+            Assert.True(users is ICanDeleteRepository);
+            ((ICanDeleteRepository<IUser>)users).Delete(users.Single(u => u.UserID == "drop"));
+            users.SubmitChanges();
+
+            Assert.Equal(new[] { "keep" }, create<IUserRepository>().Select(u => u.UserID));
+            Assert.Equal(new[] { "keep" }, users.Select(u => u.UserID));
+        }
+
+        [Fact]
+        public void SettingsAreReadByIdAndSavedOneByOneOrAll()
+        {
+            var settings = create<ISettingRepository>();
+            Assert.Equal("1", settings.GetByID(26000).SettingsValue);
+            Assert.Equal("$$PCID$$", settings[20000].SettingsValue);
+            Assert.Null(settings.GetByID(12345));
+
+            settings[4].SettingsValue = "smtp.example.com";
+            settings[5].SettingsValue = "admin@example.com";
+            settings.SaveItem(settings[5]);
+            var reloaded = create<ISettingRepository>();
+            Assert.Equal("admin@example.com", reloaded[5].SettingsValue);
+            Assert.Equal("EnterYourEMailServerHere", reloaded[4].SettingsValue);
+
+            settings.SubmitChanges();
+            reloaded.Refresh();
+            Assert.Equal("smtp.example.com", reloaded[4].SettingsValue);
+        }
+
+        [Fact]
+        public void InternalSettingIndexerIgnoresCase()
+        {
+            var internalSettings = create<IInternalSettingRepository>();
+            Assert.Equal("7", internalSettings["databaseversion"].Value);
+            Assert.Null(internalSettings["NoSuchSetting"]);
+
+            internalSettings["FAXREPLACEMENTS"].Value = "<faxReplacements />";
+            internalSettings.SubmitChanges();
+            Assert.Equal("<faxReplacements />", create<IInternalSettingRepository>()["FaxReplacements"].Value);
+        }
+
+        [Fact]
+        public void EventsAreWrittenWithTheirType()
+        {
+            var events = create<IEventRepository>();
+            events.CreateNew(3, "Syncronization with AD deleted 1 users", "admin");
+            events.SubmitChanges();
+
+            var written = create<IEventRepository>().Single();
+            Assert.Equal("Syncronization with AD deleted 1 users", written.EventText);
+            Assert.Equal("admin", written.UserID);
+            Assert.Equal("Error", written.Type.TypeText);
+            Assert.True((DateTime.Now - written.DateTime).TotalMinutes < 5);
+        }
+
+        [Fact]
+        public void MailProviderIsFoundByTheAddressDomain()
+        {
+            var providers = new MailServiceProviderRepositoryDS();
+            var gmx = providers.GetProvider("someone@gmx.de");
+            Assert.Equal("GMX", gmx.Name);
+            Assert.Equal("mail.gmx.net", gmx.SmtpServerAddress);
+            Assert.Equal(587, gmx.SmtpPort);
+            Assert.True(gmx.UseSSL);
+            Assert.Equal("someone@gmx.de", gmx.GetSuggestedSmtpUserName());
+            Assert.Equal("nc-someone", providers.GetProvider("someone@NetCologne.de").GetSuggestedSmtpUserName());
+
+            Assert.Throws<ArgumentException>(() => providers.GetProvider("someone.gmx.de"));
+            Assert.Null(providers.GetProvider("someone@unknown.example"));
+            Assert.Contains(providers.ServiceProviders(), p => p.Name == "Hotmail");
+        }
+
+        [Fact]
+        public void EntitiesAreValidatedWithTheResourceMessages()
+        {
+            var printer = create<IAvailablePrinterRepository>().CreateNew();
+            printer.PrinterName = new string('p', 256);
+            var result = Validation.Validate(printer).Single();
+            Assert.Equal("PrinterName", result.Key);
+            Assert.Same(printer, result.Target);
+            Assert.StartsWith("The printer name has exceeded the maximum length of 255 characters", result.Message);
+            printer.PrinterName = null;
+            Assert.Equal("The printer name cannot be empty, please enter a printer name and then save.", Validation.Validate(printer).Single().Message);
+
+            var rule = create<IDefaultMetadatumRepository>().CreateNew();
+            rule.RoutingUserID = 0;
+            rule.AvailablePrinterID = -1;
+            rule.Command = "";
+            Assert.Equal(new[] { "Err_IDefaultMetadatum_UserId_0", "Err_IDefaultMetadatum_Command_Length" },
+                Validation.Validate(rule).Select(r => r.Message.StartsWith("The default metadatum user id cannot be 0") ? "Err_IDefaultMetadatum_UserId_0"
+                    : r.Message.StartsWith("The default metadatum command has exceeded") ? "Err_IDefaultMetadatum_Command_Length" : r.Message));
+            rule.RoutingUserID = -1;
+            rule.Command = "BCTO";
+            Assert.True(Validation.Validate(rule).IsValid);
+        }
+
+        [Fact]
+        public void UserValidationRulesetChecksUserIdAndObjectGuid()
+        {
+            var user = create<IUserRepository>().CreateNew();
+            user.UserID = "";
+            user.ObjectGUID = new string('g', 256);
+            // Default ruleset: the 1..50 length of UserID; ObjectGUID is not checked.
+            Assert.Equal(new[] { "UserID" }, Validation.Validate(user).Select(r => r.Key));
+            // UserValidation: UserID must not be null, ObjectGUID is null or at most 255 long.
+            Assert.Equal(new[] { "ObjectGUID" }, Validation.Validate(user, "UserValidation").Select(r => r.Key));
+
+            user.UserID = null;
+            user.ObjectGUID = null;
+            Assert.Equal(new[] { "UserID" }, Validation.Validate(user, "UserValidation").Select(r => r.Key));
+            user.UserID = "jdoe";
+            user.ObjectGUID = Guid.NewGuid().ToString();
+            Assert.True(Validation.Validate(user, "UserValidation").IsValid);
+            Assert.True(Validation.Validate(user).IsValid);
+        }
+    }
+}
