@@ -70,7 +70,19 @@ namespace AlbeBex.Configurator.DAL.Access.RepositorysDS
 
         public IInternalSetting this[string name]
         {
-            get { return GetByName(name); }
+            get
+            {
+                // As IInternalSettingRepository says: an unknown name creates the setting, saved
+                // with the next SubmitChanges (the upgrade reads "DatabaseVersion" this way).
+                var setting = dataTable.FindByName(name);
+                if (setting == null)
+                {
+                    setting = dataTable.NewInternalSettingsRow();
+                    setting.Name = name;
+                    dataTable.AddInternalSettingsRow(setting);
+                }
+                return setting;
+            }
         }
 
         public void SubmitChanges()

@@ -150,15 +150,18 @@ namespace AlbeBex.Tests.Database
         }
 
         [Fact]
-        public void InternalSettingIndexerIgnoresCase()
+        public void InternalSettingIndexerIgnoresCaseAndCreatesUnknownNames()
         {
             var internalSettings = create<IInternalSettingRepository>();
             Assert.Equal("7", internalSettings["databaseversion"].Value);
-            Assert.Null(internalSettings["NoSuchSetting"]);
+            // An unknown name creates the setting, as the upgrade of an old database needs.
+            Assert.Null(internalSettings["NewSetting"].Value);
 
             internalSettings["FAXREPLACEMENTS"].Value = "<faxReplacements />";
             internalSettings.SubmitChanges();
-            Assert.Equal("<faxReplacements />", create<IInternalSettingRepository>()["FaxReplacements"].Value);
+            var reloaded = create<IInternalSettingRepository>();
+            Assert.Equal("<faxReplacements />", reloaded["FaxReplacements"].Value);
+            Assert.Equal(new[] { "DatabaseVersion", "FaxReplacements", "NewSetting" }, reloaded.Select(s => s.Name).OrderBy(n => n));
         }
 
         [Fact]
