@@ -293,7 +293,11 @@ namespace AlbeBex.Configurator.DAL.Access
             }
         }
 
-        /// <summary>A rule for one user and one printer; ID -1 stands for all of them.</summary>
+        /// <summary>
+        /// A rule for a user and a printer. The rules screen offers "&lt;all&gt;" as ID -1; the
+        /// database (and the engine reading it) says "all" with NULL, so -1 is stored as NULL and
+        /// NULL reads as -1.
+        /// </summary>
         public class DefaultMetaDataRow : AlbeBexDataRow, IDefaultMetadatum
         {
             internal DefaultMetaDataRow(DataRowBuilder builder)
@@ -304,8 +308,8 @@ namespace AlbeBex.Configurator.DAL.Access
             public int ID { get { return Get<int>("ID"); } }
             public bool Active { get { return Get<bool>("Active"); } set { Set("Active", value); } }
             public int Sort { get { return Get<int>("Sort"); } set { Set("Sort", value); } }
-            public int RoutingUserID { get { return Get<int>("RoutingUserID"); } set { Set("RoutingUserID", value); } }
-            public int AvailablePrinterID { get { return Get<int>("AvailablePrinterID"); } set { Set("AvailablePrinterID", value); } }
+            public int RoutingUserID { get { return Get<int?>("RoutingUserID") ?? -1; } set { Set("RoutingUserID", value == -1 ? (object)null : value); } }
+            public int AvailablePrinterID { get { return Get<int?>("AvailablePrinterID") ?? -1; } set { Set("AvailablePrinterID", value == -1 ? (object)null : value); } }
             public string SearchExpression { get { return Get<string>("SearchExpression"); } set { Set("SearchExpression", value); } }
             public string Command { get { return Get<string>("Command"); } set { Set("Command", value); } }
             public string MetaValue { get { return Get<string>("MetaValue"); } set { Set("MetaValue", value); } }
@@ -314,13 +318,13 @@ namespace AlbeBex.Configurator.DAL.Access
             public IUser User
             {
                 get { return ((DefaultMetaDataDataTable)Table).Lookup<UsersDataTable>(new UsersTableAdapter().Fill).FindByID(RoutingUserID); }
-                set { Set("RoutingUserID", value == null ? (object)null : value.ID); }
+                set { RoutingUserID = value == null ? -1 : value.ID; }
             }
 
             public IAvailablePrinter AvailablePrinter
             {
                 get { return ((DefaultMetaDataDataTable)Table).Lookup<AvailablePrintersDataTable>(new AvailablePrintersTableAdapter().Fill).FindByID(AvailablePrinterID); }
-                set { Set("AvailablePrinterID", value == null ? (object)null : value.ID); }
+                set { AvailablePrinterID = value == null ? -1 : value.ID; }
             }
         }
 

@@ -94,22 +94,27 @@ namespace AlbeBex.Tests.Database
             printer.Comment = "to the sender";
             printers.SubmitChanges();
             var rules = create<IDefaultMetadatumRepository>();
-            var rule = rules.CreateNew();
-            rule.Command = "BCTO";
-            rule.MetaValue = "office@example.com";
-            rule.AvailablePrinter = printer;
-            rule.User = reloaded;
+            foreach (var userID in new[] { reloaded.ID, -1 })
+            {
+                var rule = rules.CreateNew();
+                rule.Command = "BCTO";
+                rule.AvailablePrinter = printer;
+                rule.RoutingUserID = userID;
+            }
             rules.SubmitChanges();
+            // "<all>" (-1) is stored as NULL, as the engine's rule queries read it.
+            Assert.Equal(1L, scalar("SELECT COUNT(*) FROM [DefaultMetaData] WHERE [RoutingUserID] IS NULL AND [AvailablePrinterID] = " + printer.ID));
 
             var reloadedPrinter = create<IAvailablePrinterRepository>().Single(p => p.ID == printer.ID);
             Assert.Equal("albebex Mail", reloadedPrinter.PrinterName);
             Assert.Equal("to the sender", reloadedPrinter.Comment);
             var reloadedRules = create<IDefaultMetadatumRepository>();
+            Assert.Equal(2, reloadedRules.GetCountByAvailablePrinterId(printer.ID));
+            Assert.Equal(new[] { "jdoe", null }, reloadedRules.Select(r => r.User == null ? null : r.User.UserID));
+            Assert.Equal(new[] { user.ID, -1 }, reloadedRules.Select(r => r.RoutingUserID));
+            Assert.Equal("albebex Mail", reloadedRules.First().AvailablePrinter.PrinterName);
+            reloadedRules.Delete(reloadedRules.First());
             Assert.Equal(1, reloadedRules.GetCountByAvailablePrinterId(printer.ID));
-            Assert.Equal("jdoe", reloadedRules.Single().User.UserID);
-            Assert.Equal("albebex Mail", reloadedRules.Single().AvailablePrinter.PrinterName);
-            reloadedRules.Delete(reloadedRules.Single());
-            Assert.Equal(0, reloadedRules.GetCountByAvailablePrinterId(printer.ID));
         }
 
         [Fact]
