@@ -4,9 +4,10 @@ using AlbeBex.Configurator.DAL.RepositoryInterfaces;
 using System;
 using System.IO;
 using System.Net.Mail;
-using EngineProcessor = AlbeBex.EngineProcessor.Code;
 namespace AlbeBex.Configurator.BLL.Validation
 {
+    // Inside the namespace, so it is found before the namespace AlbeBex.EngineProcessor.
+    using EngineProcessor = AlbeBex.EngineProcessor.Code;
     /// <summary>
     /// Class representing the settings validation functionality.
     /// </summary>
@@ -56,7 +57,7 @@ namespace AlbeBex.Configurator.BLL.Validation
             switch ((EngineProcessor.SettingParameter)setting.ID)
             {
                 //Mail settings
-                case EngineProcessor.SettingParameter.ADMINISTRATOR_EMAIL:
+                case EngineProcessor.SettingParameter.AdministratorEMailAddress:
                     {
                         // A blank value adds this result and then also fails the mail check below,
                         // so the user sees two messages.
@@ -72,21 +73,8 @@ namespace AlbeBex.Configurator.BLL.Validation
                         }
                         break;
                     }
-                //Pdftk settings
-                case EngineProcessor.SettingParameter.PDFTK_EXECUTABLE:
-                case EngineProcessor.SettingParameter.PDFTK_WORKINGDIRECTORY:
-                case EngineProcessor.SettingParameter.INBOUND_PDFTK_WORKFOLDER:
-                    {
-                        // Directory.Exists returns false for null, empty or inaccessible paths, so
-                        // all of these are reported as invalid folders.
-                        if (!Directory.Exists(setting.SettingsValue))
-                        {
-                            validationResults.AddResult(NewValidateResult("Please select a valid folder"));
-                        }
-                        break;
-                    }
                 //SMTP 
-                case EngineProcessor.SettingParameter.SMTP_SERVER:
+                case EngineProcessor.SettingParameter.SmtpServerName:
                     {
                         if (string.IsNullOrWhiteSpace(setting.SettingsValue))
                         {
@@ -94,9 +82,8 @@ namespace AlbeBex.Configurator.BLL.Validation
                         }
                         break;
                     }
-                case EngineProcessor.SettingParameter.SMTP_USER_NAME:
-                case EngineProcessor.SettingParameter.SMTP_PASSWORD:
-                case EngineProcessor.SettingParameter.MAIL_ResendWaitTimeSeconds:
+                case EngineProcessor.SettingParameter.SmtpUserName:
+                case EngineProcessor.SettingParameter.SmtpUserPassword:
                     {
                         if (string.IsNullOrWhiteSpace(setting.SettingsValue))
                         {
@@ -104,17 +91,7 @@ namespace AlbeBex.Configurator.BLL.Validation
                         }
                         break;
                     }
-                case EngineProcessor.SettingParameter.LOGFILE_PFAD:
-                    {
-                        // An empty string is allowed and means no log folder; null is not excluded
-                        // and still fails Directory.Exists.
-                        if (!Directory.Exists(setting.SettingsValue) && setting.SettingsValue != string.Empty)
-                        {
-                            validationResults.AddResult(NewValidateResult("Please select a valid folder or leave field blank"));
-                        }
-                        break;
-                    }
-                case EngineProcessor.SettingParameter.SMTP_EMAIL:
+                case EngineProcessor.SettingParameter.SenderEMailAddress:
                     {
                         // Null adds this result and then also fails the mail check below; an empty
                         // string passes both checks.
@@ -128,7 +105,7 @@ namespace AlbeBex.Configurator.BLL.Validation
                         }
                         break;
                     }
-                case EngineProcessor.SettingParameter.FORMFEED:
+                case EngineProcessor.SettingParameter.FormFeedCharacters:
                     {
                         if (string.IsNullOrWhiteSpace(setting.SettingsValue))
                         {
@@ -136,48 +113,7 @@ namespace AlbeBex.Configurator.BLL.Validation
                         }
                         break;
                     }
-                case EngineProcessor.SettingParameter.PCLXpressFormFeedEnabled:
-                    {
-                        if (setting.SettingsValue == null)
-                        {
-                            validationResults.AddResult(NewValidateResult("Field must not be null"));
-                        }
-                        break;
-                    }
-                case EngineProcessor.SettingParameter.PDFTK_HPR_MaxPagesPerDocument:
-                    {
-                        int temp;
-                        // Convert.ToInt32 runs only after TryParse succeeded, so it cannot throw
-                        // here; the accepted range is 1 to Int32.MaxValue, for example "0" and
-                        // "-5" fail and "2147483648" fails parsing.
-                        if (!int.TryParse(setting.SettingsValue, out temp) || Convert.ToInt32(setting.SettingsValue) <= 0)
-                        {
-                            validationResults.AddResult(NewValidateResult(string.Format("Please enter a number between 1 and {0}", Int32.MaxValue)));
-                        }
-                        break;
-                    }
-                case EngineProcessor.SettingParameter.PDFTK_SessionPageLimit:
-                    {
-                        int sessionPageLimit = -1;
-                        // Accepts 1 through 1000000; for example "1000001", "0" and "abc" are
-                        // rejected.
-                        if (!int.TryParse(setting.SettingsValue, out sessionPageLimit) || sessionPageLimit <= 0 || sessionPageLimit > 1000000)
-                        {
-                            validationResults.AddResult(NewValidateResult("Please select a value between 1 and 1.000.000"));
-                        }
-                        break;
-                    }
-                case EngineProcessor.SettingParameter.ADMINISTRATOR_EMAIL_RTC:
-                    {
-                        // Unlike ADMINISTRATOR_EMAIL there is no separate blank check, so an empty
-                        // value gives only the invalid address message.
-                        if (!IsMail(setting.SettingsValue))
-                        {
-                            validationResults.AddResult(NewValidateResult(string.Format("{0} is not a valid email address", setting.SettingsValue)));
-                        }
-                        break;
-                    }
-                case EngineProcessor.SettingParameter.Syslog_Server_Port:
+                case EngineProcessor.SettingParameter.SmtpServerPort:
                     {
                         int port = -1;
                         // Port 0 is accepted; the upper bound 65535 is the largest TCP/UDP port

@@ -4,7 +4,7 @@ using System.Runtime.InteropServices;
 using System.Security.Cryptography;
 
 namespace AlbeBex.Runtime.Code.Licensing {
-	public sealed class LicenseKeyer {
+	public sealed partial class LicenseKeyer {
 		private int _pcidNumeric;
 		private string _licenseName;
 		private string _licenseNo;

@@ -1,0 +1,29 @@
+// Stand-in for DevExpress.XtraEditors.BaseEdit (DevExpress WinForms, not served): the base of the
+// editors. A Control that hosts the WinForms control the editor stands on, filling it; focus
+// leaving the hosted control leaves the editor (Leave).
+using System.Drawing;
+using System.Windows.Forms;
+
+namespace DevExpress.XtraEditors
+{
+    public abstract class BaseEdit : Control
+    {
+        protected BaseEdit(Control editor)
+        {
+            Editor = editor;
+            editor.Dock = DockStyle.Fill;
+            Controls.Add(editor);
+        }
+
+        /// <summary>The WinForms control this editor stands on.</summary>
+        protected Control Editor { get; private set; }
+
+        /// <summary>The edited value: the text of a text editor, the check state of a check editor.</summary>
+        public abstract object EditValue { get; set; }
+
+        protected override Size DefaultSize
+        {
+            get { return new Size(100, 20); }
+        }
+    }
+}
