@@ -65,6 +65,7 @@ namespace AlbeBex.Tests.Configurator
             AppDomain.CurrentDomain.SetData("DataDirectory", null);
             Environment.SetEnvironmentVariable("ALBEBEX_PRINTER_QUEUES", null);
             queues.Dispose();
+            try { Directory.Delete(folder, true); } catch (IOException) { }
         }
     }
 }

@@ -89,6 +89,7 @@ namespace AlbeBex.Tests.Configurator
             var rules = new DefaultMetadataRepositoryDS(null);
             rules.CreateNew().Description = "upgraded";
             rules.SubmitChanges();
+            Assert.Equal(1L, db.Value("SELECT COUNT(*) FROM DefaultMetaData WHERE Description = ?", "upgraded"));
         }
 
         [Fact]
