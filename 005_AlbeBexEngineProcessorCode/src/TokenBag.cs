@@ -147,12 +147,13 @@ namespace AlbeBex.EngineProcessor.Code
         }
 
         /// <summary>
-        /// Runs the executable tokens on the PDF, PDF processing before delivery. A failure is
-        /// recorded as a metadata error and the other tokens still run.
+        /// Runs the executable tokens on the PDF, PDF processing before delivery. The password
+        /// locks the PDF last, so printouts and programs get it open and mail and folders locked.
+        /// A failure is recorded as a metadata error and the other tokens still run.
         /// </summary>
         public void Execute()
         {
-            foreach (var executable in _metadataCollection.Values.OfType<IExecutable>().OrderBy(metaData => metaData.MetaDataGroup).ToList())
+            foreach (var executable in _metadataCollection.Values.OfType<IExecutable>().OrderBy(metaData => metaData.MetaDataGroup).ThenBy(metaData => metaData is PasswordForPdf).ToList())
             {
                 try
                 {

@@ -1,5 +1,5 @@
 // Stand-in for Aspose.Pdf (not served): the Facades classes the engine calls, on PDFsharp and
-// PdfPig. Printing (PdfViewer) needs a printer, which this stand-in does not have.
+// PdfPig. Printing (PdfViewer) hands on to the print spooler stand-in (stubs/PrintSpooler).
 using System;
 using System.Collections.Generic;
 using System.Drawing.Printing;
@@ -139,7 +139,8 @@ namespace Aspose.Pdf.Facades
     }
 
     /// <summary>
-    /// Prints a PDF on a named printer. The stand-in has no printer behind it: printing throws.
+    /// Prints a PDF on a named printer through the print spooler stand-in: the file lands in the
+    /// printer queue's folder.
     /// </summary>
     public sealed class PdfViewer
     {
@@ -158,8 +159,7 @@ namespace Aspose.Pdf.Facades
 
         public void PrintDocumentWithSettings(PrinterSettings printerSettings)
         {
-            throw new NotSupportedException(string.Format(
-                "Cannot print '{0}' on printer '{1}': the PDF stand-in has no printer.", _filePath, printerSettings.PrinterName));
+            PrintSpooler.Spooler.Print(printerSettings.PrinterName, _filePath);
         }
 
         public void ClosePdfFile()

@@ -404,9 +404,8 @@ namespace AlbeBex.EngineProcessor.Code.CoreProcessing
                     isRoutingDefined = true;
                 }
                 // Without a routing user who has a mail address, the PDF is moved into a subfolder
-                // of the default folder named after the user. The name is rebuilt here, so time
-                // and "[guid]" placeholders can differ from the first name. ".pdf" is always
-                // appended, even if the name already ends with it.
+                // of the default folder named after the user. It keeps the name it was made under,
+                // so a copy that folder delivery already put there is replaced, not doubled.
                 if (!isRoutingDefined)
                 {
                     var userDirectoryInfo = new DirectoryInfo(combineWithinFolder(_settings.DefaultFolderPath.FullName, _userName));
@@ -415,13 +414,7 @@ namespace AlbeBex.EngineProcessor.Code.CoreProcessing
                         userDirectoryInfo.Create();
                     }
 
-                    String tmpFileName = replaceFileNamePlaceholders(tokenBag.GetMetaData<String>(new DestinationFileName().PostScriptToken));
-
-                    if (String.IsNullOrEmpty(tmpFileName))
-                    {
-                        tmpFileName = replaceFileNamePlaceholders(_settings.PdfFileName);
-                    }
-                    var generatedPdfFileInfoFinal = new FileInfo(combineWithinFolder(userDirectoryInfo.FullName, $"{tmpFileName}.pdf"));
+                    var generatedPdfFileInfoFinal = new FileInfo(combineWithinFolder(userDirectoryInfo.FullName, tokenBag.PdfFileOutputPath.Name));
 
 
                     SafeFileOperations.SafeMoveFile(tokenBag.PdfFileOutputPath.FullName, generatedPdfFileInfoFinal.FullName);
@@ -519,6 +512,7 @@ namespace AlbeBex.EngineProcessor.Code.CoreProcessing
 
             // remove temporary file, e.g. PDF file
             SafeFileOperations.SafeDeleteFile(tokenBag.PdfFileOutputPath.FullName);
+            SafeFileOperations.SafeDeleteFile(tokenBag.PdfFileOutputPath.FullName.Replace(".pdf", ".xml"));
         }
 
         private String FormatMailBody(String messageBody, Int64 currentFileSize)

@@ -43,7 +43,7 @@ namespace AlbeBex.EngineProcessor.Code.Meta
 
 		public override MetaGroup MetaDataGroup
 		{
-			get { return MetaGroup.PdfProcessing; }
+			get { return MetaGroup.PdfDelivery; }
 		}
 
 		/// <summary>

@@ -1,7 +1,9 @@
 // Stand-in for Zeta.EnterpriseLibrary (not served by NuGet): the Windows logon impersonation of
-// a domain user. There is no Windows logon service here, so Impersonate refuses with an exception
-// and nothing runs under another identity; Undo and Dispose have nothing to undo.
+// a domain user. There is no Windows logon service here, so nothing runs under another identity:
+// Impersonate logs that the work goes on under the current user; Undo and Dispose have nothing
+// to undo.
 using System;
+using Zeta.EnterpriseLibrary.Logging;
 
 namespace Zeta.EnterpriseLibrary.Tools
 {
@@ -9,8 +11,9 @@ namespace Zeta.EnterpriseLibrary.Tools
     {
         public void Impersonate(string userName, string domainName, string password)
         {
-            throw new PlatformNotSupportedException(string.Format(
-                "Cannot impersonate user '{0}' of domain '{1}': no Windows logon service on this machine.", userName, domainName));
+            LogCentral.Current.LogInfo(string.Format(
+                "No Windows logon service on this machine: not impersonating user '{0}' of domain '{1}', running as the current user '{2}'.",
+                userName, domainName, Environment.UserName));
         }
 
         public void Undo()
