@@ -615,6 +615,11 @@ namespace AlbeBex.EngineProcessor.Code.Helper
 
             Address.IsProcessed = true;
 
+            // The mail went out before: its attachments are read again from their start (Mono's
+            // SmtpClient leaves a sent stream at its end).
+            foreach (Attachment attachment in Mail.Attachments)
+                attachment.ContentStream.Position = 0;
+
             Tokens.ProcessorSettings.SendMailMessage(Mail);
         }
 
