@@ -1,8 +1,9 @@
 // Stand-in for DevExpress.XtraEditors.CheckEdit (DevExpress WinForms, not served): a check editor
 // on a WinForms CheckBox; Checked and EditValue are the box's check state, CheckedChanged is
-// raised when it changes.
+// raised when it changes; Properties.Caption is the box's text.
 using System;
 using System.Windows.Forms;
+using DevExpress.XtraEditors.Repository;
 
 namespace DevExpress.XtraEditors
 {
@@ -15,7 +16,10 @@ namespace DevExpress.XtraEditors
         {
             checkBox = (CheckBox)Editor;
             checkBox.CheckedChanged += (sender, e) => OnCheckedChanged(e);
+            Properties = new RepositoryItemCheckEdit(checkBox);
         }
+
+        public RepositoryItemCheckEdit Properties { get; private set; }
 
         public event EventHandler CheckedChanged;
 

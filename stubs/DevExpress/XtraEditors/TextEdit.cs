@@ -2,6 +2,7 @@
 // editor on a WinForms TextBox; Text and EditValue are the box's text.
 using System;
 using System.Windows.Forms;
+using DevExpress.XtraEditors.Repository;
 
 namespace DevExpress.XtraEditors
 {
@@ -19,7 +20,10 @@ namespace DevExpress.XtraEditors
         {
             this.textBox = textBox;
             textBox.TextChanged += (sender, e) => OnTextChanged(e);
+            Properties = new RepositoryItemTextEdit();
         }
+
+        public RepositoryItemTextEdit Properties { get; private set; }
 
         public override string Text
         {

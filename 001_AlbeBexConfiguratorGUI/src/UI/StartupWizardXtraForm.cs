@@ -1,0 +1,11 @@
+namespace AlbeBex.Configurator.GUI.UI
+{
+    using DevExpress.XtraEditors;
+
+    /// <summary>
+    /// The startup wizard. Still empty: its pages come with the startup wizard screen.
+    /// </summary>
+    public class StartupWizardXtraForm : XtraForm
+    {
+    }
+}

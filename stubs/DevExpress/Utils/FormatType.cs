@@ -1,0 +1,10 @@
+// Stand-in for DevExpress.Utils.FormatType (DevExpress WinForms, not served): how a grid column
+// formats its values.
+namespace DevExpress.Utils
+{
+    public enum FormatType
+    {
+        None,
+        DateTime
+    }
+}

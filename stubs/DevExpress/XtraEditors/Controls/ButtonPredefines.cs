@@ -1,0 +1,10 @@
+// Stand-in for DevExpress.XtraEditors.Controls.ButtonPredefines (DevExpress WinForms, not served):
+// the kind of an editor button (an ellipsis button, a drop-down arrow).
+namespace DevExpress.XtraEditors.Controls
+{
+    public enum ButtonPredefines
+    {
+        Ellipsis,
+        Combo
+    }
+}

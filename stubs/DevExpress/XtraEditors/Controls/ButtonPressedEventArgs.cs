@@ -1,0 +1,16 @@
+// Stand-in for DevExpress.XtraEditors.Controls.ButtonPressedEventArgs (DevExpress WinForms, not
+// served): the editor button that was clicked.
+using System;
+
+namespace DevExpress.XtraEditors.Controls
+{
+    public class ButtonPressedEventArgs : EventArgs
+    {
+        public ButtonPressedEventArgs(EditorButton button)
+        {
+            Button = button;
+        }
+
+        public EditorButton Button { get; private set; }
+    }
+}

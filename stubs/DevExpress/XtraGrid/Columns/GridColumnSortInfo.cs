@@ -1,0 +1,19 @@
+// Stand-in for DevExpress.XtraGrid.Columns.GridColumnSortInfo (DevExpress WinForms, not served): a
+// column the view sorts its rows by, and the order.
+using DevExpress.Data;
+
+namespace DevExpress.XtraGrid.Columns
+{
+    public class GridColumnSortInfo
+    {
+        public GridColumnSortInfo(GridColumn column, ColumnSortOrder sortOrder)
+        {
+            Column = column;
+            SortOrder = sortOrder;
+        }
+
+        public GridColumn Column { get; private set; }
+
+        public ColumnSortOrder SortOrder { get; private set; }
+    }
+}

@@ -1,0 +1,6 @@
+// Stand-in for DevExpress.XtraGrid.Views.Base.RowObjectEventHandler (DevExpress WinForms, not
+// served).
+namespace DevExpress.XtraGrid.Views.Base
+{
+    public delegate void RowObjectEventHandler(object sender, RowObjectEventArgs e);
+}

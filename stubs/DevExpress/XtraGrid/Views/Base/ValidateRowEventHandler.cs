@@ -1,0 +1,6 @@
+// Stand-in for DevExpress.XtraGrid.Views.Base.ValidateRowEventHandler (DevExpress WinForms, not
+// served).
+namespace DevExpress.XtraGrid.Views.Base
+{
+    public delegate void ValidateRowEventHandler(object sender, ValidateRowEventArgs e);
+}
