@@ -37,6 +37,7 @@ namespace DevExpress.XtraGrid.Views.Grid
         private object dataSource;
         private bool columnsMade;
         private bool loading;
+        private bool reloadPending;
         private DataGridViewRow pendingRow;
 
         /// <summary>The cell the user last moved to; filling the rows again returns there.</summary>
@@ -159,7 +160,6 @@ namespace DevExpress.XtraGrid.Views.Grid
             grid.CellBeginEdit += grid_CellBeginEdit;
             grid.CellValidating += grid_CellValidating;
             grid.CellValueChanged += grid_CellValueChanged;
-            grid.CurrentCellDirtyStateChanged += grid_CurrentCellDirtyStateChanged;
             grid.CurrentCellChanged += grid_CurrentCellChanged;
             grid.CellContentClick += grid_CellContentClick;
             grid.EditingControlShowing += grid_EditingControlShowing;
@@ -187,8 +187,8 @@ namespace DevExpress.XtraGrid.Views.Grid
         /// <summary>Makes the DataGridView's columns, once the data source tells the rows' properties.</summary>
         private void MakeColumns()
         {
-            var properties = ListBindingHelper.GetListItemProperties(dataSource);
-            if (columnsMade || properties.Count == 0)
+            var properties = columnsMade ? null : ListBindingHelper.GetListItemProperties(dataSource);
+            if (properties == null || properties.Count == 0)
                 return;
             columnsMade = true;
             if (Columns.Count == 0 && OptionsBehavior.AutoPopulateColumns)
@@ -235,7 +235,7 @@ namespace DevExpress.XtraGrid.Views.Grid
                     {
                         comboBoxColumn.Items.Clear();
                         comboBoxColumn.Items.AddRange(LookupEntries(lookup).Select(entry => (object)entry.Value).Distinct().ToArray());
-                        Reload();
+                        list_ListChanged(sender, e);
                     };
                 }
                 return comboBoxColumn;
@@ -264,12 +264,29 @@ namespace DevExpress.XtraGrid.Views.Grid
             }
         }
 
-        /// <summary>Fills the rows again from the data source; the current cell stays where it was.</summary>
+        /// <summary>
+        /// Fills the rows again from the data source; the current cell stays where it was. Rows that
+        /// show the same values as before only take the data source's new objects.
+        /// </summary>
         private void Reload()
         {
+            // A disposed grid's view may still hear of its data source.
+            if (grid.IsDisposed)
+                return;
             MakeColumns();
             if (!columnsMade)
                 return;
+            var items = SortedItems().ToList();
+            var valueColumns = grid.Columns.Cast<DataGridViewColumn>().Where(c => c.Tag is GridColumn && !(c is DataGridViewButtonColumn)).ToList();
+            var values = items.Select(item => valueColumns.Select(c => CellValue((GridColumn)c.Tag, item)).ToArray()).ToList();
+            int rowCount = items.Count + (ShowsNewItemRow ? 1 : 0);
+            if (changedRows.Count == 0 && grid.Rows.Count == rowCount && (rowCount == items.Count || grid.Rows[items.Count].Tag == null)
+                && Enumerable.Range(0, items.Count).All(i => valueColumns.Select(c => grid.Rows[i].Cells[c.Index].Value).SequenceEqual(values[i])))
+            {
+                for (int i = 0; i < items.Count; i++)
+                    grid.Rows[i].Tag = items[i];
+                return;
+            }
             loading = true;
             try
             {
@@ -279,14 +296,18 @@ namespace DevExpress.XtraGrid.Views.Grid
                 grid.Rows.Clear();
                 changedRows.Clear();
                 pendingRow = null;
-                foreach (var item in SortedItems())
+                // Rows are added all at once: Mono adds them one by one in quadratic time.
+                var rows = new DataGridViewRow[rowCount];
+                for (int i = 0; i < rowCount; i++)
                 {
-                    var row = grid.Rows[grid.Rows.Add()];
-                    row.Tag = item;
-                    ShowValues(row);
+                    rows[i] = new DataGridViewRow { Tag = i < items.Count ? items[i] : null };
+                    rows[i].CreateCells(grid);
+                    for (int j = 0; i < items.Count && j < valueColumns.Count; j++)
+                        rows[i].Cells[valueColumns[j].Index].Value = values[i][j];
                 }
-                if (ShowsNewItemRow)
-                    grid.Rows[grid.Rows.Add()].HeaderCell.Value = "*";
+                if (rowCount > items.Count)
+                    rows[items.Count].HeaderCell.Value = "*";
+                grid.Rows.AddRange(rows);
                 if (address.Y >= 0 && grid.Rows.Count > 0)
                     grid.CurrentCell = grid.Rows[Math.Min(address.Y, grid.Rows.Count - 1)].Cells[Math.Max(address.X, 0)];
             }
@@ -316,15 +337,16 @@ namespace DevExpress.XtraGrid.Views.Grid
         {
             foreach (DataGridViewColumn gridColumn in grid.Columns)
             {
-                var column = gridColumn.Tag as GridColumn;
-                if (column != null && column.Property != null && !(gridColumn is DataGridViewButtonColumn))
-                    row.Cells[gridColumn.Index].Value = CellValue(column, row.Tag);
+                if (gridColumn.Tag is GridColumn && !(gridColumn is DataGridViewButtonColumn))
+                    row.Cells[gridColumn.Index].Value = CellValue((GridColumn)gridColumn.Tag, row.Tag);
             }
         }
 
         /// <summary>What a cell of the column shows for the item: the property's value, or a lookup's text for it.</summary>
         private static object CellValue(GridColumn column, object item)
         {
+            if (column.Property == null)
+                return null;
             var value = column.Property.GetValue(item);
             var lookup = column.ColumnEdit as RepositoryItemGridLookUpEdit;
             if (lookup != null)
@@ -386,9 +408,9 @@ namespace DevExpress.XtraGrid.Views.Grid
         /// </summary>
         private bool LeaveRow(int rowIndex, bool moving)
         {
-            var row = grid.Rows[rowIndex];
-            if (loading || !changedRows.Contains(row))
+            if (loading || rowIndex >= grid.Rows.Count || !changedRows.Contains(grid.Rows[rowIndex]))
                 return true;
+            var row = grid.Rows[rowIndex];
             row.ErrorText = string.Empty;
             foreach (DataGridViewCell cell in row.Cells)
                 cell.ErrorText = string.Empty;
@@ -442,10 +464,25 @@ namespace DevExpress.XtraGrid.Views.Grid
 
         #region DataGridView events
 
+        /// <summary>
+        /// The rows are filled again once the data source's changes are over (a view model's
+        /// refresh detaches and attaches its list), or at once while the grid has no window yet.
+        /// </summary>
         private void list_ListChanged(object sender, ListChangedEventArgs e)
         {
-            if (!loading)
+            if (loading || reloadPending)
+                return;
+            if (!grid.IsHandleCreated)
+            {
                 Reload();
+                return;
+            }
+            reloadPending = true;
+            grid.BeginInvoke(new MethodInvoker(() =>
+            {
+                reloadPending = false;
+                Reload();
+            }));
         }
 
         private void grid_CellBeginEdit(object sender, DataGridViewCellCancelEventArgs e)
@@ -504,13 +541,6 @@ namespace DevExpress.XtraGrid.Views.Grid
                 return;
             column.Property.SetValue(item, ParseValue(column, value));
             changedRows.Add(row);
-        }
-
-        /// <summary>A check box commits its value when it is clicked.</summary>
-        private void grid_CurrentCellDirtyStateChanged(object sender, EventArgs e)
-        {
-            if (grid.IsCurrentCellDirty && grid.CurrentCell is DataGridViewCheckBoxCell)
-                grid.CommitEdit(DataGridViewDataErrorContexts.Commit);
         }
 
         /// <summary>The data source's current item follows the focused row.</summary>
