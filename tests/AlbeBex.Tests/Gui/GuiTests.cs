@@ -140,7 +140,8 @@ namespace AlbeBex.Tests.Gui
 
             MoveTo(grid, 0);
             Press(grid, Keys.Delete);
-            Assert.Equal(new object[] { "bob" }, new[] { db.Value("SELECT UserID FROM Users") });
+            Assert.Equal(0L, db.Value("SELECT COUNT(*) FROM Users WHERE UserID = ?", "ann"));
+            Assert.Equal(1L, db.Value("SELECT COUNT(*) FROM Users"));
             Assert.Equal("0 of 1 licenses in use", licence.Text);
         }
 
