@@ -25,5 +25,13 @@ namespace DevExpress.XtraEditors
         {
             get { return new Size(100, 20); }
         }
+
+        protected override void OnCreateControl()
+        {
+            base.OnCreateControl();
+            // Mono keeps a docked multi-line TextBox at one line's height until it is laid out
+            // again once created.
+            PerformLayout();
+        }
     }
 }

@@ -19,7 +19,7 @@ namespace AlbeBex.Tests.Gui
     /// database, driven through their grids and buttons as a user drives them. The modal windows
     /// they open are answered from a timer that ticks inside their message loop.
     /// </summary>
-    public sealed class GuiTests : IDisposable
+    public sealed partial class GuiTests : IDisposable
     {
         private readonly ConfiguratorDatabase db = new ConfiguratorDatabase();
         private readonly Form host = new Form { ClientSize = new Size(900, 450) };
