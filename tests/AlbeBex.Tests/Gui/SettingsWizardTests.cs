@@ -72,6 +72,7 @@ namespace AlbeBex.Tests.Gui
             Assert.Equal(new[] { "mail.gmx.net", "587", "x@gmx.de" }, new[] { 4, 25000, 25001 }.Select(id => Editor(screen, id).Text));
             Assert.True(((CheckEdit)Editor(screen, 25003)).Checked);
             Assert.Equal(string.Empty, message(4));
+            Assert.Equal("Please enter a value", message(25002));
             Assert.Equal("'Sender e-mail address' saved.", Find<Label>(screen, "savedLabelControl").Text);
             Enter(screen, 6, "y@web.de");
             Assert.Equal("mail.gmx.net", Editor(screen, 4).Text);

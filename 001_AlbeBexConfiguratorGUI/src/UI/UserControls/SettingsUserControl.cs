@@ -9,6 +9,8 @@ namespace AlbeBex.Configurator.GUI.UI.UserControls
 
     using DevExpress.XtraEditors;
     using DevExpress.XtraEditors.Controls;
+    using Microsoft.Practices.EnterpriseLibrary.Validation;
+    using AlbeBex.Configurator.BLL.Validation;
     using AlbeBex.Configurator.BLL.ViewModel;
     using AlbeBex.Configurator.DAL.EntityInterfaces;
     using AlbeBex.Configurator.GUI.Properties;
@@ -203,6 +205,14 @@ namespace AlbeBex.Configurator.GUI.UI.UserControls
             AddSetting(settingId, caption, buttonEdit);
         }
 
+        /// <summary>
+        /// The messages of the results that name the setting.
+        /// </summary>
+        private static string Messages(IEnumerable<ValidationResult> results, int settingId)
+        {
+            return string.Join(" ", results.Where(res => ((ISetting)res.Target).ID == settingId).Select(res => res.Message));
+        }
+
         private void AddRow(string caption, Control control)
         {
             Controls.Add(new LabelControl { Text = caption, Location = new Point(74, top + 3) });
@@ -222,7 +232,7 @@ namespace AlbeBex.Configurator.GUI.UI.UserControls
         {
             foreach (KeyValuePair<int, LabelControl> messageLabel in messageLabels)
             {
-                messageLabel.Value.Text = string.Join(" ", args.Results.Where(res => ((ISetting)res.Target).ID == messageLabel.Key).Select(res => res.Message));
+                messageLabel.Value.Text = Messages(args.Results, messageLabel.Key);
             }
 
             // Without any message all settings were saved at once.
@@ -230,15 +240,16 @@ namespace AlbeBex.Configurator.GUI.UI.UserControls
         }
 
         /// <summary>
-        /// A value the view model puts into an editor the user is not in (the mail provider's
-        /// server) drops the message of the value it replaces.
+        /// A value the view model puts into an editor the user is not in (the stored one, the mail
+        /// provider's server) shows its own messages.
         /// </summary>
         private void settingEditor_TextChanged(object sender, EventArgs e)
         {
             Control con = (Control)sender;
             if (!con.ContainsFocus)
             {
-                messageLabels[Convert.ToInt32(con.Tag)].Text = string.Empty;
+                int settingId = Convert.ToInt32(con.Tag);
+                messageLabels[settingId].Text = Messages(SettingsValidator.Validate(settingViewModel.Repository[settingId]), settingId);
             }
         }
 
