@@ -95,6 +95,7 @@ namespace AlbeBex.Tests.Gui
         public void MainWindowStartsOnUsersAndSwitchesPanels()
         {
             db.SetSetting(26000, "0");
+            db.Execute("INSERT INTO Users (UserID, Active, DefaultDeliveryTypeID) VALUES (?, ?, ?)", "ann", true, 3);
             using (var form = new MainRibbonForm())
             {
                 form.Show();
@@ -103,6 +104,8 @@ namespace AlbeBex.Tests.Gui
                 Assert.DoesNotContain("$$", db.Setting(10));
                 var panel = Find<Panel>(form, "mainPanelControl");
                 Assert.IsType<UserListViewUserControl>(panel.Controls[0]);
+                // The lookup's rows come after the grid's: the delivery type still shows by name.
+                Assert.Equal("both", Cell(Grid(panel.Controls[0]), 0, "Default Delivery Type").Value);
                 All(form).OfType<ToolStrip>().SelectMany(s => s.Items.Cast<ToolStripItem>()).First(i => i.Text == "Printers").PerformClick();
                 Assert.IsType<PrinterListViewUserControl>(panel.Controls[0]);
             }

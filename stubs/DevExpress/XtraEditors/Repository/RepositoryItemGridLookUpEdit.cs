@@ -13,7 +13,22 @@ namespace DevExpress.XtraEditors.Repository
 
         public event EventHandler Popup;
 
-        public object DataSource { get; set; }
+        private object dataSource;
+
+        /// <summary>Raised when DataSource is set, so a grid column showing the lookup fills again.</summary>
+        internal event EventHandler DataSourceChanged;
+
+        public object DataSource
+        {
+            get { return dataSource; }
+            set
+            {
+                dataSource = value;
+                var handler = DataSourceChanged;
+                if (handler != null)
+                    handler(this, EventArgs.Empty);
+            }
+        }
 
         public string DisplayMember { get; set; }
 

@@ -228,6 +228,7 @@ namespace DevExpress.XtraGrid.Views.Grid
             {
                 var comboBoxColumn = new DataGridViewComboBoxColumn { DisplayStyle = DataGridViewComboBoxDisplayStyle.DropDownButton };
                 comboBoxColumn.Items.AddRange(LookupEntries(lookup).Select(entry => (object)entry.Value).Distinct().ToArray());
+                lookup.DataSourceChanged += (sender, e) => list_ListChanged(sender, new ListChangedEventArgs(ListChangedType.Reset, -1));
                 var lookupList = lookup.DataSource as IBindingList;
                 if (lookupList != null)
                 {
@@ -276,6 +277,9 @@ namespace DevExpress.XtraGrid.Views.Grid
             MakeColumns();
             if (!columnsMade)
                 return;
+            // A lookup's rows may be given after its column was made.
+            foreach (var comboBoxColumn in grid.Columns.OfType<DataGridViewComboBoxColumn>().Where(c => c.Items.Count == 0 && c.Tag is GridColumn))
+                comboBoxColumn.Items.AddRange(LookupEntries((RepositoryItemGridLookUpEdit)((GridColumn)comboBoxColumn.Tag).ColumnEdit).Select(entry => (object)entry.Value).Distinct().ToArray());
             var items = SortedItems().ToList();
             var valueColumns = grid.Columns.Cast<DataGridViewColumn>().Where(c => c.Tag is GridColumn && !(c is DataGridViewButtonColumn)).ToList();
             var values = items.Select(item => valueColumns.Select(c => CellValue((GridColumn)c.Tag, item)).ToArray()).ToList();
