@@ -27,15 +27,30 @@ namespace AlbeBex.Tests.Configurator
             Environment.SetEnvironmentVariable("ALBEBEX_PRINTER_QUEUES", queues.Path);
         }
 
-        public string Queue(string printerName) => Path.Combine(queues.Path, printerName);
+        public string Queue(string printerName)
+        {
+            return Path.Combine(queues.Path, printerName);
+        }
 
-        public int Execute(string sql, params object[] values) => Run(sql, values, command => command.ExecuteNonQuery());
+        public int Execute(string sql, params object[] values)
+        {
+            return Run(sql, values, command => command.ExecuteNonQuery());
+        }
 
-        public object Value(string sql, params object[] values) => Run(sql, values, command => command.ExecuteScalar());
+        public object Value(string sql, params object[] values)
+        {
+            return Run(sql, values, command => command.ExecuteScalar());
+        }
 
-        public string Setting(int id) => Value("SELECT SettingsValue FROM Settings WHERE ID = ?", id) as string;
+        public string Setting(int id)
+        {
+            return Value("SELECT SettingsValue FROM Settings WHERE ID = ?", id) as string;
+        }
 
-        public void SetSetting(int id, string value) => Execute("UPDATE Settings SET SettingsValue = ? WHERE ID = ?", value, id);
+        public void SetSetting(int id, string value)
+        {
+            Execute("UPDATE Settings SET SettingsValue = ? WHERE ID = ?", value, id);
+        }
 
         private static T Run<T>(string sql, object[] values, Func<DbCommand, T> run)
         {

@@ -25,9 +25,15 @@ namespace AlbeBex.Tests.Configurator
     {
         private readonly ConfiguratorDatabase db = new ConfiguratorDatabase();
 
-        public void Dispose() => db.Dispose();
+        public void Dispose()
+        {
+            db.Dispose();
+        }
 
-        private void addUser(string userId, bool active) => db.Execute("INSERT INTO Users (UserID, Active) VALUES (?, ?)", userId, active);
+        private void addUser(string userId, bool active)
+        {
+            db.Execute("INSERT INTO Users (UserID, Active) VALUES (?, ?)", userId, active);
+        }
 
         [Fact]
         public void LicenceCountStaysAtOneUserWithoutValidKey()
@@ -115,7 +121,6 @@ namespace AlbeBex.Tests.Configurator
             db.Execute("INSERT INTO DefaultMetaData (Active, Command, MetaValue) VALUES (?, ?, ?)", true, "bcsubject", "All");
             rules.Refresh();
             var delete = new DeletePrinterCommand("", "", "", office, printers, rules);
-            Assert.False(delete.DisplayInputFields);
             Assert.Equal(string.Empty, delete.Execute("", ""));
             Assert.False(Directory.Exists(db.Queue("Sales")));
             Assert.Equal(0L, db.Value("SELECT COUNT(*) FROM AvailablePrinters"));

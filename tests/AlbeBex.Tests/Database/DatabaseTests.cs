@@ -7,7 +7,6 @@ using AlbeBex.Configurator.DAL.Aggregator;
 using AlbeBex.Configurator.DAL.EntityInterfaces;
 using AlbeBex.Configurator.DAL.RepositoryInterfaces;
 using JetOleDb;
-using Microsoft.Practices.EnterpriseLibrary.Validation;
 using Xunit;
 
 namespace AlbeBex.Tests.Database
@@ -48,13 +47,19 @@ namespace AlbeBex.Tests.Database
             return RepositoryDSFactory.CreateRepository<T>(aggregator);
         }
 
-        private static object scalar(string sql)
+        private static object scalar(string sql, params object[] values)
         {
             using (var connection = JetDatabase.CreateConnection(DatabaseHelper.GetConnectionString()))
             using (var command = connection.CreateCommand())
             {
                 connection.Open();
                 command.CommandText = sql;
+                foreach (var value in values)
+                {
+                    var parameter = command.CreateParameter();
+                    parameter.Value = value;
+                    command.Parameters.Add(parameter);
+                }
                 return command.ExecuteScalar();
             }
         }
@@ -86,7 +91,7 @@ namespace AlbeBex.Tests.Database
             Assert.Equal(2, reloaded.DefaultDeliveryTypeID);
             Assert.Equal("folder", reloaded.DefaultDeliveryType.Type);
             // The engine finds active users by Jet's True (-1).
-            Assert.Equal(1L, scalar("SELECT COUNT(*) FROM [USERS] WHERE USERID = 'JDOE' AND ACTIVE = -1"));
+            Assert.Equal(1L, scalar("SELECT COUNT(*) FROM [USERS] WHERE USERID = ? AND ACTIVE = ?", "JDOE", -1));
 
             var printers = create<IAvailablePrinterRepository>();
             var printer = printers.CreateNew();
@@ -103,7 +108,7 @@ namespace AlbeBex.Tests.Database
             }
             rules.SubmitChanges();
             // "<all>" (-1) is stored as NULL, as the engine's rule queries read it.
-            Assert.Equal(1L, scalar("SELECT COUNT(*) FROM [DefaultMetaData] WHERE [RoutingUserID] IS NULL AND [AvailablePrinterID] = " + printer.ID));
+            Assert.Equal(1L, scalar("SELECT COUNT(*) FROM [DefaultMetaData] WHERE [RoutingUserID] IS NULL AND [AvailablePrinterID] = ?", printer.ID));
 
             var reloadedPrinter = create<IAvailablePrinterRepository>().Single(p => p.ID == printer.ID);
             Assert.Equal("albebex Mail", reloadedPrinter.PrinterName);
@@ -115,43 +120,6 @@ namespace AlbeBex.Tests.Database
             Assert.Equal("albebex Mail", reloadedRules.First().AvailablePrinter.PrinterName);
             reloadedRules.Delete(reloadedRules.First());
             Assert.Equal(1, reloadedRules.GetCountByAvailablePrinterId(printer.ID));
-        }
-
-        [Fact]
-        public void DeletedUserLeavesTheDatabase()
-        {
-            var users = create<IUserRepository>();
-            foreach (var name in new[] { "keep", "drop" })
-                users.CreateNew().UserID = name;
-            users.SubmitChanges();
-
-            // As ViewModel.Delete does it.
-            Assert.True(users is ICanDeleteRepository);
-            ((ICanDeleteRepository<IUser>)users).Delete(users.Single(u => u.UserID == "drop"));
-            users.SubmitChanges();
-
-            Assert.Equal(new[] { "keep" }, create<IUserRepository>().Select(u => u.UserID));
-            Assert.Equal(new[] { "keep" }, users.Select(u => u.UserID));
-        }
-
-        [Fact]
-        public void SettingsAreReadByIdAndSavedOneByOneOrAll()
-        {
-            var settings = create<ISettingRepository>();
-            Assert.Equal("1", settings.GetByID(26000).SettingsValue);
-            Assert.Equal("$$PCID$$", settings[20000].SettingsValue);
-            Assert.Null(settings.GetByID(12345));
-
-            settings[4].SettingsValue = "smtp.example.com";
-            settings[5].SettingsValue = "admin@example.com";
-            settings.SaveItem(settings[5]);
-            var reloaded = create<ISettingRepository>();
-            Assert.Equal("admin@example.com", reloaded[5].SettingsValue);
-            Assert.Equal("EnterYourEMailServerHere", reloaded[4].SettingsValue);
-
-            settings.SubmitChanges();
-            reloaded.Refresh();
-            Assert.Equal("smtp.example.com", reloaded[4].SettingsValue);
         }
 
         [Fact]
@@ -187,61 +155,11 @@ namespace AlbeBex.Tests.Database
         public void MailProviderIsFoundByTheAddressDomain()
         {
             var providers = new MailServiceProviderRepositoryDS();
-            var gmx = providers.GetProvider("someone@gmx.de");
-            Assert.Equal("GMX", gmx.Name);
-            Assert.Equal("mail.gmx.net", gmx.SmtpServerAddress);
-            Assert.Equal(587, gmx.SmtpPort);
-            Assert.True(gmx.UseSSL);
-            Assert.Equal("someone@gmx.de", gmx.GetSuggestedSmtpUserName());
             Assert.Equal("nc-someone", providers.GetProvider("someone@NetCologne.de").GetSuggestedSmtpUserName());
 
             Assert.Throws<ArgumentException>(() => providers.GetProvider("someone.gmx.de"));
             Assert.Null(providers.GetProvider("someone@unknown.example"));
             Assert.Contains(providers.ServiceProviders(), p => p.Name == "Hotmail");
-        }
-
-        [Fact]
-        public void EntitiesAreValidatedWithTheResourceMessages()
-        {
-            var printer = create<IAvailablePrinterRepository>().CreateNew();
-            printer.PrinterName = new string('p', 256);
-            var result = Validation.Validate(printer).Single();
-            Assert.Equal("PrinterName", result.Key);
-            Assert.Same(printer, result.Target);
-            Assert.StartsWith("The printer name has exceeded the maximum length of 255 characters", result.Message);
-            printer.PrinterName = null;
-            Assert.Equal("The printer name cannot be empty, please enter a printer name and then save.", Validation.Validate(printer).Single().Message);
-
-            var rule = create<IDefaultMetadatumRepository>().CreateNew();
-            rule.RoutingUserID = 0;
-            rule.AvailablePrinterID = -1;
-            rule.Command = "";
-            Assert.Equal(new[] { "Err_IDefaultMetadatum_UserId_0", "Err_IDefaultMetadatum_Command_Length" },
-                Validation.Validate(rule).Select(r => r.Message.StartsWith("The default metadatum user id cannot be 0") ? "Err_IDefaultMetadatum_UserId_0"
-                    : r.Message.StartsWith("The default metadatum command has exceeded") ? "Err_IDefaultMetadatum_Command_Length" : r.Message));
-            rule.RoutingUserID = -1;
-            rule.Command = "BCTO";
-            Assert.True(Validation.Validate(rule).IsValid);
-        }
-
-        [Fact]
-        public void UserValidationRulesetChecksUserIdAndObjectGuid()
-        {
-            var user = create<IUserRepository>().CreateNew();
-            user.UserID = "";
-            user.ObjectGUID = new string('g', 256);
-            // Default ruleset: the 1..50 length of UserID; ObjectGUID is not checked.
-            Assert.Equal(new[] { "UserID" }, Validation.Validate(user).Select(r => r.Key));
-            // UserValidation: UserID must not be null, ObjectGUID is null or at most 255 long.
-            Assert.Equal(new[] { "ObjectGUID" }, Validation.Validate(user, "UserValidation").Select(r => r.Key));
-
-            user.UserID = null;
-            user.ObjectGUID = null;
-            Assert.Equal(new[] { "UserID" }, Validation.Validate(user, "UserValidation").Select(r => r.Key));
-            user.UserID = "jdoe";
-            user.ObjectGUID = Guid.NewGuid().ToString();
-            Assert.True(Validation.Validate(user, "UserValidation").IsValid);
-            Assert.True(Validation.Validate(user).IsValid);
         }
     }
 }

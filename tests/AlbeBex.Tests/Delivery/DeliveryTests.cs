@@ -52,7 +52,7 @@ namespace AlbeBex.Tests.Delivery
                 routed(engine, 2);
                 engine.Run(engine.Job("ann", "Folder user", "bctomail:bob@example.com:bcend"));
                 engine.Run(engine.Job("ann", "Copy", "bctomail:bob@example.com:bcend", "bccopyme:1:bcend", "bcnosubject:1:bcend", "bcnobody:1:bcend"));
-                engine.Execute("UPDATE Settings SET SettingsValue = '1' WHERE ID = 19");
+                engine.Execute("UPDATE Settings SET SettingsValue = ? WHERE ID = ?", "1", 19);
                 engine.Run(engine.Job("ann", "Success", "bctomail:bob@example.com:bcend"));
 
                 var mails = server.Mails;
@@ -96,7 +96,7 @@ namespace AlbeBex.Tests.Delivery
 
                 engine.Run(engine.Job("ann", "Offer", "bctemplate:Head.pdf:bcend", "bcdestfile:setting1:bcend"));
                 engine.Run(engine.Job("ann", "Offer", "bctemplate:Head.pdf:bcend", "bctemplatebackground:0:bcend", "bcdestfile:token0:bcend"));
-                engine.Execute("UPDATE Settings SET SettingsValue = '0' WHERE ID = 505");
+                engine.Execute("UPDATE Settings SET SettingsValue = ? WHERE ID = ?", "0", 505);
                 engine.Run(engine.Job("ann", "Offer", "bctemplate:Head.pdf:bcend", "bcdestfile:setting0:bcend"));
                 engine.Run(engine.Job("ann", "Offer", "bctemplate:Head.pdf:bcend", "bctemplatebackground:1:bcend", "bcdestfile:token1:bcend"));
 
@@ -183,10 +183,10 @@ namespace AlbeBex.Tests.Delivery
             {
                 var destination = Path.Combine(folder(engine), "destination");
                 Directory.CreateDirectory(destination);
-                engine.Execute("UPDATE Users SET DefaultDeliveryTypeID = 2 WHERE UserID = 'ann'");
+                engine.Execute("UPDATE Users SET DefaultDeliveryTypeID = ? WHERE UserID = ?", 2, "ann");
                 engine.Run(engine.Job("ann", "First", $"bcdestpath:{destination}:bcend", "bcdestfile:[guid]:bcend"));
                 Assert.Single(engine.Pdfs("ann"));
-                engine.Execute("UPDATE Settings SET SettingsValue = '1' WHERE ID = 600");
+                engine.Execute("UPDATE Settings SET SettingsValue = ? WHERE ID = ?", "1", 600);
                 engine.Run(engine.Job("ann", "Second", $"bcdestpath:{destination}:bcend"));
 
                 Assert.Equal(new[] { "First", "Second" }, Directory.GetFiles(destination, "*.pdf").Select(f => text(File.ReadAllBytes(f))).Select(t => t.Substring(0, t.IndexOf("bcdestpath"))).OrderBy(t => t));
@@ -222,7 +222,7 @@ namespace AlbeBex.Tests.Delivery
                 Assert.Contains("Processing started.", log.Message.TextBody);
                 Assert.Single(log.AttachmentNames);
 
-                engine.Execute("UPDATE Settings SET SettingsValue = '0' WHERE ID = 30");
+                engine.Execute("UPDATE Settings SET SettingsValue = ? WHERE ID = ?", "0", 30);
                 engine.Run(engine.Job("ann", "Too big", "bctomail:bob@example.com:bcend"));
                 Assert.Equal(new[] { "admin@example.com", "ann@example.com" }, server.Mails.Where(m => m.Message.Subject == "albebex: file size too big").Select(m => m.Recipients.Single()));
                 Assert.DoesNotContain(server.Mails, m => m.Recipients.Contains("bob@example.com"));
@@ -242,10 +242,15 @@ namespace AlbeBex.Tests.Delivery
             }
         }
 
-        private static void routed(EngineJob engine, int deliveryType) =>
-            engine.Execute("UPDATE Users SET EMail = 'ann@example.com', DefaultDeliveryTypeID = ? WHERE UserID = 'ann'", deliveryType);
+        private static void routed(EngineJob engine, int deliveryType)
+        {
+            engine.Execute("UPDATE Users SET EMail = ?, DefaultDeliveryTypeID = ? WHERE UserID = ?", "ann@example.com", deliveryType, "ann");
+        }
 
-        private static string folder(EngineJob engine) => Path.GetDirectoryName(engine.DatabasePath);
+        private static string folder(EngineJob engine)
+        {
+            return Path.GetDirectoryName(engine.DatabasePath);
+        }
 
         private static string text(byte[] pdf, string password = null)
         {
@@ -284,9 +289,15 @@ namespace AlbeBex.Tests.Delivery
                 Assert.Contains(printerName, PrinterSettings.InstalledPrinters.Cast<string>());
             }
 
-            public string[] Files => Directory.GetFiles(_folder, "*.pdf");
+            public string[] Files
+            {
+                get { return Directory.GetFiles(_folder, "*.pdf"); }
+            }
 
-            public void Dispose() => Environment.SetEnvironmentVariable("ALBEBEX_PRINTER_QUEUES", null);
+            public void Dispose()
+            {
+                Environment.SetEnvironmentVariable("ALBEBEX_PRINTER_QUEUES", null);
+            }
         }
     }
 }

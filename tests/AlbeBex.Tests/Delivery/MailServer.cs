@@ -37,7 +37,10 @@ namespace AlbeBex.Tests.Delivery
         }
 
         /// <summary>The one mail whose envelope holds the address.</summary>
-        public Mail To(string address) => Mails.Single(m => m.Recipients.Contains(address));
+        public Mail To(string address)
+        {
+            return Mails.Single(m => m.Recipients.Contains(address));
+        }
 
         private void serve()
         {
@@ -76,7 +79,10 @@ namespace AlbeBex.Tests.Delivery
             catch (ObjectDisposedException) { }
         }
 
-        public void Dispose() => _listener.Stop();
+        public void Dispose()
+        {
+            _listener.Stop();
+        }
     }
 
     public sealed class Mail
@@ -90,7 +96,10 @@ namespace AlbeBex.Tests.Delivery
         public List<string> Recipients { get; }
         public MimeMessage Message { get; }
 
-        public string[] AttachmentNames => Message.Attachments.OfType<MimePart>().Select(a => a.FileName).ToArray();
+        public string[] AttachmentNames
+        {
+            get { return Message.Attachments.OfType<MimePart>().Select(a => a.FileName).ToArray(); }
+        }
 
         public byte[] Attachment(string fileName)
         {

@@ -31,10 +31,15 @@ namespace AlbeBex.Tests.Engine
 
         public string DatabasePath { get; }
 
-        public string UserFolder(string user) => Path.Combine(_folder.File("Default"), user);
+        public string UserFolder(string user)
+        {
+            return Path.Combine(_folder.File("Default"), user);
+        }
 
-        public string[] Pdfs(string user) =>
-            Directory.Exists(UserFolder(user)) ? Directory.GetFiles(UserFolder(user), "*.pdf").Select(Path.GetFileName).ToArray() : new string[0];
+        public string[] Pdfs(string user)
+        {
+            return Directory.Exists(UserFolder(user)) ? Directory.GetFiles(UserFolder(user), "*.pdf").Select(Path.GetFileName).ToArray() : new string[0];
+        }
 
         /// <summary>The text of a PDF in the user's folder, read by the engine's own reader.</summary>
         public string PdfText(string user, string pdfName)
@@ -66,25 +71,15 @@ namespace AlbeBex.Tests.Engine
         public int Execute(string sql, params object[] values)
         {
             using (var connection = open())
-            using (var command = connection.CreateCommand())
-            {
-                command.CommandText = sql;
-                foreach (var value in values)
-                {
-                    var parameter = command.CreateParameter();
-                    parameter.Value = value;
-                    command.Parameters.Add(parameter);
-                }
+            using (var command = create(connection, sql, values))
                 return command.ExecuteNonQuery();
-            }
         }
 
-        public List<object[]> Rows(string sql)
+        public List<object[]> Rows(string sql, params object[] values)
         {
             using (var connection = open())
-            using (var command = connection.CreateCommand())
+            using (var command = create(connection, sql, values))
             {
-                command.CommandText = sql;
                 var rows = new List<object[]>();
                 using (var reader = command.ExecuteReader())
                 {
@@ -99,6 +94,19 @@ namespace AlbeBex.Tests.Engine
             }
         }
 
+        private static DbCommand create(DbConnection connection, string sql, object[] values)
+        {
+            var command = connection.CreateCommand();
+            command.CommandText = sql;
+            foreach (var value in values)
+            {
+                var parameter = command.CreateParameter();
+                parameter.Value = value;
+                command.Parameters.Add(parameter);
+            }
+            return command;
+        }
+
         private DbConnection open()
         {
             var connection = JetDatabase.CreateConnection($"Provider=Microsoft.Jet.OLEDB.4.0; Data Source={DatabasePath}; Persist Security Info=False;");
@@ -106,6 +114,9 @@ namespace AlbeBex.Tests.Engine
             return connection;
         }
 
-        public void Dispose() => _folder.Dispose();
+        public void Dispose()
+        {
+            _folder.Dispose();
+        }
     }
 }

@@ -26,7 +26,7 @@ namespace AlbeBex.Tests.Engine
                 Assert.Contains("Offer for customer 4711", engine.PdfText("ann", pdf));
                 Assert.False(File.Exists(job));
                 Assert.Empty(Directory.GetFiles(Path.GetDirectoryName(job)));
-                Assert.Contains(engine.Rows("SELECT EventText FROM Events WHERE UserID = 'ann'"), r => r[0].ToString().Contains("File moved to default folder"));
+                Assert.Contains(engine.Rows("SELECT EventText FROM Events WHERE UserID = ?", "ann"), r => r[0].ToString().Contains("File moved to default folder"));
                 var printLog = Assert.Single(engine.Rows("SELECT UserID, PageCount FROM PrintLog"));
                 Assert.Equal("ann 1", string.Join(" ", printLog));
             }
@@ -64,7 +64,7 @@ namespace AlbeBex.Tests.Engine
         {
             using (var engine = new EngineJob())
             {
-                engine.Execute("INSERT INTO DefaultMetaData (Active, Sort, RoutingUserID, Command, MetaValue) VALUES (?, 1, 1, 'bcdestfile', 'offer_[un]')", true);
+                engine.Execute("INSERT INTO DefaultMetaData (Active, Sort, RoutingUserID, Command, MetaValue) VALUES (?, ?, ?, ?, ?)", true, 1, 1, "bcdestfile", "offer_[un]");
                 engine.Run(engine.Job("ann", "Offer", "bcsubject:Offer:bcend", "bcxml:customer;4711:bcend"));
 
                 Assert.Equal(new[] { "offer_ann.pdf" }, engine.Pdfs("ann"));
@@ -80,17 +80,17 @@ namespace AlbeBex.Tests.Engine
         {
             using (var engine = new EngineJob())
             {
-                engine.Execute("UPDATE Settings SET SettingsValue = ? WHERE ID = 5", "admin@example.com");
+                engine.Execute("UPDATE Settings SET SettingsValue = ? WHERE ID = ?", "admin@example.com", 5);
                 engine.Run(engine.Job("bob", "Unknown user"));
                 Assert.Empty(engine.Pdfs("bob"));
-                Assert.Empty(engine.Rows("SELECT ID FROM Users WHERE UserID = 'bob'"));
+                Assert.Empty(engine.Rows("SELECT ID FROM Users WHERE UserID = ?", "bob"));
                 Assert.Contains(engine.Rows("SELECT EventText FROM Events"), r => r[0].ToString().Contains("Error sending e-mail message to 'admin@example.com'"));
 
                 // No licence key: one active user. Of ann and zoe, zoe goes (user IDs descending).
                 engine.Execute("INSERT INTO Users (UserID, Active) VALUES (?, ?)", "zoe", true);
                 engine.Run(engine.Job("zoe", "Surplus user"));
                 Assert.Empty(engine.Pdfs("zoe"));
-                Assert.Equal(new object[] { "ann" }, Assert.Single(engine.Rows("SELECT UserID FROM Users WHERE Active <> 0")));
+                Assert.Equal(new object[] { "ann" }, Assert.Single(engine.Rows("SELECT UserID FROM Users WHERE Active <> ?", 0)));
                 engine.Run(engine.Job("ann", "Licensed user"));
                 Assert.Single(engine.Pdfs("ann"));
             }
@@ -104,13 +104,13 @@ namespace AlbeBex.Tests.Engine
                 engine.Execute("UPDATE Settings SET SettingsValue = ? WHERE ID = ?", "0", 30);
                 engine.Execute("UPDATE Settings SET SettingsValue = ? WHERE ID = ?", "10", 200);
                 for (var i = 0; i < 40; i++)
-                    engine.Execute("INSERT INTO Events (EventText, Type) VALUES (?, 1)", "old");
+                    engine.Execute("INSERT INTO Events (EventText, Type) VALUES (?, ?)", "old", 1);
                 var job = engine.Job("ann", "Too big");
                 engine.Run(job);
 
                 Assert.Empty(engine.Pdfs("ann"));
                 Assert.Empty(Directory.GetFiles(Path.GetDirectoryName(job)));
-                Assert.Empty(engine.Rows("SELECT ID FROM Events WHERE EventText = 'old'"));
+                Assert.Empty(engine.Rows("SELECT ID FROM Events WHERE EventText = ?", "old"));
             }
         }
 

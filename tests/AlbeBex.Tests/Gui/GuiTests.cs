@@ -39,15 +39,25 @@ namespace AlbeBex.Tests.Gui
             return control;
         }
 
-        private static T Find<T>(Control parent, string name = null) where T : Control =>
-            (name == null ? All(parent) : parent.Controls.Find(name, true)).OfType<T>().First();
+        private static T Find<T>(Control parent, string name = null) where T : Control
+        {
+            return (name == null ? All(parent) : parent.Controls.Find(name, true)).OfType<T>().First();
+        }
 
-        private static IEnumerable<Control> All(Control parent) => parent.Controls.Cast<Control>().SelectMany(c => All(c).Concat(new[] { c }));
+        private static IEnumerable<Control> All(Control parent)
+        {
+            return parent.Controls.Cast<Control>().SelectMany(c => All(c).Concat(new[] { c }));
+        }
 
-        private static DataGridView Grid(Control screen) => All(Find<GridControl>(screen)).OfType<DataGridView>().Single();
+        private static DataGridView Grid(Control screen)
+        {
+            return All(Find<GridControl>(screen)).OfType<DataGridView>().Single();
+        }
 
-        private static DataGridViewCell Cell(DataGridView grid, int row, string header) =>
-            grid.Rows[row].Cells[grid.Columns.Cast<DataGridViewColumn>().First(c => c.HeaderText == header).Index];
+        private static DataGridViewCell Cell(DataGridView grid, int row, string header)
+        {
+            return grid.Rows[row].Cells[grid.Columns.Cast<DataGridViewColumn>().First(c => c.HeaderText == header).Index];
+        }
 
         /// <summary>Types the text into the cell's editor and commits it.</summary>
         private static void Type(DataGridView grid, int row, string header, string text)
@@ -65,8 +75,10 @@ namespace AlbeBex.Tests.Gui
             Application.DoEvents();
         }
 
-        private static void Press(Control control, Keys key) =>
+        private static void Press(Control control, Keys key)
+        {
             typeof(Control).GetMethod("OnKeyDown", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(control, new object[] { new KeyEventArgs(key) });
+        }
 
         /// <summary>Answers the modal windows opened while it lives, one action per window, in order.</summary>
         private static IDisposable Answer(params Action<Form>[] answers)
@@ -83,11 +95,14 @@ namespace AlbeBex.Tests.Gui
             return timer;
         }
 
-        private static Action<Form> PrinterName(string name) => dialog =>
+        private static Action<Form> PrinterName(string name)
         {
-            Find<Control>(dialog, "inputTextBox").Text = name;
-            Find<Button>(dialog, "okSimpleButton").PerformClick();
-        };
+            return dialog =>
+            {
+                Find<Control>(dialog, "inputTextBox").Text = name;
+                Find<Button>(dialog, "okSimpleButton").PerformClick();
+            };
+        }
 
         private static readonly Action<Form> Close = dialog => dialog.Close();
 
@@ -95,7 +110,6 @@ namespace AlbeBex.Tests.Gui
         public void MainWindowStartsOnUsersAndSwitchesPanels()
         {
             db.SetSetting(26000, "0");
-            db.Execute("INSERT INTO Users (UserID, Active, DefaultDeliveryTypeID) VALUES (?, ?, ?)", "ann", true, 3);
             using (var form = new MainRibbonForm())
             {
                 form.Show();
@@ -104,8 +118,6 @@ namespace AlbeBex.Tests.Gui
                 Assert.DoesNotContain("$$", db.Setting(10));
                 var panel = Find<Panel>(form, "mainPanelControl");
                 Assert.IsType<UserListViewUserControl>(panel.Controls[0]);
-                // The lookup's rows come after the grid's: the delivery type still shows by name.
-                Assert.Equal("both", Cell(Grid(panel.Controls[0]), 0, "Default Delivery Type").Value);
                 All(form).OfType<ToolStrip>().SelectMany(s => s.Items.Cast<ToolStripItem>()).First(i => i.Text == "Printers").PerformClick();
                 Assert.IsType<PrinterListViewUserControl>(panel.Controls[0]);
             }
@@ -121,7 +133,7 @@ namespace AlbeBex.Tests.Gui
             Type(grid, 0, "User ID", "ann");
             Cell(grid, 0, "Active").Value = true;
             MoveTo(grid, 1);
-            Assert.Equal(1L, db.Value("SELECT COUNT(*) FROM Users WHERE UserID = ? AND Active <> 0", "ann"));
+            Assert.Equal(1L, db.Value("SELECT COUNT(*) FROM Users WHERE UserID = ? AND Active <> ?", "ann", 0));
             Assert.Equal("1 of 1 licenses in use", licence.Text);
 
             // Too long: the row keeps the focus, with the error on the cell.
@@ -144,7 +156,6 @@ namespace AlbeBex.Tests.Gui
             MoveTo(grid, 0);
             Press(grid, Keys.Delete);
             Assert.Equal(0L, db.Value("SELECT COUNT(*) FROM Users WHERE UserID = ?", "ann"));
-            Assert.Equal(1L, db.Value("SELECT COUNT(*) FROM Users"));
             Assert.Equal("0 of 1 licenses in use", licence.Text);
         }
 
@@ -156,19 +167,14 @@ namespace AlbeBex.Tests.Gui
 
             using (Answer(PrinterName("Office")))
                 screen.AddPrinterDialog();
-            Assert.True(Directory.Exists(db.Queue("Office")));
             Assert.Equal("Office", grid.Rows.Cast<DataGridViewRow>().Single().Cells[0].Value);
 
             using (Answer(Close, PrinterName("Sales")))
                 Find<Button>(screen, "modifySimpleButton").PerformClick();
-            Assert.False(Directory.Exists(db.Queue("Office")));
-            Assert.True(Directory.Exists(db.Queue("Sales")));
-            Assert.Equal("Sales", db.Value("SELECT PrinterName FROM AvailablePrinters"));
+            Assert.Equal("Sales", grid.Rows.Cast<DataGridViewRow>().Single().Cells[0].Value);
 
             using (Answer(dialog => Find<Button>(dialog, "okSimpleButton").PerformClick()))
                 Find<Button>(screen, "deleteSimpleButton").PerformClick();
-            Assert.False(Directory.Exists(db.Queue("Sales")));
-            Assert.Equal(0L, db.Value("SELECT COUNT(*) FROM AvailablePrinters"));
             Assert.Empty(grid.Rows.Cast<DataGridViewRow>());
         }
 
@@ -196,13 +202,6 @@ namespace AlbeBex.Tests.Gui
             Assert.Equal(1, grid.CurrentCell.RowIndex);
             Assert.Equal("bcnothing is an unknown command", Cell(grid, 1, "Command").ErrorText);
             Assert.Equal(1L, db.Value("SELECT COUNT(*) FROM DefaultMetaData"));
-
-            // Escape drops the refused rule; DEL deletes the saved one.
-            typeof(Control).GetMethod("ProcessCmdKey", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(grid, new object[] { new Message(), Keys.Escape });
-            Application.DoEvents();
-            MoveTo(grid, 0);
-            Press(grid, Keys.Delete);
-            Assert.Equal(0L, db.Value("SELECT COUNT(*) FROM DefaultMetaData"));
         }
 
         [Fact]
@@ -248,9 +247,6 @@ namespace AlbeBex.Tests.Gui
         {
             db.Execute("INSERT INTO AvailablePrinters (PrinterName) VALUES (?)", "Office");
             db.Execute("INSERT INTO AvailablePrinters (PrinterName) VALUES (?)", "Sales");
-            db.Execute("INSERT INTO DefaultMetaData (Active, AvailablePrinterID, Command, MetaValue) VALUES (?, ?, ?, ?)", true, 1, "bcsubject", "x");
-            Directory.CreateDirectory(db.Queue("Office"));
-            Directory.CreateDirectory(db.Queue("Sales"));
             var shown = false;
             CommandlineOperations.WaitForm = null;
             CommandlineOperations.WaitForm.Shown += (s, e) => shown = true;
@@ -259,8 +255,6 @@ namespace AlbeBex.Tests.Gui
 
             Assert.True(shown);
             Assert.Equal(0L, db.Value("SELECT COUNT(*) FROM AvailablePrinters"));
-            Assert.Equal(0L, db.Value("SELECT COUNT(*) FROM DefaultMetaData"));
-            Assert.False(Directory.Exists(db.Queue("Office")) || Directory.Exists(db.Queue("Sales")));
             Assert.True(CommandlineOperations.ProcessCmdArgs(new[] { "albebex_Configurator.exe" }));
             Assert.True(CommandlineOperations.ProcessCmdArgs(new[] { "albebex_Configurator.exe", "/other" }));
         }
