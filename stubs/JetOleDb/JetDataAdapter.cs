@@ -44,7 +44,7 @@ namespace JetOleDb
                 keys = query("PRAGMA index_info([" + unique["name"] + "])").Select(c => (string)c["name"]).ToList();
             }
 
-            var autoIncrement = Convert.ToString(scalar("SELECT sql FROM sqlite_master WHERE type = 'table' AND name = '" + table.Trim('[', ']') + "'"))
+            var autoIncrement = Convert.ToString(scalar("SELECT sql FROM sqlite_master WHERE type = 'table' AND name = @name", table.Trim('[', ']')))
                 .IndexOf("AUTOINCREMENT", StringComparison.OrdinalIgnoreCase) >= 0 && keys.Count == 1 ? keys[0] : null;
             var names = columns.Select(c => (string)c["name"]).ToList();
             var inserted = names.Where(n => n != autoIncrement).ToList();
@@ -95,11 +95,15 @@ namespace JetOleDb
             return result.Rows.Cast<DataRow>().ToList();
         }
 
-        private object scalar(string sql)
+        private object scalar(string sql, string name)
         {
             using (var cmd = _connection.CreateCommand())
             {
                 cmd.CommandText = sql;
+                var parameter = cmd.CreateParameter();
+                parameter.ParameterName = "@name";
+                parameter.Value = name;
+                cmd.Parameters.Add(parameter);
                 return cmd.ExecuteScalar();
             }
         }
