@@ -1,6 +1,6 @@
 using AlbeBex.Runtime.Code.Licensing;
 
-namespace AlbeBex.Configurator.BLL.Code
+namespace Configurator.BLL.Code
 {
     /// <summary>
     /// The product's hidden constants. Their values are not known here.

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Windows.Forms;
+using AlbeBex.Configurator.BLL.EntityBuilder;
 using AlbeBex.Configurator.DAL.EntityInterfaces;
 using AlbeBex.Configurator.DAL.RepositoryInterfaces;
 using Microsoft.Practices.EnterpriseLibrary.Validation;
