@@ -118,6 +118,11 @@ namespace Aspose.Pdf.Text
 {
     public sealed class TextAbsorber
     {
-        public string Text { get; internal set; } = string.Empty;
+        public TextAbsorber()
+        {
+            Text = string.Empty;
+        }
+
+        public string Text { get; internal set; }
     }
 }

@@ -31,11 +31,17 @@ namespace Aspose.Pdf.Facades
         private byte[] _content;
         private string _text = string.Empty;
 
+        public PdfExtractor()
+        {
+            StartPage = 1;
+            EndPage = int.MaxValue;
+        }
+
         /// <summary>First page to extract, counted from 1.</summary>
-        public int StartPage { get; set; } = 1;
+        public int StartPage { get; set; }
 
         /// <summary>Last page to extract, counted from 1.</summary>
-        public int EndPage { get; set; } = int.MaxValue;
+        public int EndPage { get; set; }
 
         public int ExtractTextMode { get; set; }
 

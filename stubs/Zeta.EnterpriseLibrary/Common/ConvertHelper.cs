@@ -5,7 +5,7 @@ using System.Globalization;
 
 namespace Zeta.EnterpriseLibrary.Common
 {
-    public static partial class ConvertHelper
+    public static class ConvertHelper
     {
         public static string ToString(object value)
         {

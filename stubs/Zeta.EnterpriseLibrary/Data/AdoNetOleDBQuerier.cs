@@ -32,7 +32,7 @@ namespace Zeta.EnterpriseLibrary.Data
 
 namespace Zeta.EnterpriseLibrary.Data.OleDB
 {
-    public partial class AdoNetOleDBQuerier
+    public class AdoNetOleDBQuerier
     {
         public SmartConnectionString ConnectionString { get; set; }
 

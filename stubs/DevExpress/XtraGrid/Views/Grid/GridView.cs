@@ -508,8 +508,10 @@ namespace DevExpress.XtraGrid.Views.Grid
             {
                 validate = new BaseContainerValidateEditorEventArgs(ParseValue(column, e.FormattedValue));
             }
-            catch (Exception ex) when (ex is FormatException || ex is InvalidCastException || ex is OverflowException)
+            catch (Exception ex)
             {
+                if (!(ex is FormatException || ex is InvalidCastException || ex is OverflowException))
+                    throw;
                 validate.Valid = false;
                 validate.ErrorText = ex.Message;
             }
