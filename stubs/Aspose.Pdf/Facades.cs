@@ -181,7 +181,6 @@ namespace Aspose.Pdf.Facades
 
     public enum KeySize
     {
-        x40,
         x128
     }
 
@@ -206,10 +205,7 @@ namespace Aspose.Pdf.Facades
             {
                 document.SecuritySettings.UserPassword = userPassword;
                 document.SecuritySettings.OwnerPassword = string.IsNullOrEmpty(ownerPassword) ? userPassword : ownerPassword;
-                if (keySize == KeySize.x40)
-                    document.SecurityHandler.SetEncryptionToV1();
-                else
-                    document.SecurityHandler.SetEncryptionToV2With128Bits();
+                document.SecurityHandler.SetEncryptionToV2With128Bits();
                 document.Save(_outputFilePath);
             }
             return true;
@@ -218,9 +214,7 @@ namespace Aspose.Pdf.Facades
 
     public enum FontStyle
     {
-        Courier,
-        Helvetica,
-        TimesRoman
+        Courier
     }
 
     public enum EncodingType
@@ -346,16 +340,14 @@ namespace Aspose.Pdf.Facades
     }
 
     /// <summary>
-    /// Gives PDFsharp the fonts of this machine for stamped text: Courier, Helvetica and Times
-    /// as the DejaVu or Liberation TrueType fonts that Debian installs.
+    /// Gives PDFsharp the fonts of this machine for stamped text: Courier as the DejaVu or
+    /// Liberation TrueType font that Debian installs.
     /// </summary>
     internal sealed class SystemFontResolver : IFontResolver
     {
         private static readonly Dictionary<string, string[]> candidates = new Dictionary<string, string[]>(StringComparer.OrdinalIgnoreCase)
         {
-            { "Courier", new[] { "/usr/share/fonts/truetype/dejavu/DejaVuSansMono.ttf", "/usr/share/fonts/truetype/liberation/LiberationMono-Regular.ttf" } },
-            { "Helvetica", new[] { "/usr/share/fonts/truetype/dejavu/DejaVuSans.ttf", "/usr/share/fonts/truetype/liberation/LiberationSans-Regular.ttf" } },
-            { "TimesRoman", new[] { "/usr/share/fonts/truetype/dejavu/DejaVuSerif.ttf", "/usr/share/fonts/truetype/liberation/LiberationSerif-Regular.ttf" } }
+            { "Courier", new[] { "/usr/share/fonts/truetype/dejavu/DejaVuSansMono.ttf", "/usr/share/fonts/truetype/liberation/LiberationMono-Regular.ttf" } }
         };
 
         internal static void Register()
@@ -366,7 +358,7 @@ namespace Aspose.Pdf.Facades
 
         public FontResolverInfo ResolveTypeface(string familyName, bool isBold, bool isItalic)
         {
-            return candidates.ContainsKey(familyName) ? new FontResolverInfo(familyName) : new FontResolverInfo("Helvetica");
+            return candidates.ContainsKey(familyName) ? new FontResolverInfo(familyName) : new FontResolverInfo("Courier");
         }
 
         public byte[] GetFont(string faceName)
