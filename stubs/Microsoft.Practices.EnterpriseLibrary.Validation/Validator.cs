@@ -21,13 +21,6 @@ namespace Microsoft.Practices.EnterpriseLibrary.Validation
 
         protected abstract string DefaultMessageTemplate { get; }
 
-        public ValidationResults Validate(object target)
-        {
-            var results = new ValidationResults();
-            DoValidate(target, target, null, results);
-            return results;
-        }
-
         /// <summary>Checks objectToValidate, found as member key of currentTarget.</summary>
         public abstract void DoValidate(object objectToValidate, object currentTarget, string key, ValidationResults validationResults);
 

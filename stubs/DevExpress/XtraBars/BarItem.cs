@@ -75,7 +75,7 @@ namespace DevExpress.XtraBars
         {
             var handler = ItemClick;
             if (handler != null)
-                handler(this, new ItemClickEventArgs(this));
+                handler(this, new ItemClickEventArgs());
         }
     }
 }

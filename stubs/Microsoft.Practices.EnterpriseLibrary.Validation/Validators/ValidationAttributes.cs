@@ -8,8 +8,7 @@ namespace Microsoft.Practices.EnterpriseLibrary.Validation.Validators
     public enum RangeBoundaryType
     {
         Ignore,
-        Inclusive,
-        Exclusive
+        Inclusive
     }
 
     public enum CompositionType

@@ -125,7 +125,7 @@ namespace Microsoft.Practices.EnterpriseLibrary.Validation.Validators
     }
 
     /// <summary>And: every validator adds its own results. Or: valid when one validator passes,
-    /// else one result that holds the failures as nested results.</summary>
+    /// else one result for the failures.</summary>
     internal class CompositeValidator : Validator
     {
         private readonly List<Validator> validators;
@@ -169,7 +169,7 @@ namespace Microsoft.Practices.EnterpriseLibrary.Validation.Validators
                 failures.AddRange(results);
             }
             nestedMessages = string.Join(Environment.NewLine, failures.Select(f => f.Message));
-            validationResults.AddResult(new ValidationResult(GetMessage(objectToValidate, key), currentTarget, key, Tag, this, failures));
+            validationResults.AddResult(new ValidationResult(GetMessage(objectToValidate, key), currentTarget, key, Tag, this));
         }
     }
 }

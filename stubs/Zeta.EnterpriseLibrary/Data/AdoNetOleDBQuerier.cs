@@ -19,7 +19,6 @@ namespace Zeta.EnterpriseLibrary.Data
     /// <summary>Reads rows of one table, lets them be changed or added, and writes them back.</summary>
     public interface IAdoNetUpdater : IDisposable
     {
-        DataTable Table { get; }
         void Open(string sql);
         void Open(SmartConnectionString connectionString, string sql);
         /// <summary>The first row read, or a new row when none was read.</summary>

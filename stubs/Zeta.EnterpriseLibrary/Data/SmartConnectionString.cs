@@ -12,11 +12,6 @@ namespace Zeta.EnterpriseLibrary.Data
         }
 
         public string ConnectionString { get; private set; }
-
-        public override string ToString()
-        {
-            return ConnectionString;
-        }
     }
 
     public enum NullBehaviour

@@ -4,7 +4,6 @@ namespace DevExpress.XtraBars.Ribbon
 {
     public enum ShowPageHeadersMode
     {
-        Default,
         Show
     }
 }

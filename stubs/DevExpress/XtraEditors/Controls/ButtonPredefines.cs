@@ -1,10 +1,9 @@
 // Stand-in for DevExpress.XtraEditors.Controls.ButtonPredefines (DevExpress WinForms, not served):
-// the kind of an editor button (an ellipsis button, a drop-down arrow).
+// the kind of an editor button (a drop-down arrow).
 namespace DevExpress.XtraEditors.Controls
 {
     public enum ButtonPredefines
     {
-        Ellipsis,
         Combo
     }
 }

@@ -1,16 +1,10 @@
 // Stand-in for DevExpress.XtraEditors.Controls.ButtonPressedEventArgs (DevExpress WinForms, not
-// served): the editor button that was clicked.
+// served): an editor button was clicked.
 using System;
 
 namespace DevExpress.XtraEditors.Controls
 {
     public class ButtonPressedEventArgs : EventArgs
     {
-        public ButtonPressedEventArgs(EditorButton button)
-        {
-            Button = button;
-        }
-
-        public EditorButton Button { get; private set; }
     }
 }

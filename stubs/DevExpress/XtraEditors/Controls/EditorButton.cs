@@ -5,15 +5,11 @@ namespace DevExpress.XtraEditors.Controls
     public class EditorButton
     {
         public EditorButton()
-            : this(ButtonPredefines.Ellipsis)
         {
         }
 
         public EditorButton(ButtonPredefines kind)
         {
-            Kind = kind;
         }
-
-        public ButtonPredefines Kind { get; private set; }
     }
 }

@@ -3,7 +3,6 @@
 // the button in a button column beside the text; clicking it raises ButtonClick with a ButtonEdit
 // holding the cell's value, and the ButtonEdit's value goes back into the cell.
 using System.Collections.Generic;
-using System.Linq;
 using DevExpress.XtraEditors.Controls;
 
 namespace DevExpress.XtraEditors.Repository
@@ -26,7 +25,7 @@ namespace DevExpress.XtraEditors.Repository
         {
             var handler = ButtonClick;
             if (handler != null)
-                handler(editor, new ButtonPressedEventArgs(Buttons.FirstOrDefault()));
+                handler(editor, new ButtonPressedEventArgs());
         }
     }
 }

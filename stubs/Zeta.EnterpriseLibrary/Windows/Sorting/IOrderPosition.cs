@@ -4,8 +4,7 @@ namespace Zeta.EnterpriseLibrary.Windows.Sorting
 {
     public enum AsynchronousMode
     {
-        Synchronous,
-        Asynchronous
+        Synchronous
     }
 
     public interface IOrderPosition

@@ -9,16 +9,13 @@ namespace DevExpress.XtraGrid.Views.Base
 {
     public class InvalidRowExceptionEventArgs : EventArgs
     {
-        public InvalidRowExceptionEventArgs(string errorText, object row)
+        public InvalidRowExceptionEventArgs(string errorText)
         {
             ErrorText = errorText;
-            Row = row;
             ExceptionMode = ExceptionMode.DisplayError;
         }
 
         public string ErrorText { get; set; }
-
-        public object Row { get; private set; }
 
         public ExceptionMode ExceptionMode { get; set; }
     }

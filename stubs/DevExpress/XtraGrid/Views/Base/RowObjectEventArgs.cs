@@ -1,19 +1,10 @@
 // Stand-in for DevExpress.XtraGrid.Views.Base.RowObjectEventArgs (DevExpress WinForms, not
-// served): a row and its object.
+// served): a row was updated.
 using System;
 
 namespace DevExpress.XtraGrid.Views.Base
 {
     public class RowObjectEventArgs : EventArgs
     {
-        public RowObjectEventArgs(int rowHandle, object row)
-        {
-            RowHandle = rowHandle;
-            Row = row;
-        }
-
-        public int RowHandle { get; private set; }
-
-        public object Row { get; private set; }
     }
 }

@@ -4,7 +4,6 @@ namespace DevExpress.XtraGrid.Views.Base
 {
     public enum ShowButtonModeEnum
     {
-        Default,
         ShowAlways
     }
 }

@@ -6,15 +6,12 @@ namespace DevExpress.XtraGrid.Views.Base
 {
     public class ValidateRowEventArgs : EventArgs
     {
-        public ValidateRowEventArgs(int rowHandle, object row)
+        public ValidateRowEventArgs(object row)
         {
-            RowHandle = rowHandle;
             Row = row;
             Valid = true;
             ErrorText = "The row has invalid values.";
         }
-
-        public int RowHandle { get; private set; }
 
         public object Row { get; private set; }
 

@@ -1,10 +1,9 @@
 // Stand-in for DevExpress.XtraGrid.Views.Grid.DrawFocusRectStyle (DevExpress WinForms, not
-// served): how the focused cell or row is outlined.
+// served): how the focused row is outlined.
 namespace DevExpress.XtraGrid.Views.Grid
 {
     public enum DrawFocusRectStyle
     {
-        CellFocus,
         RowFocus
     }
 }

@@ -418,14 +418,13 @@ namespace DevExpress.XtraGrid.Views.Grid
             row.ErrorText = string.Empty;
             foreach (DataGridViewCell cell in row.Cells)
                 cell.ErrorText = string.Empty;
-            int handle = row == pendingRow ? NewItemRowHandle : rowIndex;
-            var validate = new ValidateRowEventArgs(handle, row.Tag);
+            var validate = new ValidateRowEventArgs(row.Tag);
             var validateRow = ValidateRow;
             if (validateRow != null)
                 validateRow(this, validate);
             if (!validate.Valid)
             {
-                var invalid = new InvalidRowExceptionEventArgs(validate.ErrorText, row.Tag);
+                var invalid = new InvalidRowExceptionEventArgs(validate.ErrorText);
                 var invalidRowException = InvalidRowException;
                 if (invalidRowException != null)
                     invalidRowException(this, invalid);
@@ -440,9 +439,8 @@ namespace DevExpress.XtraGrid.Views.Grid
                 var bindingSource = dataSource as BindingSource;
                 if (bindingSource != null)
                     bindingSource.EndEdit();
-                handle = rowIndex;
             }
-            var updated = new RowObjectEventArgs(handle, row.Tag);
+            var updated = new RowObjectEventArgs();
             if (moving)
                 grid.BeginInvoke(new MethodInvoker(() => OnRowUpdated(updated)));
             else
