@@ -3,6 +3,7 @@ namespace AlbeBex.Configurator.GUI.UI
     using System;
     using System.Collections.Generic;
     using System.ComponentModel;
+    using System.Data;
     using System.Drawing;
     using System.Linq;
     using System.Windows.Forms;
@@ -444,6 +445,10 @@ namespace AlbeBex.Configurator.GUI.UI
         {
             wizardViewModel.SettingsChanged -= wizardViewModel_SettingsChanged;
             wizardViewModel.PrintersChanged -= wizardViewModel_PrintersChanged;
+            // The submit tells the other view models (the Settings panel) to show what the wizard
+            // stored; it writes every value the wizard's rows hold, so the refused ones are dropped.
+            ((DataRow)wizardViewModel.LaunchWizardOnStartup).Table.RejectChanges();
+            wizardViewModel.SubmitSettingsChanges();
             RepositoryChangedAggregator.Aggregator.StopListening(wizardViewModel);
         }
 
