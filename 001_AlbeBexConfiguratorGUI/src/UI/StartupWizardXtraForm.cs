@@ -49,6 +49,7 @@ namespace AlbeBex.Configurator.GUI.UI
         private TextEdit surnameTextEdit;
         private TextEdit emailTextEdit;
         private CheckEdit activeCheckEdit;
+        private ComboBox deliveryTypeComboBox;
 
         private Panel welcomePage;
         private Panel foldersPage;
@@ -99,6 +100,7 @@ namespace AlbeBex.Configurator.GUI.UI
             else
             {
                 userIdTextEdit.Text = wizardViewModel.NewCreatedUser.UserID;
+                deliveryTypeComboBox.SelectedItem = wizardViewModel.DefaultDeliveryTypeRepository.GetByID(wizardViewModel.NewCreatedUser.DefaultDeliveryTypeID);
             }
 
             wizardViewModel.SettingsChanged += wizardViewModel_SettingsChanged;
@@ -126,9 +128,9 @@ namespace AlbeBex.Configurator.GUI.UI
             errorProvider = new ErrorProvider(components) { BlinkStyle = ErrorBlinkStyle.NeverBlink };
             pagePictureEdit = new PictureEdit { Name = "pagePictureEdit", Location = new Point(12, 12), Size = new Size(128, 128) };
             pagePictureEdit.Properties.BorderStyle = BorderStyles.NoBorder;
-            backSimpleButton = new SimpleButton { Name = "backSimpleButton", Text = "< &Back", Location = new Point(306, 365), Size = new Size(97, 23) };
-            nextSimpleButton = new SimpleButton { Name = "nextSimpleButton", Location = new Point(409, 365), Size = new Size(97, 23) };
-            cancelSimpleButton = new SimpleButton { Name = "cancelSimpleButton", Text = "&Cancel", Location = new Point(531, 365), Size = new Size(97, 23), DialogResult = DialogResult.Cancel };
+            backSimpleButton = new SimpleButton { Name = "backSimpleButton", Text = "< &Back", Location = new Point(306, 425), Size = new Size(97, 23) };
+            nextSimpleButton = new SimpleButton { Name = "nextSimpleButton", Location = new Point(409, 425), Size = new Size(97, 23) };
+            cancelSimpleButton = new SimpleButton { Name = "cancelSimpleButton", Text = "&Cancel", Location = new Point(531, 425), Size = new Size(97, 23), DialogResult = DialogResult.Cancel };
             backSimpleButton.Click += backSimpleButton_Click;
             nextSimpleButton.Click += nextSimpleButton_Click;
             SuspendLayout();
@@ -154,6 +156,8 @@ namespace AlbeBex.Configurator.GUI.UI
             AddSetting("Use SSL", new CheckEdit(), wizardViewModel.EnableSsl);
             AddSetting("SMTP user name", new TextEdit(), wizardViewModel.SMTPUsername);
             AddSetting("SMTP password", new TextEdit(), wizardViewModel.SMTPPassword);
+            AddSetting("Default subject", new TextEdit(), wizardViewModel.DefaultEmailSubject);
+            AddSetting("Default body", new MemoEdit { Height = 48 }, wizardViewModel.DefaultMailBody);
             sendTestMailSimpleButton = AddRow(string.Empty, new SimpleButton { Name = "sendTestMailSimpleButton", Text = "Send &test mail", Size = new Size(120, 23) });
             sendTestMailSimpleButton.Click += sendTestMailSimpleButton_Click;
 
@@ -165,6 +169,8 @@ namespace AlbeBex.Configurator.GUI.UI
             emailTextEdit = AddUserField("E-mail address", "EMail");
             // The first user takes the one user the licence allows.
             activeCheckEdit = AddRow("Active", new CheckEdit { Name = "activeCheckEdit", Checked = true });
+            deliveryTypeComboBox = AddRow("Delivery type", new ComboBox { Name = "deliveryTypeComboBox", DropDownStyle = ComboBoxStyle.DropDownList, DisplayMember = "Type", Width = 270 });
+            deliveryTypeComboBox.Items.AddRange(wizardViewModel.DefaultDeliveryTypeRepository.Cast<object>().ToArray());
 
             printersPage = AddPage("printersPage", Resources.bubble_jet_printer_48, "Printers",
                 "Users print to albebex printers; each one is a printer queue of this machine.");
@@ -180,7 +186,7 @@ namespace AlbeBex.Configurator.GUI.UI
             CancelButton = cancelSimpleButton;
             AutoScaleDimensions = new SizeF(6F, 13F);
             AutoScaleMode = AutoScaleMode.Font;
-            ClientSize = new Size(640, 400);
+            ClientSize = new Size(640, 460);
             FormBorderStyle = FormBorderStyle.FixedDialog;
             MaximizeBox = false;
             MinimizeBox = false;
@@ -196,7 +202,7 @@ namespace AlbeBex.Configurator.GUI.UI
         /// </summary>
         private Panel AddPage(string name, Image image, string title, string text)
         {
-            Panel page = new Panel { Name = name, Tag = image, Location = new Point(160, 12), Size = new Size(468, 340), Visible = false };
+            Panel page = new Panel { Name = name, Tag = image, Location = new Point(160, 12), Size = new Size(468, 400), Visible = false };
             page.Controls.Add(new LabelControl { Text = title, Location = new Point(0, 0), Font = new Font(Font.FontFamily, 12F, FontStyle.Bold) });
             page.Controls.Add(new Label { Text = text, Location = new Point(0, 30), Size = new Size(468, 48) });
             Controls.Add(page);
@@ -299,6 +305,7 @@ namespace AlbeBex.Configurator.GUI.UI
             user.Surname = surnameTextEdit.Text;
             user.EMail = emailTextEdit.Text;
             user.Active = activeCheckEdit.Checked;
+            user.DefaultDeliveryType = (IDefaultDeliveryType)deliveryTypeComboBox.SelectedItem;
 
             ValidationResults results = wizardViewModel.ValidateUser(user);
             foreach (TextEdit field in new[] { userIdTextEdit, firstNameTextEdit, surnameTextEdit, emailTextEdit })
