@@ -403,9 +403,14 @@ namespace AlbeBex.Configurator.GUI.UI
             {
                 results = wizardViewModel.SendTestEmail();
             }
-            catch (Exception ex) when (ex is FormatException || ex is OverflowException)
+            catch (FormatException ex)
             {
                 // The port and the SSL choice are read as numbers before anything is sent.
+                results = new ValidationResults();
+                results.AddResult(new ValidationResult(ex.Message, null, null, null, null));
+            }
+            catch (OverflowException ex)
+            {
                 results = new ValidationResults();
                 results.AddResult(new ValidationResult(ex.Message, null, null, null, null));
             }
