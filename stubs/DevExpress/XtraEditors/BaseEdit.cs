@@ -1,6 +1,6 @@
 // Stand-in for DevExpress.XtraEditors.BaseEdit (DevExpress WinForms, not served): the base of the
-// editors. A Control that hosts the WinForms control the editor stands on, filling it; focus
-// leaving the hosted control leaves the editor (Leave).
+// editors. A Control that hosts the WinForms control the editor stands on, filling it; the focus
+// goes to the hosted control, and leaving it leaves the editor (Leave).
 using System.Drawing;
 using System.Windows.Forms;
 
@@ -13,6 +13,9 @@ namespace DevExpress.XtraEditors
             Editor = editor;
             editor.Dock = DockStyle.Fill;
             Controls.Add(editor);
+            // The focus goes to the hosted control, as DevExpress gives it to its editor: typing
+            // right after a dialog opens fills its first field.
+            SetStyle(ControlStyles.Selectable, false);
         }
 
         /// <summary>The WinForms control this editor stands on.</summary>
