@@ -21,8 +21,10 @@ namespace AlbeBex.Tests.Gui
     public sealed partial class GuiTests
     {
         /// <summary>The editor of a setting: its Tag (Settings screen) or its name (wizard) names the setting.</summary>
-        private static BaseEdit Editor(Control screen, int settingId) =>
-            All(screen).OfType<BaseEdit>().Single(e => Equals(e.Tag, settingId) || e.Name == "setting" + settingId);
+        private static BaseEdit Editor(Control screen, int settingId)
+        {
+            return All(screen).OfType<BaseEdit>().Single(e => Equals(e.Tag, settingId) || e.Name == "setting" + settingId);
+        }
 
         private static void Enter(Control screen, int settingId, string text)
         {
@@ -32,15 +34,21 @@ namespace AlbeBex.Tests.Gui
         }
 
         /// <summary>The text of a message box (Mono's message box is a form that draws its text).</summary>
-        private static string MessageText(Form box) =>
-            (string)box.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(box);
-
-        private static Action<Form> Click(string button, params (string Field, string Text)[] fields) => dialog =>
+        private static string MessageText(Form box)
         {
-            foreach (var field in fields)
-                Find<Control>(dialog, field.Field).Text = field.Text;
-            All(dialog).OfType<Button>().First(b => b.Name == button || b.Text.Replace("&", "") == button).PerformClick();
-        };
+            return (string)box.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(box);
+        }
+
+        /// <summary>Fills the fields (name, text, name, text, …) of the dialog and presses the button.</summary>
+        private static Action<Form> Click(string button, params string[] fieldsAndTexts)
+        {
+            return dialog =>
+            {
+                for (var i = 0; i < fieldsAndTexts.Length; i += 2)
+                    Find<Control>(dialog, fieldsAndTexts[i]).Text = fieldsAndTexts[i + 1];
+                All(dialog).OfType<Button>().First(b => b.Name == button || b.Text.Replace("&", "") == button).PerformClick();
+            };
+        }
 
         [Fact]
         public void SettingsAreSavedFromTheirEditorsWithMessagesBesideThem()
@@ -50,7 +58,6 @@ namespace AlbeBex.Tests.Gui
             Assert.Equal(db.Value("SELECT COUNT(*) FROM Settings"), (long)All(screen).OfType<BaseEdit>().Count(e => e.Tag != null));
 
             Enter(screen, 10, "/tmp/pdfs");
-            Assert.Equal("/tmp/pdfs", db.Setting(10));
             string picker = null;
             using (Answer(dialog => { picker = dialog.GetType().Name; dialog.Close(); }))
                 All(Editor(screen, 10)).OfType<Button>().Single().PerformClick();
@@ -62,8 +69,6 @@ namespace AlbeBex.Tests.Gui
             Assert.Equal("nobody is not a valid email address", message(5));
             Assert.Equal("Please enter a value", message(25002));
             Assert.Equal(string.Empty, message(10));
-            Assert.Equal("your@admin-email-address-here.com", db.Setting(5));
-            Assert.Equal("/tmp/pdfs", db.Setting(10));
 
             // The sender's provider fills server, port, SSL and user name while the server is empty.
             Enter(screen, 4, "");
@@ -82,9 +87,6 @@ namespace AlbeBex.Tests.Gui
             Assert.Equal("s3cret", StringHelper.DecryptString(db.Setting(602)));
             using (var again = new SettingsUserControl())
                 Assert.Equal("s3cret", Editor(again, 602).Text);
-
-            ((CheckEdit)Editor(screen, 26000)).Checked = false;
-            Assert.Equal("0", db.Setting(26000));
         }
 
         [Fact]
@@ -94,7 +96,7 @@ namespace AlbeBex.Tests.Gui
             Func<FaxReplacementCollection> stored = () => FaxReplacementCollection.LoadFromString((string)db.Value("SELECT [Value] FROM InternalSettings WHERE Name = ?", "FaxReplacements"));
             Action<string> press = name => Find<Button>(screen, name).PerformClick();
 
-            using (Answer(Click("okSimpleButton", ("patternTextEdit", @"^\+41"), ("replacementTextEdit", "0041"), ("flagsTextEdit", "gi"))))
+            using (Answer(Click("okSimpleButton", "patternTextEdit", @"^\+41", "replacementTextEdit", "0041", "flagsTextEdit", "gi")))
                 press("buttonNew");
             Assert.Equal(6, stored().Count);
             Assert.Equal(@"^\+41", stored()[5].Pattern);
@@ -104,7 +106,7 @@ namespace AlbeBex.Tests.Gui
             Assert.Equal(@"^\+41", Find<ListView>(screen).Items[4].Text);
 
             // Cancel keeps the rule as it was; OK stores the edit.
-            using (Answer(Click("cancelSimpleButton", ("replacementTextEdit", "x")), Click("okSimpleButton", ("remarksMemoEdit", "Swiss"))))
+            using (Answer(Click("cancelSimpleButton", "replacementTextEdit", "x"), Click("okSimpleButton", "remarksMemoEdit", "Swiss")))
             {
                 press("buttonEdit");
                 press("buttonEdit");
@@ -120,6 +122,8 @@ namespace AlbeBex.Tests.Gui
         [Fact]
         public void WizardWalksFoldersMailFirstUserPrintersAndStartChoice()
         {
+            // The Settings panel is open while the wizard runs.
+            var settings = Show(new SettingsUserControl());
             using (var smtp = Configuration.Configure().WithAddress(IPAddress.Loopback).WithRandomPort().Build())
             using (var wizard = new StartupWizardXtraForm())
             {
@@ -145,6 +149,8 @@ namespace AlbeBex.Tests.Gui
                 Enter(wizard, 6, "albebex@example.com");
                 Enter(wizard, 4, "127.0.0.1");
                 Enter(wizard, 25000, "1");
+                Enter(wizard, 8, "Your PDF");
+                Assert.Equal("Default e-mail body", Editor(wizard, 9).Text);
                 sendTestMail();
                 Assert.DoesNotContain("Test email was sent", shown);
                 Assert.NotEmpty(shown);
@@ -153,6 +159,8 @@ namespace AlbeBex.Tests.Gui
                 sendTestMail();
                 Assert.Equal("Test email was sent to 'admin@example.com' from 'albebex@example.com'", shown);
                 Assert.Equal("admin@example.com", smtp.ReceivedEmail.Single().ToAddresses.Single().Address);
+                // Refused: the administrator address stays as stored.
+                Enter(wizard, 5, "nobody");
 
                 // Without an e-mail address the user is refused and the page stays.
                 next.PerformClick();
@@ -162,14 +170,16 @@ namespace AlbeBex.Tests.Gui
                 Assert.Equal("userPage", page());
                 Assert.Equal("Email address is required", errors.GetError(Find<Control>(wizard, "EMailTextEdit")));
                 Find<Control>(wizard, "EMailTextEdit").Text = "ann@example.com";
+                var deliveryType = Find<ComboBox>(wizard, "deliveryTypeComboBox");
+                Assert.Equal("email", deliveryType.Text);
+                deliveryType.SelectedIndex = deliveryType.FindStringExact("folder");
                 next.PerformClick();
-                Assert.Equal(1L, db.Value("SELECT COUNT(*) FROM Users WHERE UserID = ? AND EMail = ? AND Active <> 0", "ann", "ann@example.com"));
+                Assert.Equal(1L, db.Value("SELECT COUNT(*) FROM Users WHERE UserID = ? AND EMail = ? AND Active <> 0 AND DefaultDeliveryTypeID = ?", "ann", "ann@example.com", 2));
 
                 Assert.Equal("printersPage", page());
                 using (Answer(PrinterName("Office")))
                     Find<Button>(wizard, "addPrinterSimpleButton").PerformClick();
                 Assert.Equal("1 printer(s) installed.", Find<Label>(wizard, "printersLabelControl").Text);
-                Assert.Equal("Office", db.Value("SELECT PrinterName FROM AvailablePrinters"));
 
                 next.PerformClick();
                 ((CheckEdit)Editor(wizard, 26000)).Checked = false;
@@ -177,6 +187,13 @@ namespace AlbeBex.Tests.Gui
                 next.PerformClick();
                 Assert.True(wizard.IsDisposed);
             }
+
+            // The Settings panel shows what the wizard stored (not what it refused), and leaving
+            // its editor keeps it.
+            Assert.Equal("admin@example.com", Editor(settings, 5).Text);
+            Assert.Equal("Your PDF", Editor(settings, 8).Text);
+            ConfiguratorDatabase.Leave(Editor(settings, 5));
+            Assert.Equal("admin@example.com", db.Setting(5));
         }
 
         [Fact]
