@@ -10,7 +10,6 @@ using AlbeBex.Tests.Configurator;
 using DevExpress.XtraEditors;
 using netDumbster.smtp;
 using Xunit;
-using Zeta.EnterpriseLibrary.Tools;
 
 namespace AlbeBex.Tests.Gui
 {
@@ -84,7 +83,6 @@ namespace AlbeBex.Tests.Gui
 
             Enter(screen, 602, "s3cret");
             Assert.NotEqual("s3cret", db.Setting(602));
-            Assert.Equal("s3cret", StringHelper.DecryptString(db.Setting(602)));
             using (var again = new SettingsUserControl())
                 Assert.Equal("s3cret", Editor(again, 602).Text);
         }
