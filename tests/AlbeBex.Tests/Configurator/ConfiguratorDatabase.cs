@@ -52,7 +52,8 @@ namespace AlbeBex.Tests.Configurator
             Execute("UPDATE Settings SET SettingsValue = ? WHERE ID = ?", value, id);
         }
 
-        private static T Run<T>(string sql, object[] values, Func<DbCommand, T> run)
+        /// <summary>Runs the SQL with its values on the database DataDirectory names.</summary>
+        internal static T Run<T>(string sql, object[] values, Func<DbCommand, T> run)
         {
             using (var connection = JetDatabase.CreateConnection(DatabaseHelper.GetConnectionString()))
             using (var command = connection.CreateCommand())

@@ -6,7 +6,7 @@ using AlbeBex.Configurator.DAL.Access.RepositorysDS;
 using AlbeBex.Configurator.DAL.Aggregator;
 using AlbeBex.Configurator.DAL.EntityInterfaces;
 using AlbeBex.Configurator.DAL.RepositoryInterfaces;
-using JetOleDb;
+using AlbeBex.Tests.Configurator;
 using Xunit;
 
 namespace AlbeBex.Tests.Database
@@ -49,19 +49,7 @@ namespace AlbeBex.Tests.Database
 
         private static object scalar(string sql, params object[] values)
         {
-            using (var connection = JetDatabase.CreateConnection(DatabaseHelper.GetConnectionString()))
-            using (var command = connection.CreateCommand())
-            {
-                connection.Open();
-                command.CommandText = sql;
-                foreach (var value in values)
-                {
-                    var parameter = command.CreateParameter();
-                    parameter.Value = value;
-                    command.Parameters.Add(parameter);
-                }
-                return command.ExecuteScalar();
-            }
+            return ConfiguratorDatabase.Run(sql, values, command => command.ExecuteScalar());
         }
 
         [Fact]
