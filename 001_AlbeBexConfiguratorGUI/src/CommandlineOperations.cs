@@ -66,8 +66,8 @@ namespace AlbeBex.Configurator.GUI
         {
             bool result = true;
 
-            // With zero or one argument the GUI always starts, even if the single argument is
-            // /removeAllPrinters.
+            // args[0] is the program itself (Environment.GetCommandLineArgs()), so with fewer than
+            // two entries there are no parameters and the GUI starts.
             if (args.Length < 2)
             {
                 Logger.Write("No commandline parameters found. Starting GUI.");

@@ -105,6 +105,7 @@ namespace AlbeBex.Configurator.GUI.UI
             // ShowDialog is modal and blocks until the wizard closes.
             StartupWizardXtraForm startupWizard = new StartupWizardXtraForm();
             startupWizard.ShowDialog();
+            startupWizard.Dispose();
         }
 
         #region eventhandler

@@ -64,7 +64,7 @@ INSERT INTO [Settings] (ID, Description, SettingsValue, Comments, Type) VALUES (
 INSERT INTO [Settings] (ID, Description, SettingsValue, Comments, Type) VALUES (100, 'FaxFolderPath', '$$WorkingFolders$$\FaxFolder', 'The folder path for facsimile handover.', 'File folders');
 INSERT INTO [Settings] (ID, Description, SettingsValue, Comments, Type) VALUES (101, 'FaxWaitDelayInSeconds', '0', 'Wait x seconds for fax success (Values: 0 - 15).', 'Fax settings');
 INSERT INTO [Settings] (ID, Description, SettingsValue, Comments, Type) VALUES (200, 'MaximumNumberOfLogLines', '10000', 'Maximum number of log lines.', 'System settings');
-INSERT INTO [Settings] (ID, Description, SettingsValue, Comments, Type) VALUES (300, 'AdministratorPassword', 'ADMINPASS', 'Password to enable remote commands.', 'System settings');
+INSERT INTO [Settings] (ID, Description, SettingsValue, Comments, Type) VALUES (300, 'AdministratorPassword', '', 'Password to enable remote commands.', 'System settings');
 INSERT INTO [Settings] (ID, Description, SettingsValue, Comments, Type) VALUES (400, 'FormFeedCharacters', '##$##', 'Characters used as form feed for ''BCBODY'' data.', 'E-mail settings');
 INSERT INTO [Settings] (ID, Description, SettingsValue, Comments, Type) VALUES (401, 'AddedEMailSignatureFooter', 'http://www.albebex.example', 'E-mail signature that is added to BCBODY.', 'E-mail settings');
 INSERT INTO [Settings] (ID, Description, SettingsValue, Comments, Type) VALUES (402, 'RemoveMetaTagsFromPrintout', '0', 'Remove meta tags from printout.', 'System settings');

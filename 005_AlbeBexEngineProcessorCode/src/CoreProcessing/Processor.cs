@@ -234,11 +234,11 @@ namespace AlbeBex.EngineProcessor.Code.CoreProcessing
         private void CopyFilesAndCreateXML(String destinationFileName, FileInfo outputPdfFilePath, RoutingUser routingUser)
         {
             // The XML is written only when the job asks for it or the setting forces it. It is
-            // placed beside the PDF by replacing ".pdf" everywhere in the path. Failures are
+            // placed beside the PDF under the PDF's name with the extension ".xml". Failures are
             // recorded as metadata errors and do not stop delivery.
             if (tokenBag.MetadataCollection.ContainsKey(new XmlMeta().PostScriptToken) || _settings.AlwaysCreateXmlFile)
             {
-                String userNameXMLPath = outputPdfFilePath.FullName.Replace(".pdf", ".xml");
+                String userNameXMLPath = Path.ChangeExtension(outputPdfFilePath.FullName, ".xml");
 
                 try
                 {
@@ -419,8 +419,8 @@ namespace AlbeBex.EngineProcessor.Code.CoreProcessing
 
                     SafeFileOperations.SafeMoveFile(tokenBag.PdfFileOutputPath.FullName, generatedPdfFileInfoFinal.FullName);
                     // The XML file written beside the PDF goes along with it.
-                    if (File.Exists(tokenBag.PdfFileOutputPath.FullName.Replace(".pdf", ".xml")))
-                        SafeFileOperations.SafeMoveFile(tokenBag.PdfFileOutputPath.FullName.Replace(".pdf", ".xml"), generatedPdfFileInfoFinal.FullName.Replace(".pdf", ".xml"));
+                    if (File.Exists(Path.ChangeExtension(tokenBag.PdfFileOutputPath.FullName, ".xml")))
+                        SafeFileOperations.SafeMoveFile(Path.ChangeExtension(tokenBag.PdfFileOutputPath.FullName, ".xml"), Path.ChangeExtension(generatedPdfFileInfoFinal.FullName, ".xml"));
 
 
                     LogManager.Logger.Log($"Could not find (valid) routing for user '{_userName}'.", _userName, LoggingType.Error);
@@ -512,7 +512,7 @@ namespace AlbeBex.EngineProcessor.Code.CoreProcessing
 
             // remove temporary file, e.g. PDF file
             SafeFileOperations.SafeDeleteFile(tokenBag.PdfFileOutputPath.FullName);
-            SafeFileOperations.SafeDeleteFile(tokenBag.PdfFileOutputPath.FullName.Replace(".pdf", ".xml"));
+            SafeFileOperations.SafeDeleteFile(Path.ChangeExtension(tokenBag.PdfFileOutputPath.FullName, ".xml"));
         }
 
         private String FormatMailBody(String messageBody, Int64 currentFileSize)
@@ -786,10 +786,9 @@ namespace AlbeBex.EngineProcessor.Code.CoreProcessing
             {
                 currentFileSize = filePath.Length;
 
-                // The cast to Int32 happens before the division, so a file of 2 GiB or more wraps
-                // and yields a wrong, possibly negative, size. Example: 3,145,728 bytes gives 3072
-                // kbytes, which passes a limit of 3072 and fails one of 3071.
-                Int32 currentFileSizeInKBytes = (Int32)currentFileSize;
+                // The size in kbytes is rounded down. Example: 3,145,728 bytes gives 3072 kbytes,
+                // which passes a limit of 3072 and fails one of 3071.
+                Int64 currentFileSizeInKBytes = currentFileSize;
                 currentFileSizeInKBytes /= 1024;
 
                 if (currentFileSizeInKBytes > _settings.MaximumFileSizeInKBytes)

@@ -63,8 +63,11 @@ namespace AlbeBex.EngineProcessor.Code.CoreProcessing
 			{
 				SmtpClient mailClient = new SmtpClient(SmtpServerName, SmtpServerPort);
 
-				SetMailCredentialsTo(ref mailClient);
-				mailClient.Send(message);
+				using (mailClient)
+				{
+					SetMailCredentialsTo(ref mailClient);
+					mailClient.Send(message);
+				}
 			}
 			catch(Exception exception)
 			{
@@ -380,7 +383,7 @@ namespace AlbeBex.EngineProcessor.Code.CoreProcessing
 		{
 			get
 			{
-				return this.readSetting(SettingParameter.AdministratorPassword, "ADMINPASS", "Password to enable remote commands.");
+				return this.readSetting(SettingParameter.AdministratorPassword, string.Empty, "Password to enable remote commands.");
 			}
 		}
 
@@ -422,7 +425,7 @@ namespace AlbeBex.EngineProcessor.Code.CoreProcessing
 				return ProcessorSettings.checkCreateDirectory(
 					new DirectoryInfo(
 						ProcessorSettings.checkMakeAbsoluteFolder(
-							this.readSetting(SettingParameter.TemplatePdfFolderPath, tempFolderPath, "Folder path for template files."), "TP_Template")));
+							this.readSetting(SettingParameter.TemplatePdfFolderPath, tempFolderPath, "Folder path for template files."), "TP_Templates")));
 			}
 		}
 

@@ -235,7 +235,7 @@ namespace AlbeBex.EngineProcessor.Code.Helper
                 if (bccEMailAddress != null)
                     bccEMailAddress.ForEach(bccAddress => message.Bcc.Add(new MailAddress(bccAddress.Address, bccAddress.DisplayName)));
 
-                string xmlAttachment = filePath.FullName.Replace(".pdf", ".xml");
+                string xmlAttachment = Path.ChangeExtension(filePath.FullName, ".xml");
                 if (File.Exists(xmlAttachment))
                 {
                     xmlAttachment = xmlAttachment.Replace("\\\\", "\\");
@@ -431,7 +431,7 @@ namespace AlbeBex.EngineProcessor.Code.Helper
                 } 
             }
 
-            string xmlAttachment = Tokens.PdfFileOutputPath.FullName.Replace(".pdf", ".xml");
+            string xmlAttachment = Path.ChangeExtension(Tokens.PdfFileOutputPath.FullName, ".xml");
             if (File.Exists(xmlAttachment))
             {
                 xmlAttachment = xmlAttachment.Replace("\\\\", "\\");

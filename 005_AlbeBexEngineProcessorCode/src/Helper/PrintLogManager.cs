@@ -73,6 +73,9 @@ namespace AlbeBex.EngineProcessor.Code.Helper
                     WriteToDb(userID, innerID, pageCount, physicalPrinter);
                 }
             }
+
+            // Writes that failed on every retry were queued; they are tried once more now.
+            _retryQueue.ProcessAndWaitUntilQueueFinished();
         }
 
         private void WriteToDb(string userID, string printerID, int pageCount, string nameOfPhysicalPrinter)

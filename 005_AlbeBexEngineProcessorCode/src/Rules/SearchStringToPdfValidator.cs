@@ -50,10 +50,10 @@ namespace AlbeBex.EngineProcessor.Code.Rules
                 bool startsWithWildcard = expr.StartsWith(wildcard);
                 bool endsWithWildcard = expr.EndsWith(wildcard);
                 // Both checks share lastFoundSearchIndex. The after-check starts where the
-                // before-check found its match, so each side can be satisfied by a different
-                // occurrence.
-                bool spaceBefore = IsSpaceBeforeExpression(pureExpr);
-                bool spaceAfter = IsSpaceAfterExpression(pureExpr);
+                // before-check found its match and moves on only to occurrences that meet the
+                // before-check too, so both sides are met by the same occurrence.
+                bool spaceBefore = startsWithWildcard || IsSpaceBeforeExpression(pureExpr);
+                bool spaceAfter = IsSpaceAfterExpression(pureExpr, !startsWithWildcard);
                 if (!startsWithWildcard && !spaceBefore)
                 {
                     return false;
@@ -70,8 +70,9 @@ namespace AlbeBex.EngineProcessor.Code.Rules
         /// Checks if there is a space after the search expression (or the last pattern in the expression if it contains multiple patterns)
         /// </summary>
         /// <param name="expression">The search expression</param>
+        /// <param name="spaceBeforeNeeded">Whether a later occurrence must have a space before it too</param>
         /// <returns>A boolean indicating if a space was found</returns>
-        private bool IsSpaceAfterExpression(string expression)
+        private bool IsSpaceAfterExpression(string expression, bool spaceBeforeNeeded)
         {
             while(lastFoundSearchIndex >= 0)
             {
@@ -97,12 +98,19 @@ namespace AlbeBex.EngineProcessor.Code.Rules
                 Regex regex = new Regex("[^A-Za-z0-9]");
                 if(regex.Match(pdfContent.Substring(lastFoundSearchIndex + expression.Length, 1)).Success)
                 {
+                    //reset lastFoundSearchIndex
+                    lastFoundSearchIndex = 0;
                     return true;
                 }
 
                 // Advancing one past the match start lets IndexOf find overlapping later
                 // occurrences.
                 lastFoundSearchIndex++;
+
+                if (spaceBeforeNeeded && !IsSpaceBeforeExpression(expression))
+                {
+                    return false;
+                }
 
                 if(lastFoundSearchIndex >= pdfContent.Length)
                 {

@@ -41,7 +41,7 @@ namespace AlbeBex.Runtime.Code.ErrorHandling
                     {
                         Thread.Sleep(retrySleep);
                     }
-                    else
+                    else if (!putToQueue || _queue == null)
                     {
                         throw;
                     }

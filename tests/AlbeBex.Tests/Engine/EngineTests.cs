@@ -18,8 +18,12 @@ namespace AlbeBex.Tests.Engine
         {
             using (var engine = new EngineJob())
             {
+                // No administrator password is shipped, nor stored by the engine where it is missing.
+                Assert.Equal(new object[] { "" }, Assert.Single(engine.Rows("SELECT SettingsValue FROM Settings WHERE ID = ?", 300)));
+                engine.Execute("DELETE FROM Settings WHERE ID = ?", 300);
                 var job = engine.Job("ann", "Offer for customer 4711");
                 engine.Run(job);
+                Assert.Empty(engine.Rows("SELECT ID FROM Settings WHERE ID = ?", 300));
 
                 var pdf = Assert.Single(engine.Pdfs("ann"));
                 Assert.Matches(@"^\d{4}-\d\d-\d\d_\d\d-\d\d-\d\d_ann\.pdf$", pdf);
@@ -72,6 +76,11 @@ namespace AlbeBex.Tests.Engine
                 var xml = File.ReadAllText(Path.Combine(engine.UserFolder("ann"), "offer_ann.xml"));
                 Assert.Contains("<UserName>ann</UserName>", xml);
                 Assert.Contains("<customer>4711</customer>", xml);
+
+                // An upper-case extension: the XML goes beside the PDF, not over it.
+                engine.Run(engine.Job("ann", "Order", "bcdestfile:order.PDF:bcend", "bcxml:customer;4712:bcend"));
+                Assert.StartsWith("%PDF", File.ReadAllText(Path.Combine(engine.UserFolder("ann"), "order.PDF")));
+                Assert.Contains("<customer>4712</customer>", File.ReadAllText(Path.Combine(engine.UserFolder("ann"), "order.xml")));
             }
         }
 
@@ -182,6 +191,11 @@ namespace AlbeBex.Tests.Engine
                 new RulesProcessor(tokenBag, processor.DatabaseHelper, null, "ann", "Invoices 47110").ProcessRules();
                 Assert.Equal("user", tokenBag.GetMetaData<string>("bcsubject"));
                 Assert.Equal("plain", tokenBag.GetMetaData<string>("bcdestfile"));
+
+                // Each expression is searched from the start, and one occurrence meets both bounds.
+                Assert.True(new SearchStringToPdfValidator("Invoice 4711 paid").DoesSearchStringMatch("4711;Invoice"));
+                Assert.False(new SearchStringToPdfValidator("no. abcX Yabc").DoesSearchStringMatch("abc"));
+                Assert.True(new SearchStringToPdfValidator("Xabc abc1").DoesSearchStringMatch("%abc"));
             }
         }
     }

@@ -64,16 +64,23 @@ namespace AlbeBex.Tests.Runtime
         }
 
         [Fact]
-        public void RetryCounterRetriesThenRethrowsAndRetryQueueRunsItsActions()
+        public void RetryCounterRetriesThenRethrowsOrQueuesAndRetryQueueRunsItsActions()
         {
             using (var folder = new TempFolder())
             {
                 File.WriteAllBytes(folder.File("x.mdb"), new byte[0]);
                 var settings = new FileSettings(folder.File("x.mdb"));
                 var calls = 0;
-                var counter = new RetryCounter(settings, new RetryQueue(settings));
-                Assert.Throws<InvalidOperationException>(() => counter.Guard(s => { calls++; throw new InvalidOperationException(); }, true));
+                var retries = new RetryQueue(settings);
+                var counter = new RetryCounter(settings, retries);
+                Assert.Throws<InvalidOperationException>(() => counter.Guard(s => { calls++; throw new InvalidOperationException(); }, false));
                 Assert.Equal(settings.ErrorRetryCount, calls);
+
+                // Failed on every retry and put to the queue: no exception, the queue tries it again.
+                var queued = 0;
+                Assert.Null(counter.Guard(s => { if (queued++ < settings.ErrorRetryCount) throw new IOException(); return "late"; }, true));
+                retries.ProcessAndWaitUntilQueueFinished();
+                Assert.Equal(settings.ErrorRetryCount + 1, queued);
 
                 Assert.Equal("ok", counter.Guard(s =>
                 {

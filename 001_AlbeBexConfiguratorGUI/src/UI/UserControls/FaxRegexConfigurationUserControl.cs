@@ -253,6 +253,7 @@ namespace AlbeBex.Configurator.GUI.UI.UserControls
 			expressionsListView.MultiSelect = false;
 			expressionsListView.Name = "expressionsListView";
 			expressionsListView.Size = new Size(315, 216);
+			expressionsListView.SmallImageList = imageList1;
 			expressionsListView.TabIndex = 5;
 			expressionsListView.UseCompatibleStateImageBehavior = false;
 			expressionsListView.UseTriStateCheckBoxes = false;

@@ -239,6 +239,7 @@ namespace AlbeBex.Configurator.GUI.UI.UserControls
             {
                 RefreshPrinterListView();
             }
+            dialog.Dispose();
         }
 
         private void newSimpleButton_Click(object sender, EventArgs e)
@@ -276,6 +277,7 @@ namespace AlbeBex.Configurator.GUI.UI.UserControls
             {
                 RefreshPrinterListView();
             }
+            dialog.Dispose();
              
         }
 
@@ -302,6 +304,7 @@ namespace AlbeBex.Configurator.GUI.UI.UserControls
             {
                 RefreshPrinterListView();
             }
+            dialog.Dispose();
 
             printersGridControl.EndUpdate();
         }
