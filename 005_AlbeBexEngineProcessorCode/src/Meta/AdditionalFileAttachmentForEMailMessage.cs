@@ -60,7 +60,7 @@ namespace AlbeBex.EngineProcessor.Code.Meta
 		{
 			var builder = new System.Text.StringBuilder();
 
-			foreach (var filePath in this.metaValue)
+			foreach (var filePath in this.metaValue ?? new List<string>())
 			{
 				builder.AppendFormat("{0}: {1}\r\n", this.PostScriptToken, filePath);
 			}
@@ -92,7 +92,7 @@ namespace AlbeBex.EngineProcessor.Code.Meta
 		{
 			base.Validate();
 
-			foreach (string filePath in this.metaValue)
+			foreach (string filePath in this.metaValue ?? new List<string>())
 			{
 				// A blank path adds two errors: this one and the file-not-found one below.
 				if (string.IsNullOrWhiteSpace(filePath))
