@@ -46,6 +46,10 @@ namespace AlbeBex.EngineProcessor.Code.PdfProcessing
 				LogCentral.Current.LogInfo(string.Format("Encrypted file '{0}' to file '{1}', result = '{2}'.",
 					 pdfFilePath.FullName, tempDestinationPdfFilePath, encryptResult));
 
+				// A failed encryption keeps the original PDF and is reported to the caller.
+				if (!encryptResult)
+					throw new IOException(string.Format("Could not encrypt file '{0}'.", pdfFilePath.FullName));
+
 				LogCentral.Current.LogInfo(string.Format("About to delete output file '{0}'.",
 					 pdfFilePath.FullName));
 
