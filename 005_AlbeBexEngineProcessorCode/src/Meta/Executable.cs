@@ -62,7 +62,7 @@ namespace AlbeBex.EngineProcessor.Code.Meta
         public override string GetAsFormattedString()
         {
             var sb = new StringBuilder();
-            foreach (var file in metaValue)
+            foreach (var file in metaValue ?? new List<ExecutableFile>())
             {
                 sb.AppendFormat("{0}: {1}\r\n", PostScriptToken, file);
             }
@@ -94,12 +94,8 @@ namespace AlbeBex.EngineProcessor.Code.Meta
                 int timeout;
                 if (values.Length >= 2 && !string.IsNullOrWhiteSpace(values[1]))
                 {
-                    // int.TryParse sets 0 on failure, so int.MinValue is never the result of a
-                    // failed parse. A non-numeric timeout therefore becomes 0, which means wait
-                    // indefinitely.
-                    timeout = int.MinValue;
-                    int.TryParse(values[1], out timeout);
-                    if (timeout != int.MinValue)
+                    // A non-numeric timeout sets no timeout, so the executable is not waited for.
+                    if (int.TryParse(values[1], out timeout))
                         item.Timeout = timeout;
                 }
 
@@ -113,7 +109,7 @@ namespace AlbeBex.EngineProcessor.Code.Meta
         {
             base.Validate();
             var invalidFileNameChars = Path.GetInvalidFileNameChars();
-            foreach (var executable in metaValue)
+            foreach (var executable in metaValue ?? new List<ExecutableFile>())
             {                
 
                 foreach (char item in invalidFileNameChars)
@@ -258,9 +254,11 @@ namespace AlbeBex.EngineProcessor.Code.Meta
                             // Positions therefore shift when a value is absent.
                             startInfo.Arguments = commandLine.ToString();
                         }
-                        var process = System.Diagnostics.Process.Start(startInfo);
-                        if (executable.Timeout != null)
-                            process.WaitForExit(executable.Timeout <= 0 ? int.MaxValue : (int)executable.Timeout * 1000);
+                        using (var process = System.Diagnostics.Process.Start(startInfo))
+                        {
+                            if (executable.Timeout != null)
+                                process.WaitForExit(executable.Timeout <= 0 ? int.MaxValue : (int)executable.Timeout * 1000);
+                        }
 
                         continue;
                     }

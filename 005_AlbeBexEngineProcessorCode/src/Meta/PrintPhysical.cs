@@ -60,8 +60,7 @@ namespace AlbeBex.EngineProcessor.Code.Meta
 		{
 			var builder = new StringBuilder();
 
-			// Throws if Value was never set successfully, since metaValue is then null.
-			foreach (var printerName in this.metaValue)
+			foreach (var printerName in this.metaValue ?? new List<string>())
 			{
 				builder.AppendFormat("{0}: {1}\r\n", this.PostScriptToken, printerName);
 			}
@@ -123,14 +122,19 @@ namespace AlbeBex.EngineProcessor.Code.Meta
 
 			// The same open document is printed once per listed printer, in list order; duplicates
 			// are removed only when Value's getter is read.
-			foreach (string printer in this.metaValue)
+			try
 			{
-				printDoc.PrinterSettings.PrinterName = printer;
-				printerSettings.PrinterName = printDoc.PrinterSettings.PrinterName;
-				viewer.PrintDocumentWithSettings(printerSettings);
+				foreach (string printer in this.metaValue)
+				{
+					printDoc.PrinterSettings.PrinterName = printer;
+					printerSettings.PrinterName = printDoc.PrinterSettings.PrinterName;
+					viewer.PrintDocumentWithSettings(printerSettings);
+				}
 			}
-
-			viewer.ClosePdfFile();
+			finally
+			{
+				viewer.ClosePdfFile();
+			}
 			// Always reports success; printing failures surface as exceptions instead.
 			return true;
 		}
@@ -139,7 +143,7 @@ namespace AlbeBex.EngineProcessor.Code.Meta
 		{
 			base.Validate();
 
-			foreach (string printerName in this.metaValue)
+			foreach (string printerName in this.metaValue ?? new List<string>())
 			{
 				if (!String.IsNullOrEmpty(printerName))
 				{

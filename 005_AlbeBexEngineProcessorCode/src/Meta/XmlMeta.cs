@@ -42,7 +42,7 @@ namespace AlbeBex.EngineProcessor.Code.Meta
         public override string GetAsFormattedString()
         {
             var sb = new StringBuilder();
-            foreach (KeyValuePair<string, string> keyValuePair in this.metaValue)
+            foreach (KeyValuePair<string, string> keyValuePair in this.metaValue ?? new List<KeyValuePair<string, string>>())
             {
                 sb.AppendFormat("{2} - Key:{0} Value:{1}\r\n", keyValuePair.Key, keyValuePair.Value, this.PostScriptToken);
             }
