@@ -53,7 +53,8 @@ namespace AlbeBex.EngineProcessor.Code.Meta
             if (args.Any())
             {
                 MailMessage message = args[0] as MailMessage;
-                if (message != null)
+                // A value with conversion errors leaves the mail as it is.
+                if (message != null && !this.HasErrors)
                 {
                     RoutingUser user = RoutingUser.GetUserByName(tokenBag.UserName);
 
