@@ -48,7 +48,7 @@ namespace AlbeBex.EngineProcessor.Code.Helper
                     realEMailSubject = emailSubjectForFax;
 
                     // Convert fax numbers to valid e-mail addresses.
-                    foreach (var originalRecipientAddress in receiverEMailAddresses)
+                    foreach (var originalRecipientAddress in receiverEMailAddresses ?? new List<ErrorTolerantMailAddress>())
                     {
                         LogManager.Logger.Log(string.Format("       Detected fax receiver (with NEW fax method): '{0}'.", originalRecipientAddress.Address), userName, LoggingType.Normal);
 
@@ -626,16 +626,20 @@ namespace AlbeBex.EngineProcessor.Code.Helper
         public static void SendP2FMail(TokenBag Tokens)
         {
             MailMessage Mail = Mailing.CreateMail(Tokens);
+            try
+            {
+                Mail = Mailing.AddressMail(Mail, Tokens);
+                Mailing.SaveAttachments(Mail, Tokens);
 
-            Mail = Mailing.AddressMail(Mail, Tokens);
-            Mailing.SaveAttachments(Mail, Tokens);
+                Tokens.ProcessorSettings.SendMailMessage(Mail);
 
-            Tokens.ProcessorSettings.SendMailMessage(Mail);
-
-            Mailing.PrepareThenSendFax(Mail, Tokens);
-
-            Mail.Attachments.Dispose();
-            Mail.Dispose();
+                Mailing.PrepareThenSendFax(Mail, Tokens);
+            }
+            finally
+            {
+                Mail.Attachments.Dispose();
+                Mail.Dispose();
+            }
         }
     }
 }
