@@ -24,6 +24,11 @@ namespace Aspose.Pdf.Facades
         }
 
         public int NumberOfPages { get; private set; }
+
+        /// <summary>The page count is read when the facade is made; nothing stays open.</summary>
+        public void Close()
+        {
+        }
     }
 
     public sealed class PdfExtractor
@@ -60,6 +65,12 @@ namespace Aspose.Pdf.Facades
         {
             var bytes = Encoding.Default.GetBytes(_text);
             stream.Write(bytes, 0, bytes.Length);
+        }
+
+        /// <summary>Releases the bound PDF (read into memory when bound).</summary>
+        public void Close()
+        {
+            _content = null;
         }
     }
 

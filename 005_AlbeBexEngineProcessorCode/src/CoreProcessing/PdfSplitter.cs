@@ -54,12 +54,13 @@ namespace AlbeBex.EngineProcessor.Code.CoreProcessing
 
 
 			int pageCount = pdfInfo.NumberOfPages;
+			pdfInfo.Close();
 			for(int i = 0; i < pageCount; i++)
 			{
 				// A fresh extractor is bound per page, so the file is reopened once for each page.
 				PdfExtractor extractor = new PdfExtractor();
 				extractor.BindPdf(this._pdfFilePath);
-				extractor.StartPage = i;
+				extractor.StartPage = i + 1;
 				extractor.EndPage = i + 1;
 				extractor.ExtractTextMode = 0;
 				extractor.ExtractText();
@@ -74,6 +75,7 @@ namespace AlbeBex.EngineProcessor.Code.CoreProcessing
 					string text = Encoding.Default.GetString( ms.ToArray() );
 					LogManager.Logger.LogDebug(text);
 				}
+				extractor.Close();
 			}
 		}
 		#endregion

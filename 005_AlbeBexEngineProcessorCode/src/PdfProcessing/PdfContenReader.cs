@@ -61,6 +61,7 @@ namespace AlbeBex.EngineProcessor.Code.PdfProcessing
 
             // Accept the absorber for all the pages
             document.Pages.Accept(textAbsorber);
+            document.Dispose();
 
             if (LogManager.Logger != null)
             {
