@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Text;
 using AlbeBex.EngineProcessor.Code.Helper;
 using AlbeBex.EngineProcessor.Code.Meta;
 using Zeta.EnterpriseLibrary.Common.IO;
@@ -233,10 +234,10 @@ namespace AlbeBex.EngineProcessor.Code
                 string text;
 
                 // read the original file into a buffer
-                using (StreamReader reader = new StreamReader(sourceFilePath.FullName, true))
+                using (StreamReader reader = new StreamReader(sourceFilePath.FullName, Encoding.GetEncoding(28591), false))
                 {
-                    // Reading with encoding detection and writing back as UTF-8 can change the
-                    // bytes of a source that is not UTF-8.
+                    // Read and written as ISO-8859-1, which maps every byte to one character and
+                    // back, so the copy keeps the bytes of the source whatever its encoding.
                     text = reader.ReadToEnd();
                     reader.Close();
                 }
@@ -246,7 +247,7 @@ namespace AlbeBex.EngineProcessor.Code
                 SafeFileOperations.SafeDeleteFile(fileToProcessPath.FullName);
 
                 // now write the file 
-                using (StreamWriter writer = new StreamWriter(fileToProcessPath.FullName))
+                using (StreamWriter writer = new StreamWriter(fileToProcessPath.FullName, false, Encoding.GetEncoding(28591)))
                 {
                     writer.Write(text);
                     writer.Close();
