@@ -32,17 +32,25 @@ namespace AlbeBex.Configurator.BLL.Code
 
 			// _instanceCount was already raised above, so only the sole live instance checks the
 			// version. Reading currentDatabaseVersion here also creates the InternalSettings table
-			// when it is absent. If this throws, the count is given back only when the finalizer
-			// runs Dispose.
-			if( _instanceCount <= 1 && this.currentDatabaseVersion < minimumAllowedDatabaseVersion )
+			// when it is absent. If this throws, Dispose gives the count back at once, so the next
+			// converter checks the version again.
+			try
 			{
-				throw new ApplicationException(
-					string.Format(
-						"The minimum required database version to upgrade is {1}, but your database version is only {0}."
-						, this.currentDatabaseVersion
-						, minimumAllowedDatabaseVersion
-					)
-				);
+				if( _instanceCount <= 1 && this.currentDatabaseVersion < minimumAllowedDatabaseVersion )
+				{
+					throw new ApplicationException(
+						string.Format(
+							"The minimum required database version to upgrade is {1}, but your database version is only {0}."
+							, this.currentDatabaseVersion
+							, minimumAllowedDatabaseVersion
+						)
+					);
+				}
+			}
+			catch
+			{
+				this.Dispose();
+				throw;
 			}
 		}
 
@@ -595,7 +603,7 @@ namespace AlbeBex.Configurator.BLL.Code
 			}
 
 			// content table "Settings", change column type from TEXT(x) to MEMO
-			if( !querier.ContainsTable( "[Settings]" ) )
+			if( querier.ContainsTable( "[Settings]" ) )
 			{
 				// Rows go out to TmpSettings, Settings is dropped and recreated with SettingsValue
 				// and Comments as MEMO, and the rows come back. Both column lists must match the
@@ -795,8 +803,17 @@ namespace AlbeBex.Configurator.BLL.Code
                     WHERE ID = 25003 AND 
                     ((SettingsValue <> '0' AND SettingsValue <> '1') OR SettingsValue IS NULL);", null);
 
-			querier.ExecuteNonQuery( 
-				@"ALTER TABLE [DefaultMetadata] ADD [Description] TEXT(255);", null );
+			if( !querier.ContainsTableColumn( "[DefaultMetadata]", "[Description]" ) )
+				querier.ExecuteNonQuery( 
+					@"ALTER TABLE [DefaultMetadata] ADD [Description] TEXT(255);", null );
+
+			// A rerun after a failure partway starts the providers afresh, so no row is inserted
+			// twice and the providers get the IDs the mappings below name.
+			if( querier.ContainsTable( "[MailServiceProviderMapping]" ) )
+				querier.ExecuteNonQuery( "DROP TABLE [MailServiceProviderMapping]", null );
+
+			if( querier.ContainsTable( "[MailServiceProvider]" ) )
+				querier.ExecuteNonQuery( "DROP TABLE [MailServiceProvider]", null );
 
 			if( !querier.ContainsTable( "[MailServiceProvider]" ) )
 			{

@@ -70,6 +70,10 @@ namespace AlbeBex.Tests.Configurator
             db.Execute("CREATE TABLE Routing (ID COUNTER, UserId TEXT(50), EMail TEXT(100), [First Name] TEXT(50), Surname TEXT(50), Folder TEXT(50), Active BIT, PRIMARY KEY (ID))");
             db.Execute("INSERT INTO Routing (UserId, EMail, Active) VALUES (?, ?, ?)", "ann", "ann@example.com", true);
             db.Execute("DELETE FROM Settings WHERE ID IN (506, 600, 601, 602, 603, 25001, 25002, 25003, 26000)");
+            db.Execute("CREATE TABLE S5 (ID int, Description TEXT(255), SettingsValue TEXT(255), Comments MEMO, Type TEXT(250), PRIMARY KEY (ID))");
+            db.Execute("INSERT INTO S5 SELECT * FROM Settings");
+            db.Execute("DROP TABLE Settings");
+            db.Execute("ALTER TABLE S5 RENAME TO Settings");
             db.Execute("UPDATE InternalSettings SET [Value] = ? WHERE [Name] = ?", "5", "DatabaseVersion");
 
             // As the Configurator's start runs it (SettingViewModel.checkUpgrade).
@@ -88,6 +92,8 @@ namespace AlbeBex.Tests.Configurator
             Assert.Equal("ann@example.com", ann.EMail);
             Assert.Equal("email", ann.DefaultDeliveryType.Type);
             Assert.Equal(@"$$WorkingFolders$$\SysCaller", db.Setting(506));
+            // Version 6 makes the TEXT(255) values MEMO.
+            Assert.Equal("TEXT", db.Value("SELECT type FROM pragma_table_info('Settings') WHERE name = ?", "SettingsValue"));
             Assert.Equal("0", db.Setting(26000));
             Assert.Equal("0", db.Setting(25003));
             Assert.Equal(60L, db.Value("SELECT COUNT(*) FROM MailServiceProvider"));
@@ -96,6 +102,16 @@ namespace AlbeBex.Tests.Configurator
             rules.CreateNew().Description = "upgraded";
             rules.SubmitChanges();
             Assert.Equal(1L, db.Value("SELECT COUNT(*) FROM DefaultMetaData WHERE Description = ?", "upgraded"));
+
+            // Step 07 failed after two providers, and runs again.
+            db.Execute("DELETE FROM MailServiceProviderMapping");
+            db.Execute("DELETE FROM MailServiceProvider WHERE ID > 2");
+            db.Execute("UPDATE InternalSettings SET [Value] = ? WHERE [Name] = ?", "6", "DatabaseVersion");
+            using (var conv = new UpgradeConverter(false))
+                conv.UpgradeDatabase();
+            Assert.Equal("7", db.Value("SELECT [Value] FROM InternalSettings WHERE [Name] = ?", "DatabaseVersion"));
+            Assert.Equal(60L, db.Value("SELECT COUNT(*) FROM MailServiceProvider"));
+            Assert.Equal("mail.gmx.net", new MailServiceProviderRepositoryDS().GetProvider("x@gmx.de").SmtpServerAddress);
         }
 
         [Fact]
