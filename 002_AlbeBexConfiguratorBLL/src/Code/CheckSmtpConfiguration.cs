@@ -50,15 +50,21 @@ namespace AlbeBex.Configurator.BLL.Code
             // Returning here keeps client, recipient and sender non-null for the send below.
             if (validationResults.Any())
             {
+                if (client != null)
+                {
+                    client.Dispose();
+                }
                 return validationResults;
             }
 
             try
             {
-                var message = CreateEmailMessage(sender, recipient);
-
-                // The client is not disposed, so its connection is not closed explicitly.
-                client.Send(message);
+                // Client and message are disposed after the send, so the connection is closed.
+                using (client)
+                using (var message = CreateEmailMessage(sender, recipient))
+                {
+                    client.Send(message);
+                }
             }
             catch (Exception e)
             {

@@ -1,5 +1,6 @@
 using System;
 using System.ComponentModel;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Net;
@@ -163,6 +164,21 @@ namespace AlbeBex.Tests.Configurator
             Assert.Equal(0L, db.Value("SELECT COUNT(*) FROM AvailablePrinters"));
             Assert.Equal(0L, db.Value("SELECT COUNT(*) FROM DefaultMetaData"));
             Assert.False(Directory.Exists(db.Queue("Office")) || Directory.Exists(db.Queue("Sales")));
+
+            // /removeAllPrinters runs it in the background before the upgrade check; on a database
+            // before version 6 (no rules table) it fails, and the program still ends normally.
+            db.Execute("DROP TABLE DefaultMetaData");
+            var bin = AppDomain.CurrentDomain.BaseDirectory;
+            var folder = (string)AppDomain.CurrentDomain.GetData("DataDirectory");
+            foreach (var file in new[] { "albebex_Configurator.exe", "albebex_Configurator.exe.config" })
+                File.Copy(Path.Combine(bin, file), Path.Combine(folder, file), true);
+            var start = new ProcessStartInfo("mono", "albebex_Configurator.exe /removeAllPrinters") { UseShellExecute = false, WorkingDirectory = folder };
+            start.EnvironmentVariables["MONO_PATH"] = bin;
+            using (var process = Process.Start(start))
+            {
+                Assert.True(process.WaitForExit(60000));
+                Assert.Equal(0, process.ExitCode);
+            }
         }
 
         [Fact]

@@ -32,11 +32,15 @@ namespace AlbeBex.Configurator.BLL.Command.Printer
 
                 bool result = AddPrinterToSystem(InputString, CommentString);
 
-                // When AddPrinter returns false, nothing is written to the database and the method
-                // still returns an empty string.
+                // When AddPrinter returns false, nothing is written to the database and the error
+                // is returned.
                 if (result)
                 {
                     AddPrinterToDatabase(InputString, CommentString);
+                }
+                else
+                {
+                    throw new ApplicationException(string.Format("Printer '{0}' could not be added", InputString));
                 }
             }
             catch (Exception ex)

@@ -16,8 +16,9 @@ namespace AlbeBex.Configurator.BLL.Command.Printer
         public void ExecuteAsync()
         {
             // Runs on a pool thread; Completed is raised on that thread, so UI handlers must
-            // marshal back.
-            ThreadPool.QueueUserWorkItem(x => Execute());
+            // marshal back. Execute has logged a failure already; rethrown here it would end the
+            // process.
+            ThreadPool.QueueUserWorkItem(x => { try { Execute(); } catch (Exception) { } });
         }
 
         public void Execute()
@@ -44,8 +45,8 @@ namespace AlbeBex.Configurator.BLL.Command.Printer
             {
                 Logger.Write("Caught exception in DeleteAllPrintersCommand...");
                 Logger.Write(e);
-                // Rethrown on a pool thread from ExecuteAsync, this ends the process; Completed
-                // still fires first from finally.
+                // Rethrown to the caller of Execute; ExecuteAsync catches it on its pool thread.
+                // Completed still fires first from finally.
                 throw;
             }
             finally
