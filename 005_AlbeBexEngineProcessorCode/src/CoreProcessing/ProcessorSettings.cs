@@ -63,10 +63,14 @@ namespace AlbeBex.EngineProcessor.Code.CoreProcessing
 			{
 				SmtpClient mailClient = new SmtpClient(SmtpServerName, SmtpServerPort);
 
-				using (mailClient)
+				try
 				{
 					SetMailCredentialsTo(ref mailClient);
 					mailClient.Send(message);
+				}
+				finally
+				{
+					mailClient.Dispose();
 				}
 			}
 			catch(Exception exception)
