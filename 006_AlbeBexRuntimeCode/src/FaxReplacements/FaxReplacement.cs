@@ -23,11 +23,11 @@ namespace AlbeBex.Runtime.Code.FaxReplacements
 		
 		public void LoadFromXml(XmlNode node)
 		{
-			XmlHelper.ReadAttribute(out _pattern,        (XmlAttribute)node.Attributes["pattern"]);
-			XmlHelper.ReadAttribute(out _replacement,    (XmlAttribute)node.Attributes["replacement"]);
-			XmlHelper.ReadAttribute(out _flags,          (XmlAttribute)node.Attributes["flags"]);
-			XmlHelper.ReadAttribute(out _orderPosition,  (XmlAttribute)node.Attributes["orderPosition"]);
-			XmlHelper.ReadAttribute(out _remarks,        (XmlAttribute)node.Attributes["remarks"]);
+			XmlHelper.ReadAttribute(out _pattern,        node.Attributes["pattern"]);
+			XmlHelper.ReadAttribute(out _replacement,    node.Attributes["replacement"]);
+			XmlHelper.ReadAttribute(out _flags,          node.Attributes["flags"]);
+			XmlHelper.ReadAttribute(out _orderPosition,  node.Attributes["orderPosition"]);
+			XmlHelper.ReadAttribute(out _remarks,        node.Attributes["remarks"]);
 		}
 		
 		

@@ -9,7 +9,7 @@ namespace AlbeBex.Runtime.Code.FaxReplacements
     /// A collection of FaxReplacements can be utilized to replace wild card texts
     /// in a list of fax numbers with confluence table entries or constant replacements.
     /// </summary>
-    public class FaxReplacementCollection : global::System.Collections.Generic.List<FaxReplacement>
+    public class FaxReplacementCollection : List<FaxReplacement>
     {
         #region Replace
         /// <summary>
@@ -58,8 +58,7 @@ namespace AlbeBex.Runtime.Code.FaxReplacements
         #region StoreToString
         public string StoreToString()
         {
-            XmlDocument oDoc = this.StoreToXml();
-            return oDoc.OuterXml;
+            return this.StoreToXml().OuterXml;
         }
         #endregion
 

@@ -61,24 +61,20 @@ namespace AlbeBex.Runtime.Code.Settings
 
         public string GetValue(string key)
         {
-            string sValue = Zeta.EnterpriseLibrary.Common.ConvertHelper.ToString(new AdoNetOleDBQuerier().ExecuteValue(
+            return Zeta.EnterpriseLibrary.Common.ConvertHelper.ToString(new AdoNetOleDBQuerier().ExecuteValue(
                 ConnectionString,
                 string.Format(@"SELECT [Value]
                         FROM [InternalSettings]
                         WHERE [Name]='{0}'", escapeSqlValue(key))));
-
-            return sValue;
         }
 
         private string GetValueFromSettings(string key)
         {
-            string sValue = Zeta.EnterpriseLibrary.Common.ConvertHelper.ToString(new AdoNetOleDBQuerier().ExecuteValue(
+            return Zeta.EnterpriseLibrary.Common.ConvertHelper.ToString(new AdoNetOleDBQuerier().ExecuteValue(
                 ConnectionString,
                 string.Format(@"SELECT [SettingsValue]
                         FROM [Settings]
                         WHERE [Name]='{0}'", escapeSqlValue(key))));
-
-            return sValue;
         }
 
         public void SetValue(string key, string value)
