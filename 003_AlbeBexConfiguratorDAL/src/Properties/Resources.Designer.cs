@@ -266,7 +266,7 @@ namespace AlbeBex.Configurator.DAL.Properties {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to The user no has exceeded the maximum length of 50 characters, please enter an user no which contains fewer characters and then save..
+        ///   Looks up a localized string similar to The user ID must have 1 to 50 characters..
         /// </summary>
         internal static string Err_IUser_UserID_Length {
             get {
