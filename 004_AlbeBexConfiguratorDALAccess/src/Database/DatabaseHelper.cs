@@ -1,3 +1,5 @@
+using AlbeBex.Configurator.DAL.Access.AlbeBexAccessDataSetTableAdapters;
+
 namespace AlbeBex.Configurator.DAL.Access.Database
 {
     public static class DatabaseHelper
@@ -8,20 +10,18 @@ namespace AlbeBex.Configurator.DAL.Access.Database
         /// </summary>
         public static string GetConnectionString()
         {
-            var repDS = new AlbeBex.Configurator.DAL.Access.AlbeBexAccessDataSetTableAdapters.SettingsTableAdapter();
+            var tableAdapter = new SettingsTableAdapter();
 
-            return repDS.Connection.ConnectionString;
+            return tableAdapter.Connection.ConnectionString;
         }
 
 
         public static string GetDatabaseFilename()
         {
-            var repDS = new AlbeBex.Configurator.DAL.Access.AlbeBexAccessDataSetTableAdapters.SettingsTableAdapter();
-
-            var connection = repDS.Connection;
+            var tableAdapter = new SettingsTableAdapter();
 
             // DataSource of the OLE DB connection is the database file path.
-            return connection.DataSource;
+            return tableAdapter.Connection.DataSource;
         }
     }
 }

@@ -16,14 +16,12 @@ namespace AlbeBex.Configurator.DAL.Access.RepositorysDS
             Assembly assembly = Assembly.
                                 GetExecutingAssembly();
 
-            var intanceType = assembly.
+            var instanceType = assembly.
                               GetTypes().
                               Single(typ => typeof(T).IsAssignableFrom(typ));
             // The chosen type needs a public constructor taking the aggregator.
-            var instance = (T)System.Activator.
-            CreateInstance(intanceType, repositoryChangedAggregator);
-
-            return instance;
+            return (T)System.Activator.
+            CreateInstance(instanceType, repositoryChangedAggregator);
         }
     }
 }
