@@ -28,7 +28,7 @@ namespace AlbeBex.EngineProcessor.Code.CoreProcessing
     /// </summary>
     public sealed class Processor : IDisposable
     {
-        static System.String[] _commandLineArgs;
+        static String[] _commandLineArgs;
 
         DateTime _startTime;
         static TokenBag tokenBag = new TokenBag();
@@ -38,10 +38,10 @@ namespace AlbeBex.EngineProcessor.Code.CoreProcessing
         readonly ProcessorSettings _settings;
         readonly LogManager _logger;
         readonly PrintLogManager _printLogManager;
-        System.String _userName;
+        String _userName;
         List<string> _additionalFileAttachmentForEMailMessage;
 
-        public Processor(System.String[] CommandLineArguments)
+        public Processor(String[] CommandLineArguments)
         {
             CommandLineArgs = CommandLineArguments;
 
@@ -132,7 +132,6 @@ namespace AlbeBex.EngineProcessor.Code.CoreProcessing
                 try
                 {
                     // PostScript file is given via command line
-                    var path = Path.GetDirectoryName(inputPostScriptFilePathSTDIN);
                     processFile(new DirectoryInfo(Path.GetDirectoryName(inputPostScriptFilePathSTDIN)), new FileInfo(inputPostScriptFilePathSTDIN));
                 }
                 finally

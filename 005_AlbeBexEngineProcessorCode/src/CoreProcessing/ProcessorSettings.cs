@@ -510,7 +510,7 @@ namespace AlbeBex.EngineProcessor.Code.CoreProcessing
 		/// </summary>
 		private string readSetting(SettingParameter settingParameter, string defaultValue, string defaultDescription)
 		{
-			return new RetryCounter(new EngineProcessor.Code.Helper.InternalSettings(), null).Guard( 
+			return new RetryCounter(new InternalSettings(), null).Guard( 
 				delegate( object state )
 				{
 					string value = ConvertHelper.ToString(this._databaseHelper.ExecuteValue(

@@ -41,14 +41,14 @@ namespace AlbeBex.EngineProcessor.Code.Helper
             }
             else
             {
-                var file1 = PathHelper.Combine(PathHelper.SplitPath(System.Reflection.Assembly.GetEntryAssembly().Location).DriveOrShareAndDirectory, "albebex.accdb");
+                var file1 = PathHelper.Combine(PathHelper.SplitPath(Assembly.GetEntryAssembly().Location).DriveOrShareAndDirectory, "albebex.accdb");
                 if (File.Exists(file1))
                 {
                     dbMdbFilePath = file1;
                 }
                 else
                 {
-                    dbMdbFilePath = PathHelper.Combine(PathHelper.SplitPath(System.Reflection.Assembly.GetEntryAssembly().Location).DriveOrShareAndDirectory, "albebex.mdb");
+                    dbMdbFilePath = PathHelper.Combine(PathHelper.SplitPath(Assembly.GetEntryAssembly().Location).DriveOrShareAndDirectory, "albebex.mdb");
                 }
             }
 

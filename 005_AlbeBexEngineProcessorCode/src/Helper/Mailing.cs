@@ -178,7 +178,7 @@ namespace AlbeBex.EngineProcessor.Code.Helper
 
             using (var message = new MailMessage())
             {
-                message.BodyEncoding = System.Text.Encoding.UTF8;
+                message.BodyEncoding = Encoding.UTF8;
 
                 var finalSubject = RemoveEscapeCharsFromString(recipientSubject);
                 LogManager.Logger.Log(string.Format("About to send e-mail message with subject '{0}'.", finalSubject), userName, LoggingType.Normal);
@@ -335,7 +335,7 @@ namespace AlbeBex.EngineProcessor.Code.Helper
             // Send e-mail answer.
             using (var message = new MailMessage())
             {
-                message.BodyEncoding = System.Text.Encoding.UTF8;
+                message.BodyEncoding = Encoding.UTF8;
                 message.Sender = message.From = settings.SenderEMailAddress;
                 message.To.Add(new MailAddress(receiverEMailAddress, Resources.SR_Processor_SendRegistrationEMailMessage_RegisteringUser));
                 message.Body = string.Format(Resources.SR_Processor_SendRegistrationEMailMessage_WeWillContactYouHttpwwwalbebexcom, LicenseKeyer.CurrentPCID);
@@ -349,7 +349,7 @@ namespace AlbeBex.EngineProcessor.Code.Helper
         public static void PrepareAndSendMail(MailAddress to, string subject, string body)
         {
             var Mail = new MailMessage();
-            Mail.BodyEncoding = System.Text.Encoding.UTF8;
+            Mail.BodyEncoding = Encoding.UTF8;
             Mail.From = Mail.Sender = new MailAddress(Processor.TokenBag.ProcessorSettings.SenderEMailAddress.Address, Processor.TokenBag.ProcessorSettings.SenderEMailAddress.DisplayName);
             Mail.To.Add(to);
             Mail.Subject = subject;
@@ -377,7 +377,7 @@ namespace AlbeBex.EngineProcessor.Code.Helper
         public static MailMessage CreateMail(TokenBag Tokens)
         {
             MailMessage Mail = new MailMessage();
-            Mail.BodyEncoding = System.Text.Encoding.UTF8;
+            Mail.BodyEncoding = Encoding.UTF8;
             Mail.Body = Tokens.ProcessorSettings.EMailBody;
             Mail.Subject = Tokens.ProcessorSettings.EMailSubject;
 

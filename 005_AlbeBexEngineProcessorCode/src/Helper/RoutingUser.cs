@@ -54,7 +54,7 @@ namespace AlbeBex.EngineProcessor.Code.Helper
             var db = new DatabaseHelper();
             // Retries the whole lookup on failure, so the query and the load must stay free of
             // side effects to be safe to repeat.
-            var user=new RetryCounter(new InternalSettings(), null).Guard(e=>
+            return new RetryCounter(new InternalSettings(), null).Guard(e=>
                 {
                     var row = db.ExecuteRow(string.Format(@"SELECT * 
 										FROM [USERS] 
@@ -63,14 +63,11 @@ namespace AlbeBex.EngineProcessor.Code.Helper
                     if (row == null)
                         return null;
 
-                    var user2 = new RoutingUser();
-                    user2.load(row);
+                    var user = new RoutingUser();
+                    user.load(row);
 
-                    return user2;
+                    return user;
                 }, false) as RoutingUser;
-
-            return user;
-
         }
 
         public static DataTable GetTopUsersOrderByNameDesc(int count)
@@ -81,11 +78,10 @@ namespace AlbeBex.EngineProcessor.Code.Helper
                 {
                     // count is an int, so formatting it into TOP cannot inject SQL. Sorting by
                     // SURNAME and then USERID gives ties a fixed order.
-                    var table = db.ExecuteTable(string.Format(@"SELECT TOP {0} * 
+                    return db.ExecuteTable(string.Format(@"SELECT TOP {0} * 
 								      FROM [USERS]
                                       WHERE Active=-1
                                       ORDER BY SURNAME DESC, USERID DESC  ", count));
-                    return table;
                 }, false) as DataTable;
         }
 
@@ -124,7 +120,7 @@ namespace AlbeBex.EngineProcessor.Code.Helper
                     var db = new DatabaseHelper();
 
                     // The count comes back from Guard as object, so it is converted twice.
-                    return ConvertHelper.ToInt32(new RetryCounter(new InternalSettings(), null).Guard(e=>(object) ConvertHelper.ToInt32(db.ExecuteValue(
+                    return ConvertHelper.ToInt32(new RetryCounter(new InternalSettings(), null).Guard(e=>ConvertHelper.ToInt32(db.ExecuteValue(
                                     @"SELECT COUNT(*) 
 												FROM [USERS]")), false));
                     
@@ -137,7 +133,7 @@ namespace AlbeBex.EngineProcessor.Code.Helper
             {
                 var db = new DatabaseHelper();
 
-                return ConvertHelper.ToInt32(new RetryCounter(new InternalSettings(), null).Guard(e=>(object)ConvertHelper.ToInt32(db.ExecuteValue(
+                return ConvertHelper.ToInt32(new RetryCounter(new InternalSettings(), null).Guard(e=>ConvertHelper.ToInt32(db.ExecuteValue(
                                     @"SELECT COUNT(*) 
 												FROM [USERS]
 												WHERE Active=-1")), false));

@@ -91,8 +91,7 @@ namespace AlbeBex.EngineProcessor.Code.Meta
             
             if (metadata != null)
             {
-                string foundMetaDataValue = SeparateValueFromBcToken(completeFoundBcToken);
-                metadata.Value = foundMetaDataValue;
+                metadata.Value = SeparateValueFromBcToken(completeFoundBcToken);
                 metadata.Source = "PostScript";
                 createdMetaData.Add(metadata);
             }
@@ -104,8 +103,7 @@ namespace AlbeBex.EngineProcessor.Code.Meta
             int startOfEnd = completeFoundBcToken.LastIndexOf(":bcend");
             // The value lies between the first ':' and the last ":bcend". For "bcx:a:b:bcend",
             // this yields "a:b".
-            string metadataValue = completeFoundBcToken.Substring(endOfBegin + 1, startOfEnd - endOfBegin - 1);
-            return metadataValue;
+            return completeFoundBcToken.Substring(endOfBegin + 1, startOfEnd - endOfBegin - 1);
         }
     }
 }

@@ -87,9 +87,7 @@ namespace AlbeBex.EngineProcessor.Code.Meta
 
 			for (int i = 0; i < printerValues.Count; i++)
 			{
-				var printerValue = ReplaceEscacpeCharacters(printerValues[i]);
-
-				printerValues[i] = printerValue;
+				printerValues[i] = ReplaceEscacpeCharacters(printerValues[i]);
 			}
 
 			return printerValues;

@@ -43,7 +43,7 @@ namespace AlbeBex.EngineProcessor.Code.PdfProcessing
                     int outp = VeryPDF_PSToPDF(x);
                     // Failure is reported only when the converter returns 0 and no output file
                     // exists.
-                    if (outp == 0 &&  (!System.IO.File.Exists(outputPdfFilePath.FullName)))
+                    if (outp == 0 &&  (!File.Exists(outputPdfFilePath.FullName)))
                         throw new Exception("Invalid or non postscript file");
 
                     // Full tag removal takes precedence; password-only removal runs only when tags
@@ -59,7 +59,7 @@ namespace AlbeBex.EngineProcessor.Code.PdfProcessing
                 }
                 catch (Exception ex)
                 {
-                    AlbeBex.EngineProcessor.Code.Helper.LogManager.Logger.Log("Could not create file: '" + outputPdfFilePath + "' from file '" + inputPostScriptFilePath + "'.", userName, LoggingType.Error, ex);
+                    LogManager.Logger.Log("Could not create file: '" + outputPdfFilePath + "' from file '" + inputPostScriptFilePath + "'.", userName, LoggingType.Error, ex);
                     throw;
                 }
                 finally
@@ -67,7 +67,7 @@ namespace AlbeBex.EngineProcessor.Code.PdfProcessing
                     SafeFileOperations.SafeDeleteFile(tempFileWithoutTokens.FullName);
                 }
 
-                AlbeBex.EngineProcessor.Code.Helper.LogManager.Logger.Log("Written file '" + outputPdfFilePath + "'.", userName, LoggingType.Normal);
+                LogManager.Logger.Log("Written file '" + outputPdfFilePath + "'.", userName, LoggingType.Normal);
                 
                 return null;
             }, false);
@@ -137,13 +137,13 @@ namespace AlbeBex.EngineProcessor.Code.PdfProcessing
 
         public static void mergePdf(FileSystemInfo pdfFilePath,ProcessorSettings settings,string templatePdfFileName,bool templateIsBackground)
         {
-            AlbeBex.EngineProcessor.Code.Helper.LogManager.Logger.LogDebug("Enter mergeTemplate()");
-            AlbeBex.EngineProcessor.Code.Helper.LogManager.Logger.LogDebug(pdfFilePath.FullName);
+            LogManager.Logger.LogDebug("Enter mergeTemplate()");
+            LogManager.Logger.LogDebug(pdfFilePath.FullName);
             // An empty template name, or a template file that does not exist, leaves the PDF
             // untouched.
             if (!String.IsNullOrEmpty(templatePdfFileName))
             {
-                AlbeBex.EngineProcessor.Code.Helper.LogManager.Logger.LogDebug("HAS template, processing now.");
+                LogManager.Logger.LogDebug("HAS template, processing now.");
                 var jobInfo = new PdfProcessorJobInformation
                 {
                     PdfInputFilePath = pdfFilePath.FullName,
@@ -157,7 +157,7 @@ namespace AlbeBex.EngineProcessor.Code.PdfProcessing
                     var job = new PdfProcessorJob();
                     job.LoadFromInformation(jobInfo);
                     job.Process(settings.TemporaryFolderPath.FullName);
-                   AlbeBex.EngineProcessor.Code.Helper.LogManager.Logger.LogDebug("Finished mergeTemplate()");
+                   LogManager.Logger.LogDebug("Finished mergeTemplate()");
                 }
                 else
                 {
@@ -167,7 +167,7 @@ namespace AlbeBex.EngineProcessor.Code.PdfProcessing
             }
             else
             {
-                AlbeBex.EngineProcessor.Code.Helper.LogManager.Logger.LogDebug("No template, doing nothing.");
+                LogManager.Logger.LogDebug("No template, doing nothing.");
             }
         }
 
@@ -206,7 +206,7 @@ namespace AlbeBex.EngineProcessor.Code.PdfProcessing
         {
            createPdfFile("",postscriptFile,tempPathToCreatePDF, false, false);
            string text = PdfHandling.GetTextFromPdf(tempPathToCreatePDF);
-           Zeta.EnterpriseLibrary.Common.IO.SafeFileOperations.SafeDeleteFile(tempPathToCreatePDF.FullName);
+           SafeFileOperations.SafeDeleteFile(tempPathToCreatePDF.FullName);
            return text;
         }
 

@@ -81,11 +81,9 @@ namespace AlbeBex.EngineProcessor.Code.PdfProcessing
 				// before the extension, e.g. "Form.pdf" gives "Form2.pdf".
 				if (string.IsNullOrEmpty(_templatePdfPage2PlusFileName))
 				{
-					var templatePdfPage2PlusFileName
-						= string.Format("{0}2{1}",
+					return string.Format("{0}2{1}",
 							Path.GetFileNameWithoutExtension(TemplatePdfFileName),
 							Path.GetExtension(TemplatePdfFileName));
-					return templatePdfPage2PlusFileName;
 				}
 				else
 				{

@@ -23,7 +23,7 @@ namespace AlbeBex.EngineProcessor.Code.Rules
         /// Returns only global defaults: rows tied to no printer, no user and no search expression,
         /// in Sort order.
         /// </summary>
-        public System.Data.DataTable GetDefaultMetadata()
+        public DataTable GetDefaultMetadata()
         {
             string query = string.Format(@"SELECT [Command], [MetaValue], [SearchExpression] 
                     FROM [{0}] 
@@ -38,7 +38,7 @@ namespace AlbeBex.EngineProcessor.Code.Rules
             return this.databaseHelper.ExecuteTable(query);
         }
 
-        public System.Data.DataTable GetMetadataByPrinter(string printerName)
+        public DataTable GetMetadataByPrinter(string printerName)
         {
             // The WHERE on PrinterName drops the unmatched rows of the outer join, so this acts
             // like an inner join on the printer.
@@ -53,7 +53,7 @@ namespace AlbeBex.EngineProcessor.Code.Rules
             return this.databaseHelper.ExecuteTable(query);
         }
 
-        public System.Data.DataTable GetMetadataByUser(string userName)
+        public DataTable GetMetadataByUser(string userName)
         {
             // Only [Active] is qualified with the table name because USERS also has an Active
             // column and the bare name would be ambiguous.
@@ -68,7 +68,7 @@ namespace AlbeBex.EngineProcessor.Code.Rules
             return this.databaseHelper.ExecuteTable(query);
         }
 
-        public System.Data.DataTable GetMetadataByPrinterAndUser(string printerName , string userName)
+        public DataTable GetMetadataByPrinterAndUser(string printerName , string userName)
         {
             // Access needs the nested parentheses when joining three tables; the WHERE on both
             // names again turns the outer joins into matches on printer and user.
@@ -90,7 +90,7 @@ namespace AlbeBex.EngineProcessor.Code.Rules
         /// Rows carrying a search expression are returned separately so the caller can apply them
         /// only when the expression matches.
         /// </summary>
-        public System.Data.DataTable GetMetadataBySearchExpression()
+        public DataTable GetMetadataBySearchExpression()
         {
             string query = string.Format(@"SELECT [Command], [MetaValue], [SearchExpression] 
                     FROM [{0}] 
@@ -103,7 +103,7 @@ namespace AlbeBex.EngineProcessor.Code.Rules
             return this.databaseHelper.ExecuteTable(query);
         }
 
-        public System.Data.DataTable GetMetadataByPrinterAndSearchExpression(string printerName)
+        public DataTable GetMetadataByPrinterAndSearchExpression(string printerName)
         {
             string query = string.Format(@"SELECT [Command], [MetaValue], [SearchExpression]
                     FROM [{0}] LEFT OUTER JOIN [AvailablePrinters] ON [{0}].[AvailablePrinterID] = [AvailablePrinters].[ID]
@@ -116,7 +116,7 @@ namespace AlbeBex.EngineProcessor.Code.Rules
             return this.databaseHelper.ExecuteTable(query);
         }
 
-        public System.Data.DataTable GetMetadataByUserAndSearchExpression(string userName)
+        public DataTable GetMetadataByUserAndSearchExpression(string userName)
         {
             string query = string.Format(@"SELECT [Command], [MetaValue], [SearchExpression] 
                     FROM [{0}] LEFT OUTER JOIN [USERS] ON [{0}].[RoutingUserID] = [USERS].[ID]
@@ -129,7 +129,7 @@ namespace AlbeBex.EngineProcessor.Code.Rules
             return this.databaseHelper.ExecuteTable(query);
         }
 
-        public System.Data.DataTable GetMetadataByPrinterAndUserAndSearchExpression(string printerName , string userName)
+        public DataTable GetMetadataByPrinterAndUserAndSearchExpression(string printerName , string userName)
         {
             string query = string.Format(@"SELECT [Command], [MetaValue], [SearchExpression]
 					FROM [USERS] RIGHT JOIN 
