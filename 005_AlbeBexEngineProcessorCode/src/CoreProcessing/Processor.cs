@@ -221,11 +221,11 @@ namespace AlbeBex.EngineProcessor.Code.CoreProcessing
 
             startIndex += "%%For: ".Length;
 
-            var imsi = StringHelper.Right(postScriptContent, postScriptContent.Length - startIndex);
+            var textAfterFor = StringHelper.Right(postScriptContent, postScriptContent.Length - startIndex);
 
-            var endIndex = imsi.IndexOf('\n');
+            var endIndex = textAfterFor.IndexOf('\n');
 
-            var userName = endIndex < 0 ? imsi : imsi.Substring(0, endIndex).TrimEnd('\r');
+            var userName = endIndex < 0 ? textAfterFor : textAfterFor.Substring(0, endIndex).TrimEnd('\r');
 
             return userName;
         }

@@ -35,10 +35,10 @@ namespace AlbeBex.EngineProcessor.Code.Helper
             if (this.isFax)
             {
                 // remove some things from the fax number
-                string factNumberReplaced = new InternalSettings().FaxReplacements.Replace(this.address);
+                string normalisedFaxNumber = new InternalSettings().FaxReplacements.Replace(this.address);
 
                 // create a valid email address 
-                this.address = string.Format("{0}@{1}", factNumberReplaced , Code.CoreProcessing.Processor.TokenBag.ProcessorSettings.FaxGatewaySuffix);
+                this.address = string.Format("{0}@{1}", normalisedFaxNumber , Code.CoreProcessing.Processor.TokenBag.ProcessorSettings.FaxGatewaySuffix);
             }
         }
 

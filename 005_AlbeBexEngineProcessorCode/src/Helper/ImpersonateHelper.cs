@@ -14,15 +14,15 @@ namespace AlbeBex.EngineProcessor.Code.Helper
 
             if (doUse)
             {
-                var userNamex = settings.ImpersonationUserName;
-                var passwordx = settings.ImpersonationPassword;
-                var domainx = settings.ImpersonationDomain;
+                var impersonationUserName = settings.ImpersonationUserName;
+                var impersonationPassword = settings.ImpersonationPassword;
+                var impersonationDomain = settings.ImpersonationDomain;
 
                 // Only the user name and domain are logged; the password goes only to Impersonate.
                 LogManager.Logger.Log(string.Format("Impersonation requested. Impersonating with user name '{0}', domain name '{1}'.",
-                    userNamex, domainx), userName, LoggingType.Normal);
+                    impersonationUserName, impersonationDomain), userName, LoggingType.Normal);
 
-                imp.Impersonate(userNamex, domainx, passwordx);
+                imp.Impersonate(impersonationUserName, impersonationDomain, impersonationPassword);
             }
             else
             {

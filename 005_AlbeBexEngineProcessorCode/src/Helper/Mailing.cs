@@ -128,7 +128,7 @@ namespace AlbeBex.EngineProcessor.Code.Helper
             List<ErrorTolerantMailAddress> ccEMailAddress,
             List<ErrorTolerantMailAddress> bccEMailAddress,
             ErrorTolerantMailAddress replyToEMailAddress,
-            bool isFax, DateTime? startTime, List<string> _additionalFileAttachmentForEMailMessage)
+            bool isFax, DateTime? startTime, List<string> additionalFileAttachmentForEMailMessage)
         {
             #region Recipient checking
 
@@ -242,9 +242,9 @@ namespace AlbeBex.EngineProcessor.Code.Helper
                     message.Attachments.Add(new Attachment(xmlAttachment));
                     LogManager.Logger.Log(string.Format("Attached xml file '{0}'.", xmlAttachment), userName, LoggingType.Normal);
                 }
-                if (_additionalFileAttachmentForEMailMessage != null)
+                if (additionalFileAttachmentForEMailMessage != null)
                 {
-                    foreach (var attachment in _additionalFileAttachmentForEMailMessage)
+                    foreach (var attachment in additionalFileAttachmentForEMailMessage)
                     {
                         var realLocalAttachment = attachment.Replace("\\\\", "\\");
                         message.Attachments.Add(new Attachment(realLocalAttachment));

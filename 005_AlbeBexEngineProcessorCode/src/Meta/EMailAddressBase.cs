@@ -110,9 +110,9 @@ namespace AlbeBex.EngineProcessor.Code.Meta
 				// propagated.
 				new MailAddress(this.metaValue.Address, this.metaValue.DisplayName);
 			}
-			catch (Exception param)
+			catch (Exception ex)
 			{
-				this.Errorlist.Add(param.Message);
+				this.Errorlist.Add(ex.Message);
 			}
 
 			return this.Errorlist;

@@ -100,9 +100,9 @@ namespace AlbeBex.EngineProcessor.Code.Meta
 				{
 					new MailAddress(address.Address, address.DisplayName);
 				}
-				catch (Exception param)
+				catch (Exception ex)
 				{
-					this.Errorlist.Add(param.Message);
+					this.Errorlist.Add(ex.Message);
 				}
 			}
 

@@ -87,7 +87,7 @@ namespace AlbeBex.EngineProcessor.Code.Meta
 
 			for (int i = 0; i < printerValues.Count; i++)
 			{
-				printerValues[i] = ReplaceEscacpeCharacters(printerValues[i]);
+				printerValues[i] = ReplaceEscapeCharacters(printerValues[i]);
 			}
 
 			return printerValues;
@@ -164,11 +164,11 @@ namespace AlbeBex.EngineProcessor.Code.Meta
 		}
 
 		/// <summary>
-		/// Removes the Escacpe characters from a printer name
+		/// Removes the Escape characters from a printer name
 		/// </summary>
 		/// <param name="inputstring"></param>
 		/// <returns></returns>
-		private string ReplaceEscacpeCharacters(String inputstring)
+		private string ReplaceEscapeCharacters(String inputstring)
 		{
 			// Only names starting with four backslashes are unescaped, e.g. \\\\srv\\p becomes
 			// \\srv\p.

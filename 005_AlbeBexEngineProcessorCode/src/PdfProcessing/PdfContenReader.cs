@@ -68,13 +68,13 @@ namespace AlbeBex.EngineProcessor.Code.PdfProcessing
                 LogManager.Logger.LogDebug(string.Format("Text from pdf extracted: {0} chars.", textAbsorber.Text.Length));
             }
 
-            string alpabetOnlyText = textAbsorber.Text;
+            string extractedText = textAbsorber.Text;
             // Embedded null characters are replaced with '-' so the text can be stored and
             // compared as an ordinary string.
-            alpabetOnlyText = alpabetOnlyText.Replace('\0', '-');
+            extractedText = extractedText.Replace('\0', '-');
             
             // Get the extracted text
-            return alpabetOnlyText;
+            return extractedText;
 
         }
 
