@@ -446,7 +446,7 @@ namespace AlbeBex.EngineProcessor.Code.Helper
             Mail.From = Tokens.ProcessorSettings.SenderEMailAddress;
 
             RoutingUser User = RoutingUser.GetUserByName(Tokens.UserName);
-            if (Tokens.ProcessorSettings.SendSuccessEMailMessageToSender || User.DefaultDeliveryTypeID == 3 || User.DefaultDeliveryTypeID == 1)
+            if (Tokens.ProcessorSettings.SendSuccessEMailMessageToSender || User.DefaultDeliveryTypeID == (int)UserDeliveryType.Both || User.DefaultDeliveryTypeID == (int)UserDeliveryType.Email)
             {
                 try
                 {
@@ -509,7 +509,7 @@ namespace AlbeBex.EngineProcessor.Code.Helper
         {
             RoutingUser User = RoutingUser.GetUserByName(Tokens.UserName);
 
-            if (User.DefaultDeliveryTypeID == 2 || User.DefaultDeliveryTypeID == 3)
+            if (User.DefaultDeliveryTypeID == (int)UserDeliveryType.Folder || User.DefaultDeliveryTypeID == (int)UserDeliveryType.Both)
             {
                 SaveMailAttachments(Mail.Attachments, User.FolderPath, Tokens);
             }
