@@ -435,7 +435,7 @@ namespace AlbeBex.EngineProcessor.Code.CoreProcessing
                     emailMessage.Sender = emailMessage.From = _settings.SenderEMailAddress;
                     emailMessage.To.Add(_settings.AdministratorEMailAddress);
 
-                    LogManager.Logger.Log(String.Format("The file size of the generated PDF document is too big. The document will not be created."), LoggingType.Normal);
+                    LogManager.Logger.Log("The file size of the generated PDF document is too big. The document will not be created.", LoggingType.Normal);
 
                     emailMessage.Body = String.Format(Resources.SR_Processor_processFile_TheFileSizeOfTheGeneratedPDFDocumentIsTooBig);
 
@@ -457,7 +457,7 @@ namespace AlbeBex.EngineProcessor.Code.CoreProcessing
                         emailMessage.Sender = emailMessage.From = _settings.SenderEMailAddress;
                         emailMessage.To.Add(routingUser.EMailAddress);
 
-                        LogManager.Logger.Log(String.Format("The file size of the generated PDF document is too big. The document will not be created."), LoggingType.Normal);
+                        LogManager.Logger.Log("The file size of the generated PDF document is too big. The document will not be created.", LoggingType.Normal);
 
                         emailMessage.Body = String.Format(Resources.SR_Processor_processFile_TheFileSizeOfTheGeneratedPDFDocumentIsTooBig);
 

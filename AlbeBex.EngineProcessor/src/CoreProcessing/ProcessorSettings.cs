@@ -326,7 +326,7 @@ namespace AlbeBex.EngineProcessor.Code.CoreProcessing
 				{
 					// The port is read once per instance and cached. A value that does not parse
 					// becomes 25, and later changes to the table are not seen by this instance.
-					this._smtpServerPort = new int?(ConvertHelper.ToInt32(this.readSetting(SettingParameter.SmtpServerPort, "25", string.Empty), 25));
+					this._smtpServerPort = ConvertHelper.ToInt32(this.readSetting(SettingParameter.SmtpServerPort, "25", string.Empty), 25);
 				}
 				return this._smtpServerPort.Value;
 			}
@@ -367,7 +367,7 @@ namespace AlbeBex.EngineProcessor.Code.CoreProcessing
 				{
 					// This is cached after the first read like the port. An unparsable value
 					// becomes 30000000.
-					this._maxFileSizeInKBytes = new int?(ConvertHelper.ToInt32(this.readSetting(SettingParameter.MaxFileSizeBytes, "30000000", "MaxFileSizeInBytes"), 30000000));
+					this._maxFileSizeInKBytes = ConvertHelper.ToInt32(this.readSetting(SettingParameter.MaxFileSizeBytes, "30000000", "MaxFileSizeInBytes"), 30000000);
 				}
 				return this._maxFileSizeInKBytes.Value;
 			}

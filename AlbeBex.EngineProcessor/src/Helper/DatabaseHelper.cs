@@ -41,10 +41,10 @@ namespace AlbeBex.EngineProcessor.Code.Helper
             }
             else
             {
-                var file1 = PathHelper.Combine(PathHelper.SplitPath(Assembly.GetEntryAssembly().Location).DriveOrShareAndDirectory, "albebex.accdb");
-                if (File.Exists(file1))
+                var accdbFilePath = PathHelper.Combine(PathHelper.SplitPath(Assembly.GetEntryAssembly().Location).DriveOrShareAndDirectory, "albebex.accdb");
+                if (File.Exists(accdbFilePath))
                 {
-                    dbMdbFilePath = file1;
+                    dbMdbFilePath = accdbFilePath;
                 }
                 else
                 {

@@ -69,7 +69,7 @@ namespace AlbeBex.EngineProcessor.Code.Helper
                     }
                     else
                     {
-                        LogManager.Logger.Log(string.Format("       No alternative fax sender address found."), userName, LoggingType.Normal);
+                        LogManager.Logger.Log("       No alternative fax sender address found.", userName, LoggingType.Normal);
                     }
                 }
                 else
@@ -470,10 +470,10 @@ namespace AlbeBex.EngineProcessor.Code.Helper
                 (SendCopyToUser as IExecutable).Execute(Tokens, Mail);
             }
 
-            ErrorTolerantMailAddress fromAddresses = Tokens.GetMetaData<ErrorTolerantMailAddress> (new FromEMailAddress().PostScriptToken);
+            ErrorTolerantMailAddress fromAddress = Tokens.GetMetaData<ErrorTolerantMailAddress> (new FromEMailAddress().PostScriptToken);
 
-            if (fromAddresses != null)
-                Mail.From = new MailAddress(fromAddresses.Address, fromAddresses.DisplayName);
+            if (fromAddress != null)
+                Mail.From = new MailAddress(fromAddress.Address, fromAddress.DisplayName);
 
             ErrorTolerantMailAddress replyToAddress = Tokens.GetMetaData<ErrorTolerantMailAddress>(new ReplyToEMailAddress().PostScriptToken);
 
@@ -487,11 +487,11 @@ namespace AlbeBex.EngineProcessor.Code.Helper
             return Mail;
         }
 
-        public static void AddAddresses(this MailAddressCollection messageAddressCollection, List<ErrorTolerantMailAddress> recieverMailAddresses)
+        public static void AddAddresses(this MailAddressCollection messageAddressCollection, List<ErrorTolerantMailAddress> receiverMailAddresses)
         {
-            if (recieverMailAddresses == null) return;
+            if (receiverMailAddresses == null) return;
 
-            recieverMailAddresses.ForEach(address =>
+            receiverMailAddresses.ForEach(address =>
             {
                 if (!address.IsFax)
                 {
@@ -514,10 +514,10 @@ namespace AlbeBex.EngineProcessor.Code.Helper
                 SaveMailAttachments(Mail.Attachments, User.FolderPath, Tokens);
             }
 
-            string setFolder = Tokens.GetMetaData<string>(new DestinationFolderPath().PostScriptToken);
-            if (!string.IsNullOrWhiteSpace(setFolder))
+            string destinationFolderPath = Tokens.GetMetaData<string>(new DestinationFolderPath().PostScriptToken);
+            if (!string.IsNullOrWhiteSpace(destinationFolderPath))
             {
-                SaveMailAttachments(Mail.Attachments, setFolder, Tokens);
+                SaveMailAttachments(Mail.Attachments, destinationFolderPath, Tokens);
             }
         }
 

@@ -44,12 +44,12 @@ namespace AlbeBex.EngineProcessor.Code.Helper
         {
             // Stays empty when the printer name is unknown, and the row is still written with an
             // empty PrinterID.
-            string innerID = string.Empty;
+            string printerID = string.Empty;
 
             Printer printer = Printer.GetPrinterByName(printerName);
             if (printer != null)
             {
-                innerID = printer.ID;
+                printerID = printer.ID;
             }
 
             // Every row written for this printout carries the full page count of the PDF.
@@ -61,7 +61,7 @@ namespace AlbeBex.EngineProcessor.Code.Helper
             {
                 // A null physical printer name marks a printout that was not sent to any physical
                 // printer.
-                WriteToDb(userID, innerID, pageCount, null);
+                WriteToDb(userID, printerID, pageCount, null);
             }
             else
             {
@@ -70,7 +70,7 @@ namespace AlbeBex.EngineProcessor.Code.Helper
                 {
                     // With several physical printers the page count is logged once per printer, so
                     // summing PageCount across rows counts such a printout more than once.
-                    WriteToDb(userID, innerID, pageCount, physicalPrinter);
+                    WriteToDb(userID, printerID, pageCount, physicalPrinter);
                 }
             }
 

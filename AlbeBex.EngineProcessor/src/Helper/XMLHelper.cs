@@ -87,12 +87,12 @@ namespace AlbeBex.EngineProcessor.Code.Helper
         {
             // Throws if no list was given to the constructor and DeSerialize has not run. An empty
             // list still saves a root with no children.
-            XElement _xml = new XElement("albeBex",
+            XElement xml = new XElement("albeBex",
                 from kv in propertyList
                 select new XElement(kv.Key, kv.Value)
                 );
 
-            _xml.Save(this.DestinationPath);
+            xml.Save(this.DestinationPath);
         }
 
         /// <summary>
@@ -107,12 +107,12 @@ namespace AlbeBex.EngineProcessor.Code.Helper
             { 
                 // Each key becomes an element name, so a key that is not a valid XML name, such as
                 // one containing a space, makes XName throw.
-                XElement _xml = new XElement("albeBex",
+                XElement xml = new XElement("albeBex",
                     from kv in list
                     select new XElement(kv.Key, kv.Value)
                     );
 
-                _xml.Save(this.DestinationPath);
+                xml.Save(this.DestinationPath);
             }
         }
 
@@ -128,7 +128,7 @@ namespace AlbeBex.EngineProcessor.Code.Helper
             // Make a List of KeyValuePair
             propertyList = (
                 from ele in xml.Root.Elements()
-                let element = new KeyValuePair<string, string>(ele.Name.ToString(), ele.Value.ToString())
+                let element = new KeyValuePair<string, string>(ele.Name.ToString(), ele.Value)
                 select element
             ).ToList();
         }
