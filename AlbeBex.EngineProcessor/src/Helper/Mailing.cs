@@ -69,7 +69,7 @@ namespace AlbeBex.EngineProcessor.Code.Helper
                     }
                     else
                     {
-                        LogManager.Logger.Log(string.Format("       No alternative fax sender address found."), userName, LoggingType.Normal);
+                        LogManager.Logger.Log("       No alternative fax sender address found.", userName, LoggingType.Normal);
                     }
                 }
                 else
@@ -128,7 +128,7 @@ namespace AlbeBex.EngineProcessor.Code.Helper
             List<ErrorTolerantMailAddress> ccEMailAddress,
             List<ErrorTolerantMailAddress> bccEMailAddress,
             ErrorTolerantMailAddress replyToEMailAddress,
-            bool isFax, DateTime? startTime, List<string> _additionalFileAttachmentForEMailMessage)
+            bool isFax, DateTime? startTime, List<string> additionalFileAttachmentForEMailMessage)
         {
             #region Recipient checking
 
@@ -178,7 +178,7 @@ namespace AlbeBex.EngineProcessor.Code.Helper
 
             using (var message = new MailMessage())
             {
-                message.BodyEncoding = System.Text.Encoding.UTF8;
+                message.BodyEncoding = Encoding.UTF8;
 
                 var finalSubject = RemoveEscapeCharsFromString(recipientSubject);
                 LogManager.Logger.Log(string.Format("About to send e-mail message with subject '{0}'.", finalSubject), userName, LoggingType.Normal);
@@ -242,9 +242,9 @@ namespace AlbeBex.EngineProcessor.Code.Helper
                     message.Attachments.Add(new Attachment(xmlAttachment));
                     LogManager.Logger.Log(string.Format("Attached xml file '{0}'.", xmlAttachment), userName, LoggingType.Normal);
                 }
-                if (_additionalFileAttachmentForEMailMessage != null)
+                if (additionalFileAttachmentForEMailMessage != null)
                 {
-                    foreach (var attachment in _additionalFileAttachmentForEMailMessage)
+                    foreach (var attachment in additionalFileAttachmentForEMailMessage)
                     {
                         var realLocalAttachment = attachment.Replace("\\\\", "\\");
                         message.Attachments.Add(new Attachment(realLocalAttachment));
@@ -335,7 +335,7 @@ namespace AlbeBex.EngineProcessor.Code.Helper
             // Send e-mail answer.
             using (var message = new MailMessage())
             {
-                message.BodyEncoding = System.Text.Encoding.UTF8;
+                message.BodyEncoding = Encoding.UTF8;
                 message.Sender = message.From = settings.SenderEMailAddress;
                 message.To.Add(new MailAddress(receiverEMailAddress, Resources.SR_Processor_SendRegistrationEMailMessage_RegisteringUser));
                 message.Body = string.Format(Resources.SR_Processor_SendRegistrationEMailMessage_WeWillContactYouHttpwwwalbebexcom, LicenseKeyer.CurrentPCID);
@@ -349,7 +349,7 @@ namespace AlbeBex.EngineProcessor.Code.Helper
         public static void PrepareAndSendMail(MailAddress to, string subject, string body)
         {
             var Mail = new MailMessage();
-            Mail.BodyEncoding = System.Text.Encoding.UTF8;
+            Mail.BodyEncoding = Encoding.UTF8;
             Mail.From = Mail.Sender = new MailAddress(Processor.TokenBag.ProcessorSettings.SenderEMailAddress.Address, Processor.TokenBag.ProcessorSettings.SenderEMailAddress.DisplayName);
             Mail.To.Add(to);
             Mail.Subject = subject;
@@ -377,7 +377,7 @@ namespace AlbeBex.EngineProcessor.Code.Helper
         public static MailMessage CreateMail(TokenBag Tokens)
         {
             MailMessage Mail = new MailMessage();
-            Mail.BodyEncoding = System.Text.Encoding.UTF8;
+            Mail.BodyEncoding = Encoding.UTF8;
             Mail.Body = Tokens.ProcessorSettings.EMailBody;
             Mail.Subject = Tokens.ProcessorSettings.EMailSubject;
 
@@ -446,7 +446,7 @@ namespace AlbeBex.EngineProcessor.Code.Helper
             Mail.From = Tokens.ProcessorSettings.SenderEMailAddress;
 
             RoutingUser User = RoutingUser.GetUserByName(Tokens.UserName);
-            if (Tokens.ProcessorSettings.SendSuccessEMailMessageToSender || User.DefaultDeliveryTypeID == 3 || User.DefaultDeliveryTypeID == 1)
+            if (Tokens.ProcessorSettings.SendSuccessEMailMessageToSender || User.DefaultDeliveryTypeID == (int)UserDeliveryType.Both || User.DefaultDeliveryTypeID == (int)UserDeliveryType.Email)
             {
                 try
                 {
@@ -470,10 +470,10 @@ namespace AlbeBex.EngineProcessor.Code.Helper
                 (SendCopyToUser as IExecutable).Execute(Tokens, Mail);
             }
 
-            ErrorTolerantMailAddress fromAddresses = Tokens.GetMetaData<ErrorTolerantMailAddress> (new FromEMailAddress().PostScriptToken);
+            ErrorTolerantMailAddress fromAddress = Tokens.GetMetaData<ErrorTolerantMailAddress> (new FromEMailAddress().PostScriptToken);
 
-            if (fromAddresses != null)
-                Mail.From = new MailAddress(fromAddresses.Address, fromAddresses.DisplayName);
+            if (fromAddress != null)
+                Mail.From = new MailAddress(fromAddress.Address, fromAddress.DisplayName);
 
             ErrorTolerantMailAddress replyToAddress = Tokens.GetMetaData<ErrorTolerantMailAddress>(new ReplyToEMailAddress().PostScriptToken);
 
@@ -487,11 +487,11 @@ namespace AlbeBex.EngineProcessor.Code.Helper
             return Mail;
         }
 
-        public static void AddAddresses(this MailAddressCollection messageAddressCollection, List<ErrorTolerantMailAddress> recieverMailAddresses)
+        public static void AddAddresses(this MailAddressCollection messageAddressCollection, List<ErrorTolerantMailAddress> receiverMailAddresses)
         {
-            if (recieverMailAddresses == null) return;
+            if (receiverMailAddresses == null) return;
 
-            recieverMailAddresses.ForEach(address =>
+            receiverMailAddresses.ForEach(address =>
             {
                 if (!address.IsFax)
                 {
@@ -509,15 +509,15 @@ namespace AlbeBex.EngineProcessor.Code.Helper
         {
             RoutingUser User = RoutingUser.GetUserByName(Tokens.UserName);
 
-            if (User.DefaultDeliveryTypeID == 2 || User.DefaultDeliveryTypeID == 3)
+            if (User.DefaultDeliveryTypeID == (int)UserDeliveryType.Folder || User.DefaultDeliveryTypeID == (int)UserDeliveryType.Both)
             {
                 SaveMailAttachments(Mail.Attachments, User.FolderPath, Tokens);
             }
 
-            string setFolder = Tokens.GetMetaData<string>(new DestinationFolderPath().PostScriptToken);
-            if (!string.IsNullOrWhiteSpace(setFolder))
+            string destinationFolderPath = Tokens.GetMetaData<string>(new DestinationFolderPath().PostScriptToken);
+            if (!string.IsNullOrWhiteSpace(destinationFolderPath))
             {
-                SaveMailAttachments(Mail.Attachments, setFolder, Tokens);
+                SaveMailAttachments(Mail.Attachments, destinationFolderPath, Tokens);
             }
         }
 

@@ -28,7 +28,7 @@ namespace AlbeBex.EngineProcessor.Code.CoreProcessing
     /// </summary>
     public sealed class Processor : IDisposable
     {
-        static System.String[] _commandLineArgs;
+        static String[] _commandLineArgs;
 
         DateTime _startTime;
         static TokenBag tokenBag = new TokenBag();
@@ -38,10 +38,10 @@ namespace AlbeBex.EngineProcessor.Code.CoreProcessing
         readonly ProcessorSettings _settings;
         readonly LogManager _logger;
         readonly PrintLogManager _printLogManager;
-        System.String _userName;
+        String _userName;
         List<string> _additionalFileAttachmentForEMailMessage;
 
-        public Processor(System.String[] CommandLineArguments)
+        public Processor(String[] CommandLineArguments)
         {
             CommandLineArgs = CommandLineArguments;
 
@@ -132,7 +132,6 @@ namespace AlbeBex.EngineProcessor.Code.CoreProcessing
                 try
                 {
                     // PostScript file is given via command line
-                    var path = Path.GetDirectoryName(inputPostScriptFilePathSTDIN);
                     processFile(new DirectoryInfo(Path.GetDirectoryName(inputPostScriptFilePathSTDIN)), new FileInfo(inputPostScriptFilePathSTDIN));
                 }
                 finally
@@ -222,11 +221,11 @@ namespace AlbeBex.EngineProcessor.Code.CoreProcessing
 
             startIndex += "%%For: ".Length;
 
-            var imsi = StringHelper.Right(postScriptContent, postScriptContent.Length - startIndex);
+            var textAfterFor = StringHelper.Right(postScriptContent, postScriptContent.Length - startIndex);
 
-            var endIndex = imsi.IndexOf('\n');
+            var endIndex = textAfterFor.IndexOf('\n');
 
-            var userName = endIndex < 0 ? imsi : imsi.Substring(0, endIndex).TrimEnd('\r');
+            var userName = endIndex < 0 ? textAfterFor : textAfterFor.Substring(0, endIndex).TrimEnd('\r');
 
             return userName;
         }
@@ -436,7 +435,7 @@ namespace AlbeBex.EngineProcessor.Code.CoreProcessing
                     emailMessage.Sender = emailMessage.From = _settings.SenderEMailAddress;
                     emailMessage.To.Add(_settings.AdministratorEMailAddress);
 
-                    LogManager.Logger.Log(String.Format("The file size of the generated PDF document is too big. The document will not be created."), LoggingType.Normal);
+                    LogManager.Logger.Log("The file size of the generated PDF document is too big. The document will not be created.", LoggingType.Normal);
 
                     emailMessage.Body = String.Format(Resources.SR_Processor_processFile_TheFileSizeOfTheGeneratedPDFDocumentIsTooBig);
 
@@ -458,7 +457,7 @@ namespace AlbeBex.EngineProcessor.Code.CoreProcessing
                         emailMessage.Sender = emailMessage.From = _settings.SenderEMailAddress;
                         emailMessage.To.Add(routingUser.EMailAddress);
 
-                        LogManager.Logger.Log(String.Format("The file size of the generated PDF document is too big. The document will not be created."), LoggingType.Normal);
+                        LogManager.Logger.Log("The file size of the generated PDF document is too big. The document will not be created.", LoggingType.Normal);
 
                         emailMessage.Body = String.Format(Resources.SR_Processor_processFile_TheFileSizeOfTheGeneratedPDFDocumentIsTooBig);
 
