@@ -55,7 +55,7 @@ namespace AlbeBex.Configurator.BLL.ViewModel
             printerRepository = RepositoryDSFactory.CreateRepository<IAvailablePrinterRepository>(RepositoryChangedAggregator.Aggregator);
 
             //this method must be calles first!
-            Processor.CommandLineArgs = new string[2] { System.Reflection.Assembly.GetExecutingAssembly().Location, AlbeBex.Configurator.DAL.Access.Database.DatabaseHelper.GetDatabaseFilename() };
+            Processor.CommandLineArgs = new string[2] { Assembly.GetExecutingAssembly().Location, AlbeBex.Configurator.DAL.Access.Database.DatabaseHelper.GetDatabaseFilename() };
             AlbeBex.EngineProcessor.Code.Helper.DatabaseHelper databaseHelper = new AlbeBex.EngineProcessor.Code.Helper.DatabaseHelper();
             Processor.TokenBag.InitTokenBagForAbusingByConfigurator(new ProcessorSettings(databaseHelper));
 
@@ -72,19 +72,19 @@ namespace AlbeBex.Configurator.BLL.ViewModel
         public List<string> CreateCommandList()
         {
             List<string> ret = new List<string>();
-            Assembly ass = System.Reflection.Assembly.Load("albebex");
+            Assembly assembly = Assembly.Load("albebex");
 
-            Type[] typz = ass.GetTypes();
-            foreach (Type t in typz)
+            Type[] types = assembly.GetTypes();
+            foreach (Type t in types)
             {
                 if (t.IsClass && !t.IsInterface && !t.IsAbstract)
                 {
-                    Type ifTypez = t.GetInterface("IMetaData");
-                    if (ifTypez != null)
+                    Type metaDataInterface = t.GetInterface("IMetaData");
+                    if (metaDataInterface != null)
                     {
                         // Each matching type is instantiated only to read its token, so it needs a
                         // public parameterless constructor.
-                        object command = ass.CreateInstance(t.FullName);
+                        object command = assembly.CreateInstance(t.FullName);
                         ret.Add((((IMetaData)command).PostScriptToken));
                     }
                 }
@@ -99,10 +99,10 @@ namespace AlbeBex.Configurator.BLL.ViewModel
         /// <summary>
         /// Validiert die Kommandos
         /// </summary>
-        public override ValidationResults Validate(object IDefaultMeta)
+        public override ValidationResults Validate(object objectToValidate)
         {
-            ValidationResults results = base.Validate(IDefaultMeta);
-            IDefaultMetadatum TheMeta = IDefaultMeta as IDefaultMetadatum;
+            ValidationResults results = base.Validate(objectToValidate);
+            IDefaultMetadatum TheMeta = objectToValidate as IDefaultMetadatum;
 
             // An empty value skips command checks, so only base validation applies.
             if (string.IsNullOrEmpty(TheMeta.MetaValue))
@@ -113,14 +113,14 @@ namespace AlbeBex.Configurator.BLL.ViewModel
             {
                 // An unrecognised command is reported against the Command property, and value
                 // checks are skipped.
-                results.AddResult(new ValidationResult(string.Format("{0} is an unknown command", TheMeta.Command), IDefaultMeta, "Command", string.Empty, null));
+                results.AddResult(new ValidationResult(string.Format("{0} is an unknown command", TheMeta.Command), objectToValidate, "Command", string.Empty, null));
                 return results;
             }
             Meta.Value = TheMeta.MetaValue;
 
             Meta.Validate();
             if (Meta.HasErrors)
-                results.AddResult(new ValidationResult(Meta.Errorlist[0], IDefaultMeta, "MetaValue", string.Empty, null));
+                results.AddResult(new ValidationResult(Meta.Errorlist[0], objectToValidate, "MetaValue", string.Empty, null));
 
             return results;
         }
@@ -157,7 +157,7 @@ namespace AlbeBex.Configurator.BLL.ViewModel
         /// Reloads when users, printers or default metadata change elsewhere, so the lists stay
         /// current.
         /// </summary>
-        public override void ForeignRepositoryHasChanged(AlbeBex.Configurator.DAL.RepositoryInterfaces.IRepository changedRepository)
+        public override void ForeignRepositoryHasChanged(IRepository changedRepository)
         {
             if (changedRepository is IUserRepository ||
                 changedRepository is IAvailablePrinterRepository ||

@@ -265,7 +265,7 @@ namespace AlbeBex.Configurator.BLL.ViewModel
 
 					// The new instance starts before this process is killed, so it opens against
 					// the upgraded database.
-					Process.Start(System.Windows.Forms.Application.ExecutablePath);
+					Process.Start(Application.ExecutablePath);
 					Process.GetCurrentProcess().Kill();
 				}
 			}
@@ -467,7 +467,7 @@ namespace AlbeBex.Configurator.BLL.ViewModel
 				throw new FormatException("Please check if the controls in SettingsUserControl have correct SettingIDs in their Tag Properties", ex);
 			}
 		}
-		public override void ForeignRepositoryHasChanged(AlbeBex.Configurator.DAL.RepositoryInterfaces.IRepository changedRepository)
+		public override void ForeignRepositoryHasChanged(IRepository changedRepository)
 		{
 			if (changedRepository is ISettingRepository)
 			{

@@ -49,10 +49,9 @@ namespace AlbeBex.Configurator.BLL.ViewModel
             var usersFailed = 0;
             foreach (var entry in entries)
             {
-                var repo = Repository;
                 // A directory entry without objectGUID throws here and stops the whole sync before
                 // anything is submitted.
-                var user = repo.FirstOrDefault(u => u.ObjectGUID == new Guid((byte[])entry.Properties["objectGUID"].Value).ToString());
+                var user = Repository.FirstOrDefault(u => u.ObjectGUID == new Guid((byte[])entry.Properties["objectGUID"].Value).ToString());
                 if (user != null)
                 {
                     UpdateExistingUser(user, entry);
@@ -60,10 +59,9 @@ namespace AlbeBex.Configurator.BLL.ViewModel
                 }
                 else
                 {
-                    var repo1 = Repository;
                     // Comparison ignores case, so a local "JDoe" blocks creating directory user
                     // "jdoe"; such entries are only counted as failed.
-                    if (!repo1.Any(u => u.UserID.ToLower() == entry.Properties["samAccountName"].Value.ToString().ToLower()))
+                    if (!Repository.Any(u => u.UserID.ToLower() == entry.Properties["samAccountName"].Value.ToString().ToLower()))
                     {
                         CreateNewUser(entry);
                         usersAdded = usersAdded + 1;
