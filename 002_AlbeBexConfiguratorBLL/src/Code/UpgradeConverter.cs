@@ -76,11 +76,8 @@ namespace AlbeBex.Configurator.BLL.Code
 			// Example: stored version 3 with offset 4 gives 7, which is not below 7, so the loop
 			// in UpgradeDatabase stops.
 			int currentVersion = this.currentDatabaseVersion + versionOffset;
-			int latestVersion = latestDatabaseVersion;
 
-			bool need = currentVersion < latestVersion;
-
-			return need;
+			return currentVersion < latestDatabaseVersion;
 		}
 
 		
@@ -312,19 +309,17 @@ namespace AlbeBex.Configurator.BLL.Code
 				
 				// Every read checks for the InternalSettings table and logs the result.
 				// Convert.ToInt32 turns a null Value into 0.
-				int intern = Convert.ToInt32( insternalSettingViewModel.Repository[ "DatabaseVersion" ].Value );
-
-				return intern;
+				return Convert.ToInt32( internalSettingViewModel.Repository[ "DatabaseVersion" ].Value );
 			}
 			set
 			{
 				this.CheckCreateInternalSettingsTable();
 
-				insternalSettingViewModel.Repository[ "DatabaseVersion" ].Value = value.ToString();
+				internalSettingViewModel.Repository[ "DatabaseVersion" ].Value = value.ToString();
 
 				// Committed on each assignment, so the reached version survives an exception in a
 				// later step.
-				insternalSettingViewModel.Repository.SubmitChanges();
+				internalSettingViewModel.Repository.SubmitChanges();
 			}
 		}
 
@@ -397,9 +392,7 @@ namespace AlbeBex.Configurator.BLL.Code
 
 		private bool areInternalSettingsAvailable()
 		{
-			bool result = this.querier.ContainsTable( "InternalSettings" );
-
-			return result;
+			return this.querier.ContainsTable( "InternalSettings" );
 		}
 
 		public void CheckCreateInternalSettingsTable()
@@ -462,7 +455,7 @@ namespace AlbeBex.Configurator.BLL.Code
 		[Obfuscation( Exclude = true )]
 		private void performUpdateToVersion02()
 		{
-			FaxReplacementCollection faxReplacements = insternalSettingViewModel.FaxReplacements;
+			FaxReplacementCollection faxReplacements = internalSettingViewModel.FaxReplacements;
 
 			// Five rules are added to whatever the collection already holds, and the collection is
 			// assigned back at the end. Applied in the order added, "+49 30/12345" becomes "0049
@@ -517,7 +510,7 @@ namespace AlbeBex.Configurator.BLL.Code
 			);
 			faxReplacements.Add( fr );
 
-			insternalSettingViewModel.FaxReplacements = faxReplacements;
+			internalSettingViewModel.FaxReplacements = faxReplacements;
 		}
 
 		#endregion
@@ -1097,7 +1090,7 @@ namespace AlbeBex.Configurator.BLL.Code
 		readonly bool _force;
 		bool _disposed;
 
-        InternalSettingViewModel insternalSettingViewModel = new InternalSettingViewModel();
+        InternalSettingViewModel internalSettingViewModel = new InternalSettingViewModel();
 
         AccessQuerier querier = new AccessQuerier();
 		#endregion

@@ -8,7 +8,7 @@ namespace AlbeBex.Configurator.BLL.ViewModel
     /// <summary>
     /// Defines the <see cref="AvailablePrinterViewModel" />.
     /// </summary>
-    public class AvailablePrinterViewModel : ViewModel<IAvailablePrinterRepository, IDefaultMetadatum>
+    public class AvailablePrinterViewModel : ViewModel<IAvailablePrinterRepository, IAvailablePrinter>
     {
         /// <summary>
         /// Raised with null event args and no printer count, unlike the wizard's event of the same

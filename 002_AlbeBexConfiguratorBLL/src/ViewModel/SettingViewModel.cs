@@ -338,8 +338,8 @@ namespace AlbeBex.Configurator.BLL.ViewModel
 		{
 			if (provider != null)
 			{
-				ISetting smtpServerAdress = Repository[4];
-				smtpServerAdress.SettingsValue = provider.SmtpServerAddress;
+				ISetting smtpServerAddress = Repository[4];
+				smtpServerAddress.SettingsValue = provider.SmtpServerAddress;
 
 				ISetting smtpPort = Repository[25000];
 				smtpPort.SettingsValue = provider.SmtpPort.ToString();
@@ -438,17 +438,17 @@ namespace AlbeBex.Configurator.BLL.ViewModel
 							}
 						}
 
-						// Setting 6 holds the provider; its SMTP defaults are only applied while
-						// setting 4, the server address, is still empty, so a server entered by
-						// hand is not overwritten.
+						// Setting 6 holds the sender address; the SMTP defaults of its provider are
+						// only applied while setting 4, the server address, is still empty, so a
+						// server entered by hand is not overwritten.
 						if (int.Parse(con.Tag.ToString()) == 6)
 						{
-							ISetting providerSetting = Repository[6],
-								  smtpServerAdress = Repository[4];
+							ISetting senderAddressSetting = Repository[6],
+								  smtpServerAddress = Repository[4];
 
-							if (String.IsNullOrWhiteSpace(smtpServerAdress.SettingsValue))
+							if (String.IsNullOrWhiteSpace(smtpServerAddress.SettingsValue))
 							{
-								IMailServiceProvider provider = mailServiceProviderRepository.GetProvider(providerSetting.SettingsValue);
+								IMailServiceProvider provider = mailServiceProviderRepository.GetProvider(senderAddressSetting.SettingsValue);
 
 								if (provider != null)
 								{

@@ -94,8 +94,7 @@ namespace AlbeBex.Configurator.BLL.Command.Printer
         /// <returns>Returns true if printer is succesfully added to windows</returns>
         public bool AddPrinterToSystem(string printerName, string comment)
         {
-            bool result = PrinterSettings.AddPrinter(printerName, comment);
-            return result;
+            return PrinterSettings.AddPrinter(printerName, comment);
         }
     }
 }

@@ -35,9 +35,9 @@ namespace AlbeBex.Configurator.BLL.Command.Printer
                 // this loops forever.
                 while (Printers.Any())
                 {
-                    IAvailablePrinter org = Printers.First();
-                    Logger.Write(string.Format("Deleting Printer '{0}'", org.PrinterName));
-                    var printerCommand = new DeletePrinterCommand("", "", "", org, Printers, Rules);
+                    IAvailablePrinter printer = Printers.First();
+                    Logger.Write(string.Format("Deleting Printer '{0}'", printer.PrinterName));
+                    var printerCommand = new DeletePrinterCommand("", "", "", printer, Printers, Rules);
                     printerCommand.Execute(string.Empty, string.Empty);
                 }
             }

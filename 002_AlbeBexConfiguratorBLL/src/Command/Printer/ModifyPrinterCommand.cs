@@ -8,7 +8,7 @@ namespace AlbeBex.Configurator.BLL.Command.Printer
     /// Class representing a ModifyPrinterCommand and its functionality.
     /// </summary>
     /// <remarks>
-    /// For more informations about the command pattern look at command.cs
+    /// For more informations about the command pattern look at ICommand.cs
     /// </remarks>
     public class ModifyPrinterCommand : PrinterCommand, IPrinterCommand
     {
