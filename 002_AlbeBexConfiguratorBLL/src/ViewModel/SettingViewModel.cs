@@ -17,6 +17,7 @@ using AlbeBex.Configurator.DAL.Aggregator;
 using AlbeBex.Configurator.DAL.EntityInterfaces;
 using AlbeBex.Configurator.DAL.RepositoryInterfaces;
 using AlbeBex.Configurator.UI.Helper.Progress;
+using AlbeBex.EngineProcessor.Code;
 using AlbeBex.Runtime.Code.Licensing;
 using Zeta.EnterpriseLibrary.Tools;
 
@@ -93,7 +94,7 @@ namespace AlbeBex.Configurator.BLL.ViewModel
 			{
 				// Setting 602 is stored encrypted, so it is decrypted for display and encrypted
 				// again in con_Leave.
-				if (currentSetting.ID == 602)
+				if (currentSetting.ID == (int)SettingParameter.ImpersonationPassword)
 				{
 					con.Text = StringHelper.DecryptString(currentSetting.SettingsValue);
 				}
@@ -137,7 +138,7 @@ namespace AlbeBex.Configurator.BLL.ViewModel
 				con is DevExpress.XtraEditors.MemoEdit ||
 				con is DevExpress.XtraEditors.ButtonEdit)
 				{
-					if (currentSetting.ID == 602)
+					if (currentSetting.ID == (int)SettingParameter.ImpersonationPassword)
 					{
 						con.Text = StringHelper.DecryptString(currentSetting.SettingsValue);
 					}
@@ -274,7 +275,7 @@ namespace AlbeBex.Configurator.BLL.ViewModel
 
 		public bool LaunchWizardAtStartup()
 		{
-			ISetting wizardAtStart = Repository.GetByID(26000);
+			ISetting wizardAtStart = Repository.GetByID((int)SettingParameter.LaunchWizardOnStartup);
 
 			int numValue;
 			
@@ -338,13 +339,13 @@ namespace AlbeBex.Configurator.BLL.ViewModel
 		{
 			if (provider != null)
 			{
-				ISetting smtpServerAddress = Repository[4];
+				ISetting smtpServerAddress = Repository[(int)SettingParameter.SmtpServerName];
 				smtpServerAddress.SettingsValue = provider.SmtpServerAddress;
 
-				ISetting smtpPort = Repository[25000];
+				ISetting smtpPort = Repository[(int)SettingParameter.SmtpServerPort];
 				smtpPort.SettingsValue = provider.SmtpPort.ToString();
 
-				ISetting smtpSSL = Repository[25003];
+				ISetting smtpSSL = Repository[(int)SettingParameter.SmtpEnableSSL];
 				smtpSSL.SettingsValue = Convert.ToInt32(provider.UseSSL).ToString();
 
 				// Saved without validation, and the form is refreshed so the controls show the
@@ -357,7 +358,7 @@ namespace AlbeBex.Configurator.BLL.ViewModel
 
 		private void UpdateSmtpUsername(IMailServiceProvider provider)
 		{
-			ISetting smtpUsername = Repository[25001];
+			ISetting smtpUsername = Repository[(int)SettingParameter.SmtpUserName];
 
 			// An existing user name is kept; only an empty or whitespace one is replaced by the
 			// provider's suggestion.
@@ -403,7 +404,7 @@ namespace AlbeBex.Configurator.BLL.ViewModel
 				// runs.
 				if (con.EditValue != null)
 				{
-					if (currentSetting.ID == 602)
+					if (currentSetting.ID == (int)SettingParameter.ImpersonationPassword)
 					{
 						currentSetting.SettingsValue = StringHelper.EncryptString(con.EditValue.ToString());
 					}
@@ -441,10 +442,10 @@ namespace AlbeBex.Configurator.BLL.ViewModel
 						// Setting 6 holds the sender address; the SMTP defaults of its provider are
 						// only applied while setting 4, the server address, is still empty, so a
 						// server entered by hand is not overwritten.
-						if (int.Parse(con.Tag.ToString()) == 6)
+						if (int.Parse(con.Tag.ToString()) == (int)SettingParameter.SenderEMailAddress)
 						{
-							ISetting senderAddressSetting = Repository[6],
-								  smtpServerAddress = Repository[4];
+							ISetting senderAddressSetting = Repository[(int)SettingParameter.SenderEMailAddress],
+								  smtpServerAddress = Repository[(int)SettingParameter.SmtpServerName];
 
 							if (String.IsNullOrWhiteSpace(smtpServerAddress.SettingsValue))
 							{

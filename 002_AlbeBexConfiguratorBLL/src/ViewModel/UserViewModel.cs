@@ -11,6 +11,7 @@ using AlbeBex.Configurator.DAL.Aggregator;
 using System.DirectoryServices;
 using Microsoft.Practices.EnterpriseLibrary.Validation;
 using Microsoft.Practices.EnterpriseLibrary.Validation.Validators;
+using AlbeBex.EngineProcessor.Code.Helper;
 
 namespace AlbeBex.Configurator.BLL.ViewModel
 {
@@ -89,19 +90,19 @@ namespace AlbeBex.Configurator.BLL.ViewModel
             }
             if (usersUpdated > 0)
             {
-                eventRepository.CreateNew(1, string.Format("Syncronization with AD updated {0} users", usersUpdated));    
+                eventRepository.CreateNew((int)LoggingType.Normal, string.Format("Syncronization with AD updated {0} users", usersUpdated));    
             }
             if (usersAdded > 0)
             {
-                eventRepository.CreateNew(1, string.Format("Syncronization with AD created {0} users", usersAdded));
+                eventRepository.CreateNew((int)LoggingType.Normal, string.Format("Syncronization with AD created {0} users", usersAdded));
             }
             if (usersFailed > 0)
             {
-                eventRepository.CreateNew(1, string.Format("Syncronization with AD couldn't create {0} users", usersFailed));
+                eventRepository.CreateNew((int)LoggingType.Normal, string.Format("Syncronization with AD couldn't create {0} users", usersFailed));
             }
             if (usersDeleted > 0)
             {
-                eventRepository.CreateNew(1, string.Format("Syncronization with AD deleted {0} users", usersDeleted));
+                eventRepository.CreateNew((int)LoggingType.Normal, string.Format("Syncronization with AD deleted {0} users", usersDeleted));
             }
             // Users are submitted before the events, so a failed user submit leaves no log of this
             // run.

@@ -10,6 +10,8 @@ namespace AlbeBex.Configurator.BLL.ViewModel
     using AlbeBex.Configurator.DAL.Aggregator;
     using AlbeBex.Configurator.DAL.EntityInterfaces;
     using AlbeBex.Configurator.DAL.RepositoryInterfaces;
+    using AlbeBex.EngineProcessor.Code;
+    using AlbeBex.EngineProcessor.Code.Helper;
     using System;
     using System.Linq;
 
@@ -32,31 +34,31 @@ namespace AlbeBex.Configurator.BLL.ViewModel
         /// Each setting is looked up by its fixed ID on every access. This class keeps no copy of
         /// the values.
         /// </summary>
-        public ISetting LaunchWizardOnStartup { get { return settingsRepository.GetByID(26000); } }
+        public ISetting LaunchWizardOnStartup { get { return settingsRepository.GetByID((int)SettingParameter.LaunchWizardOnStartup); } }
         /// <summary>
         /// The stored value is parsed as an integer and any non-zero value means true. So "0" gives
         /// false, and a non-numeric value throws FormatException.
         /// </summary>
         public bool LaunchWizardOnStartupValue { get { return Convert.ToBoolean(Int32.Parse(LaunchWizardOnStartup.SettingsValue)); } }
-        public ISetting DefaultFolder { get { return settingsRepository.GetByID(10); } }
-        public ISetting TempFolder { get { return settingsRepository.GetByID(11); } }
-        public ISetting TemplateFolder { get { return settingsRepository.GetByID(10001); } }
-        public ISetting SysCallerFolder { get { return settingsRepository.GetByID(506); } }
-        public ISetting SMTPServer { get { return settingsRepository.GetByID(4); } }
-        public ISetting SMTPPort { get { return settingsRepository.GetByID(25000); } }
-        public ISetting SMTPUsername { get { return settingsRepository.GetByID(25001); } }
-        public ISetting SMTPPassword { get { return settingsRepository.GetByID(25002); } }
-        public ISetting EnableSsl { get { return settingsRepository.GetByID(25003); } }
+        public ISetting DefaultFolder { get { return settingsRepository.GetByID((int)SettingParameter.DefaultFolderPath); } }
+        public ISetting TempFolder { get { return settingsRepository.GetByID((int)SettingParameter.TemporaryFolderPath); } }
+        public ISetting TemplateFolder { get { return settingsRepository.GetByID((int)SettingParameter.TemplatePdfFolderPath); } }
+        public ISetting SysCallerFolder { get { return settingsRepository.GetByID((int)SettingParameter.SysCallerFolderPath); } }
+        public ISetting SMTPServer { get { return settingsRepository.GetByID((int)SettingParameter.SmtpServerName); } }
+        public ISetting SMTPPort { get { return settingsRepository.GetByID((int)SettingParameter.SmtpServerPort); } }
+        public ISetting SMTPUsername { get { return settingsRepository.GetByID((int)SettingParameter.SmtpUserName); } }
+        public ISetting SMTPPassword { get { return settingsRepository.GetByID((int)SettingParameter.SmtpUserPassword); } }
+        public ISetting EnableSsl { get { return settingsRepository.GetByID((int)SettingParameter.SmtpEnableSSL); } }
         /// <summary>
         /// Uses the same integer-to-bool rule as LaunchWizardOnStartupValue, but reads ID 25003
         /// directly instead of going through EnableSsl.
         /// </summary>
-        public bool EnableSslValue { get { return Convert.ToBoolean(Int32.Parse(settingsRepository.GetByID(25003).SettingsValue)); } }
-        public ISetting AdministratorEmailAddress { get { return settingsRepository.GetByID(5); } }
-        public ISetting SenderEmailAddress { get { return settingsRepository.GetByID(6); } }
-        public ISetting SenderDisplayName { get { return settingsRepository.GetByID(7); } }
-        public ISetting DefaultEmailSubject { get { return settingsRepository.GetByID(8); } }
-        public ISetting DefaultMailBody { get { return settingsRepository.GetByID(9); } }
+        public bool EnableSslValue { get { return Convert.ToBoolean(Int32.Parse(settingsRepository.GetByID((int)SettingParameter.SmtpEnableSSL).SettingsValue)); } }
+        public ISetting AdministratorEmailAddress { get { return settingsRepository.GetByID((int)SettingParameter.AdministratorEMailAddress); } }
+        public ISetting SenderEmailAddress { get { return settingsRepository.GetByID((int)SettingParameter.SenderEMailAddress); } }
+        public ISetting SenderDisplayName { get { return settingsRepository.GetByID((int)SettingParameter.SenderDisplayName); } }
+        public ISetting DefaultEmailSubject { get { return settingsRepository.GetByID((int)SettingParameter.EMailSubject); } }
+        public ISetting DefaultMailBody { get { return settingsRepository.GetByID((int)SettingParameter.EMailBody); } }
 
         public IUser NewCreatedUser
         {
@@ -69,7 +71,7 @@ namespace AlbeBex.Configurator.BLL.ViewModel
                 {
                     newCreatedUser = userRepository.CreateNew();
                     newCreatedUser.UserID = Environment.UserName;
-                    newCreatedUser.DefaultDeliveryType = defaultDeliveryTypeRepository.GetByID(1);
+                    newCreatedUser.DefaultDeliveryType = defaultDeliveryTypeRepository.GetByID((int)UserDeliveryType.Email);
                 }
                 return newCreatedUser;
             }
@@ -219,7 +221,7 @@ namespace AlbeBex.Configurator.BLL.ViewModel
             settingsRepository.SaveItem(setting);
 
             // Only saving the sender address (ID 6) triggers the lookup of server settings.
-            if (setting.ID == 6) //Do this only if Ssaved setting is 'Sender email' setting
+            if (setting.ID == (int)SettingParameter.SenderEMailAddress) //Do this only if Ssaved setting is 'Sender email' setting
             {
                 // A server that is already set is never overwritten. While the server is empty, a
                 // found provider replaces port and SSL as well.
