@@ -11,6 +11,7 @@ using AlbeBex.Configurator.DAL.Aggregator;
 using System.DirectoryServices;
 using Microsoft.Practices.EnterpriseLibrary.Validation;
 using Microsoft.Practices.EnterpriseLibrary.Validation.Validators;
+using AlbeBex.EngineProcessor.Code.Helper;
 
 namespace AlbeBex.Configurator.BLL.ViewModel
 {
@@ -49,10 +50,9 @@ namespace AlbeBex.Configurator.BLL.ViewModel
             var usersFailed = 0;
             foreach (var entry in entries)
             {
-                var repo = Repository;
                 // A directory entry without objectGUID throws here and stops the whole sync before
                 // anything is submitted.
-                var user = repo.FirstOrDefault(u => u.ObjectGUID == new Guid((byte[])entry.Properties["objectGUID"].Value).ToString());
+                var user = Repository.FirstOrDefault(u => u.ObjectGUID == new Guid((byte[])entry.Properties["objectGUID"].Value).ToString());
                 if (user != null)
                 {
                     UpdateExistingUser(user, entry);
@@ -60,10 +60,9 @@ namespace AlbeBex.Configurator.BLL.ViewModel
                 }
                 else
                 {
-                    var repo1 = Repository;
                     // Comparison ignores case, so a local "JDoe" blocks creating directory user
                     // "jdoe"; such entries are only counted as failed.
-                    if (!repo1.Any(u => u.UserID.ToLower() == entry.Properties["samAccountName"].Value.ToString().ToLower()))
+                    if (!Repository.Any(u => u.UserID.ToLower() == entry.Properties["samAccountName"].Value.ToString().ToLower()))
                     {
                         CreateNewUser(entry);
                         usersAdded = usersAdded + 1;
@@ -91,19 +90,19 @@ namespace AlbeBex.Configurator.BLL.ViewModel
             }
             if (usersUpdated > 0)
             {
-                eventRepository.CreateNew(1, string.Format("Syncronization with AD updated {0} users", usersUpdated));    
+                eventRepository.CreateNew((int)LoggingType.Normal, string.Format("Syncronization with AD updated {0} users", usersUpdated));    
             }
             if (usersAdded > 0)
             {
-                eventRepository.CreateNew(1, string.Format("Syncronization with AD created {0} users", usersAdded));
+                eventRepository.CreateNew((int)LoggingType.Normal, string.Format("Syncronization with AD created {0} users", usersAdded));
             }
             if (usersFailed > 0)
             {
-                eventRepository.CreateNew(1, string.Format("Syncronization with AD couldn't create {0} users", usersFailed));
+                eventRepository.CreateNew((int)LoggingType.Normal, string.Format("Syncronization with AD couldn't create {0} users", usersFailed));
             }
             if (usersDeleted > 0)
             {
-                eventRepository.CreateNew(1, string.Format("Syncronization with AD deleted {0} users", usersDeleted));
+                eventRepository.CreateNew((int)LoggingType.Normal, string.Format("Syncronization with AD deleted {0} users", usersDeleted));
             }
             // Users are submitted before the events, so a failed user submit leaves no log of this
             // run.
