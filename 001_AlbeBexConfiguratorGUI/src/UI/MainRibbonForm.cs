@@ -172,12 +172,12 @@ namespace AlbeBex.Configurator.GUI.UI
 
             // set the Template control as the first one to be seen when the user
             // enters this window
-            this.ShowUserControl(typeof(UserControls.TemplateUserControl));
+            this.ShowUserControl(typeof(TemplateUserControl));
 
             // needed otherwise, show wizard somehow goes into a dead loop, because
             // startup wizard uses control from this control that must be 
             // initialized first.
-            this.ShowUserControl(typeof(UserControls.UserListViewUserControl));
+            this.ShowUserControl(typeof(UserListViewUserControl));
 
         }
 

@@ -40,7 +40,7 @@ namespace AlbeBex.Configurator.GUI.UI.UserControls
         {
             if (disposing && (components != null))
             {
-                // The view model is null when Initalize was never called.
+                // The view model is null when Initialize was never called.
                 if (availablePrinterViewModel != null)
                 {
                     availablePrinterViewModel.PrintersChanged -= availablePrinterViewModel_PrintersChanged;
@@ -197,7 +197,7 @@ namespace AlbeBex.Configurator.GUI.UI.UserControls
         /// Must run before HasPrinter or any button handler, since they all dereference the view
         /// models created here.
         /// </summary>
-        public void Initalize()
+        public void Initialize()
         {
             availablePrinterViewModel = new AvailablePrinterViewModel();
             defaultMetadatumViewModel = new DefaultMetadatumViewModel();
@@ -235,7 +235,7 @@ namespace AlbeBex.Configurator.GUI.UI.UserControls
             PrinterDialogForm dialog = new PrinterDialogForm(printerCommand);
 
             // Only OK reloads the list; a cancelled dialog leaves the grid as it was.
-            if (dialog.ShowDialog() == System.Windows.Forms.DialogResult.OK)
+            if (dialog.ShowDialog() == DialogResult.OK)
             {
                 RefreshPrinterListView();
             }
@@ -266,14 +266,14 @@ namespace AlbeBex.Configurator.GUI.UI.UserControls
                 return;
             }
 
-            string name1 = string.Format("Rename printer {0}", printer.PrinterName);
-            string name2 = string.Format("Please enter a new name for {0}\n\n",printer.PrinterName);
+            string cap = string.Format("Rename printer {0}", printer.PrinterName);
+            string msg = string.Format("Please enter a new name for {0}\n\n",printer.PrinterName);
 
 
-            IPrinterCommand printerCommand = new ModifyPrinterCommand(name1, name2.ToString(), "Comment", printer, availablePrinterViewModel.Repository);
+            IPrinterCommand printerCommand = new ModifyPrinterCommand(cap, msg, "Comment", printer, availablePrinterViewModel.Repository);
             PrinterDialogForm dialog = new PrinterDialogForm(printerCommand);
 
-            if (dialog.ShowDialog() == System.Windows.Forms.DialogResult.OK)
+            if (dialog.ShowDialog() == DialogResult.OK)
             {
                 RefreshPrinterListView();
             }
@@ -300,7 +300,7 @@ namespace AlbeBex.Configurator.GUI.UI.UserControls
             IPrinterCommand printerCommand = new DeletePrinterCommand(cap, msg, string.Empty, printer, availablePrinterViewModel.Repository, defaultMetadatumViewModel.Repository);
             PrinterDialogForm dialog = new PrinterDialogForm(printerCommand);
 
-            if (dialog.ShowDialog() == System.Windows.Forms.DialogResult.OK)
+            if (dialog.ShowDialog() == DialogResult.OK)
             {
                 RefreshPrinterListView();
             }

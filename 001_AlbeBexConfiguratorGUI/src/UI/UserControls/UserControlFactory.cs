@@ -22,7 +22,7 @@ namespace AlbeBex.Configurator.GUI.UI.UserControls
             PrinterListViewUserControl printerListViewUserControl = userControl as PrinterListViewUserControl;
             if (printerListViewUserControl != null)
             {
-                printerListViewUserControl.Initalize();
+                printerListViewUserControl.Initialize();
             }
 
             return userControl;

@@ -100,8 +100,7 @@ namespace AlbeBex.Configurator.GUI.UI.UserControls {
         /// <param name="e"></param>
         private void userGridView_ValidateRow(object sender, DevExpress.XtraGrid.Views.Base.ValidateRowEventArgs e) {
 
-            var vr = userViewModel.Validate(e.Row);
-            foreach (Microsoft.Practices.EnterpriseLibrary.Validation.ValidationResult res in vr) {
+            foreach (Microsoft.Practices.EnterpriseLibrary.Validation.ValidationResult res in userViewModel.Validate(e.Row)) {
                 // Each result's Key is looked up as a column field name, so it must match a
                 // FieldName such as "UserID" for the error to appear on that cell.
                 userGridView.SetColumnError(this.userGridView.Columns[res.Key],res.Message);
@@ -140,11 +139,11 @@ namespace AlbeBex.Configurator.GUI.UI.UserControls {
         /// <param name="sender"></param>
         /// <param name="e"></param>
         private void defaultDeliveryTypeRepositoryItemGridLookUpEdit_Popup(object sender, EventArgs e) {
-            GridHelper.FilterEditorColumns((DevExpress.XtraEditors.GridLookUpEdit)sender);
+            GridHelper.FilterEditorColumns((GridLookUpEdit)sender);
         }
 
         // is called if grid key processed
-        private void userGridControl_ProcessGridKey(object sender, System.Windows.Forms.KeyEventArgs e) {
+        private void userGridControl_ProcessGridKey(object sender, KeyEventArgs e) {
             
             if (e.KeyCode == Keys.Escape) {
                 
